@@ -1,0 +1,7 @@
+namespace JallaTra.Core.Models
+{
+    public class LHQGameAttributes : ModelObject
+    {
+        public Weather weather { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace JallaTra.Core.Models
+{
+    public class PostObject : ModelObject, IPostObject
+    {
+        public Post data { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace JallaTra.Core.Models
+{
+    public interface IExpertBio : IModelObject
+    {
+        IExpertBioData data { get; set; }
+    }
+}

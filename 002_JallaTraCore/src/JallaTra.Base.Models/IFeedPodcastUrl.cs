@@ -1,0 +1,9 @@
+namespace JallaTra.Core.Models
+{
+    public interface IFeedPodcastUrl
+    {
+        string url { get; set; }
+        string length { get; set; }
+        string type { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace JallaTra.Core.Models
+{
+    public interface IColumnRootObject : IModelObject
+    {
+        ColumnData data { get; set; }
+    }
+}

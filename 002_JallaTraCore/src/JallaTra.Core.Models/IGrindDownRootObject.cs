@@ -1,0 +1,7 @@
+namespace JallaTra.Core.Models
+{
+    public interface IGrindDownRootObject : IModelObject
+    {
+        GrindDownData data { get; set; }
+    }
+}

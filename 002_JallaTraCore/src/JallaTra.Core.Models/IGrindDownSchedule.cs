@@ -1,0 +1,7 @@
+namespace JallaTra.Core.Models
+{
+    public interface IGrindDownSchedule : IModelObject
+    {
+        GrindDownScheduleData data { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace JallaTra.Core.Models
+{
+    public interface ILBSlots : IModelObject
+    {
+        string posName { get; set; }
+        IList<string> posOpts { get; set; }
+    }
+}

@@ -1,0 +1,5 @@
+namespace JallaTra.Core.Models;
+
+public class LBGenCorrelations
+{
+}

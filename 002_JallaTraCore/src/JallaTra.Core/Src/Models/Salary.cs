@@ -1,0 +1,14 @@
+using System;
+using Newtonsoft.Json;
+
+namespace JallaTra.Core.Models
+{
+    public class Salary : ISalary
+    {
+        public Int64 SiteId { get; set; }
+
+        public string Position { get; set; }
+        [JsonProperty("salary")]
+        public float? CurrentSalary { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace JallaTra.Core.Models
+{
+	public class SearchPosition
+	{
+		public long id { get; set; }
+		public long sport_id { get; set; }
+		public string name { get; set; }
+		public string hashtag { get; set; }
+		public object order { get; set; }
+		public object stat_group { get; set; }
+	}
+}

@@ -1,0 +1,15 @@
+using JallaTra.Core.Models;
+using VelriDor.Android;
+
+namespace VelriDor.Android.Classes.UI.Games
+{
+    public class UpcomingGame : GameCategory
+    {
+        public SAOGame data { get; set; }
+
+        public override int GetItemType()
+        {
+            return -3;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using AndroidX.Fragment.App;
+
+namespace VelriDor.Android.Classes.UI.GameDetail.Lineups
+{
+    public class LineupsChildFragment : Fragment
+    {
+        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        {
+            return inflater.Inflate(Resource.Layout.fragment_lineups_child, container, false);
+        }
+    }
+}

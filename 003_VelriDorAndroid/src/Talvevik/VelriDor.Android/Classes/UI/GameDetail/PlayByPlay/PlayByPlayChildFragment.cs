@@ -1,0 +1,83 @@
+using System.Collections.Generic;
+using AndroidX.Fragment.App;
+using Android.OS;
+using AndroidX.RecyclerView.Widget;
+using JallaTra.Core.Models;
+using AndroidX.Lifecycle;
+using Android.Util;
+using JallaTra.Core.Data;
+using Android.Runtime;
+using Java.Lang;
+
+namespace VelriDor.Android.Classes.UI.GameDetail.PlayByPlay
+{
+    public class PlayByPlayChildFragment : Fragment, IObserver
+    {
+        private GameDetailViewModel viewModel;
+        private RecyclerView playsRecycler;
+        private PlaysAdapter playsAdapter;
+        private int period;
+       
+        public static PlayByPlayChildFragment NewInstance(int period) =>
+            new PlayByPlayChildFragment { period = period };
+        
+        public override void OnCreate(Bundle? savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            viewModel = new ViewModelProvider(RequireActivity()).Get(Java.Lang.Class.FromType(typeof(GameDetailViewModel))) as GameDetailViewModel;
+        }
+
+        public override global::Android.Views.View OnCreateView(global::Android.Views.LayoutInflater inflater, global::Android.Views.ViewGroup container, global::Android.OS.Bundle savedInstanceState)
+        {
+            return inflater.Inflate(Resource.Layout.child_fragment_layout, container, false);
+        }
+
+        public override void OnViewCreated(global::Android.Views.View view, global::Android.OS.Bundle savedInstanceState)
+        {
+            base.OnViewCreated(view, savedInstanceState);
+            playsRecycler = view.FindViewById<RecyclerView>(Resource.Id.play_by_play_recycler_view);
+        }
+
+        public override void OnResume()
+        {
+            base.OnResume();
+            viewModel?.playsDictionary.Observe(this, this);
+            viewModel?.singleGameOdds.Observe(this, this);
+        }
+
+        private void SetupPlayRecycler()
+        {
+            this.playsAdapter.oddsGame = this.viewModel.GetSaoGame();
+            playsRecycler.SetAdapter(this.playsAdapter);
+            playsRecycler.AddItemDecoration(new DividerItemDecoration(Activity, DividerItemDecoration.Vertical));
+            playsRecycler.SetLayoutManager(new LinearLayoutManager(Activity));
+        }
+
+        public void OnChanged(Java.Lang.Object? p0)
+        {
+            if (p0 is Containers.OddsGame odds) {
+                EventLogger.Logger.logEvent("play_by_play_odds_game_updated", null, null);
+                this.playsAdapter.oddsGame = odds.oddsGame;
+                return;
+            }
+
+            if (p0 is not JavaDictionary<int, List<SAOPlay>> dictionary)
+                return;
+
+            EventLogger.Logger.logEvent("play_by_play_game_dictionary_updated", null, null);
+            var go = new List<SAOPlay>();
+            dictionary.TryGetValue(period, out go);
+            go.Reverse();
+            if (this.playsAdapter == null)
+            {
+                this.playsAdapter = new PlaysAdapter(this.Activity, go);
+                SetupPlayRecycler();
+            }
+            else
+            {
+                playsAdapter.SetPlays(go);
+            }
+            
+        }
+    }
+}

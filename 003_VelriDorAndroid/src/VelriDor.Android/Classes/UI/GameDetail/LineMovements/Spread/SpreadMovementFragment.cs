@@ -1,0 +1,157 @@
+using Android.App;
+using Android.Content;
+using Android.Content.Res;
+using Android.Graphics.Drawables;
+using Android.Runtime;
+using Android.Util;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using AndroidX.Lifecycle;
+using Bumptech.Glide;
+using Google.Android.Material.Tabs;
+using Java.Lang;
+using OxyPlot;
+using JallaTra.Core.Data;
+using JallaTra.Core.Models;
+using AndroidX.Fragment.App;
+using Fragment = AndroidX.Fragment.App.Fragment;
+
+namespace VelriDor.Android.Classes.UI.GameDetail.LineMovements.Spread
+{
+    public class SpreadMovementFragment : Fragment, IObserver
+	{
+        LineMovementsViewModel viewModel;
+        SAOGame game;
+
+        TabLayout teamsTabs;
+        TextView openValue;
+        TextView currentValue;
+        FrameLayout plotview;
+
+        public static SpreadMovementFragment NewInstance(SAOGame game)
+        {
+            return new SpreadMovementFragment() { game = game };
+        }
+
+        public override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            viewModel = new ViewModelProvider(this).Get(Class.FromType(typeof(LineMovementsViewModel))) as LineMovementsViewModel;
+            ((LiveData)viewModel?.lineMovementPlotModel)?.Observe(this, this);
+            if (viewModel != null)
+                viewModel.game = game;
+        }
+
+        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) =>
+            inflater.Inflate(Resource.Layout.fragment_line_movement_spread, container, false);
+
+        public override void OnViewCreated(View view, Bundle savedInstanceState)
+        {
+            base.OnViewCreated(view, savedInstanceState);
+
+            teamsTabs = view.FindViewById<TabLayout>(Resource.Id.teams_tabs);
+
+
+            currentValue = view.FindViewById<TextView>(Resource.Id.current_value);
+            openValue = view.FindViewById<TextView>(Resource.Id.open_value);
+            plotview = view.FindViewById<FrameLayout>(Resource.Id.plotview);
+        }
+
+        public override void OnResume()
+        {
+            base.OnResume();
+
+            if (teamsTabs != null)
+            {
+                var awayTab = teamsTabs.GetTabAt(0);
+                var homeTab = teamsTabs.GetTabAt(1);
+                awayTab.SetCustomView(GetAwayTabView());
+                homeTab.SetCustomView(GetHomeTabView());
+
+                teamsTabs.TabSelected += (sender, args) =>
+                {
+                    switch (args.Tab.Position)
+                    {
+                        case 0:
+                            AwayClicked();
+                            break;
+                        case 1:
+                            HomeClicked();
+                            break;
+                    }
+                };
+            }
+
+            AwayClicked();
+        }
+
+        public override void OnSaveInstanceState(Bundle outState)
+        {
+            base.OnSaveInstanceState(outState);
+            outState.Clear();
+            Log.Debug(Class.SimpleName, "outState cleared");
+        }
+
+        public void AwayClicked()
+        {
+            viewModel.lineMovementPlotModel.PostValue(viewModel.makeAwaySpreadPlot());
+        }
+
+        public void HomeClicked()
+        {
+            viewModel.lineMovementPlotModel.PostValue(viewModel.makeHomeSpreadPlot());
+        }
+
+        View GetAwayTabView()
+        {
+            View view = LayoutInflater.From(Application.Context)?.Inflate(Resource.Layout.line_movement_team_tab, null);
+            if (view == null) return null;
+
+            var teamLogo = view.FindViewById<ImageView>(Resource.Id.team_logo);
+            var teamAbbri = view.FindViewById<TextView>(Resource.Id.team_abbr);
+
+            if (DataManager.Manager.PreferredSport.Id == 7 || DataManager.Manager.PreferredSport.Id == 8)
+            {
+                if (teamAbbri != null)
+                    teamAbbri.Text = game?.away?.hashtag ?? "";
+            }
+            else
+            {
+                if (teamAbbri != null)
+                    teamAbbri.Text = game?.away?.mascot ?? "";
+            }
+
+            Glide.With(Activity).Load(game?.away?.logo).Into(teamLogo);
+            return view;
+        }
+
+        View GetHomeTabView()
+        {
+            View view = LayoutInflater.From(Application.Context)?.Inflate(Resource.Layout.line_movement_team_tab, null);
+            if (view == null) return null;
+
+            var teamLogo = view.FindViewById<ImageView>(Resource.Id.team_logo);
+            var teamAbbri = view.FindViewById<TextView>(Resource.Id.team_abbr);
+
+            if (DataManager.Manager.PreferredSport.Id == 7 || DataManager.Manager.PreferredSport.Id == 8)
+            {
+                if (teamAbbri != null)
+                    teamAbbri.Text = game?.home?.hashtag ?? "";
+            }
+            else
+            {
+                if (teamAbbri != null)
+                    teamAbbri.Text = game?.home?.mascot ?? "";
+            }
+
+            Glide.With(Activity).Load(game?.home?.logo).Into(teamLogo);
+            return view;
+        }
+
+        public void OnChanged(Object plotModel)
+        {
+            EventLogger.Logger.logEvent("spread_plotline_updated", null, null);
+        }
+    }
+}

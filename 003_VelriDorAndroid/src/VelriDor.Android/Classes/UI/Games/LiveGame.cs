@@ -1,0 +1,11 @@
+namespace VelriDor.Android.Classes.UI.Games
+{
+    public class LiveGame : GameCategory
+    {
+        public JallaTra.Core.Models.SAOGame data { get; set; }
+        public override int GetItemType()
+        {
+            return 1;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using JallaTra.Core.Models;
+
+namespace VelriDor.Android.Classes.UI.Games
+{
+    public class PastGame : GameCategory
+    {
+        public SAOGame data { get; set; }
+        
+        public override int GetItemType()
+        {
+            return -1;
+        }
+    }
+}
