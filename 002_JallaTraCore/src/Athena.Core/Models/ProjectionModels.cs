@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using JallaTra.Core.Converters;
 
 using Newtonsoft.Json.Linq;
 
@@ -599,7 +598,7 @@ namespace JallaTra.Core.Models
         {
             try
             {
-                var sortedSalaries = salaries.OrderBy(arg => (long.Parse(arg.salary))).ToList();
+                var sortedSalaries = salaries.Where(arg => arg.site_id == site_id).OrderBy(arg => (long.Parse(arg.salary))).ToList();
 
                 if (sortedSalaries != null && sortedSalaries.Count > 0)
                 {

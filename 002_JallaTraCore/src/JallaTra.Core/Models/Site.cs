@@ -4,7 +4,7 @@ using Newtonsoft.Json.Linq;
 
 namespace JallaTra.Core.Models
 {
-	public class Site : ModelObject, ISite
+	public partial class Site : ModelObject, ISite
 	{
         public string Name { get; set; }
         public string IconName { get; set; }

@@ -2,7 +2,7 @@ namespace JallaTra.Core.Models
 {
     public class LHQUserProjectionsRoot : ModelObject
     {
-        public Data data { get; set; }
+        public LHQUserProjectionsData data { get; set; }
 
         public string status { get; set; }
     }

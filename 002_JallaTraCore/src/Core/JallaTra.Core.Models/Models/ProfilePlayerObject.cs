@@ -44,7 +44,7 @@ namespace JallaTra.Core.Models
         public long active { get; set; }
         public string hand { get; set; }
         public Team team { get; set; }
-        public Position position { get; set; }
+        public ProfilePosition position { get; set; }
         public string slug { get; set; }
         public string category { get; set; }
         public object player_note { get; set; }

@@ -1,0 +1,10 @@
+namespace JallaTra.Core.Models
+{
+    public interface ILegacyProjectionSchedule : IModelObject
+    {
+    }
+
+    public interface ILegacyProjectionPlayer : IModelObject
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace JallaTra.Core.Models
+{
+    public interface IModelObject
+    {
+        long Id { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace JallaTra.Core.Models
+{
+    public interface IOffer : IModelObject
+    {
+    }
+
+    public interface IOfferRoot : IModelObject
+    {
+    }
+}

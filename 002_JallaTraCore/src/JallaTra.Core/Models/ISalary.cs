@@ -1,0 +1,9 @@
+namespace JallaTra.Core.Models
+{
+    public interface ISalary
+    {
+        long SiteId { get; set; }
+        string Position { get; set; }
+        float? CurrentSalary { get; set; }
+    }
+}

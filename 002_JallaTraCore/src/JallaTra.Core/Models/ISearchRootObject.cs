@@ -1,0 +1,10 @@
+namespace JallaTra.Core.Models
+{
+    public interface ISearchRootObject : IModelObject
+    {
+    }
+
+    public interface ISearchAlertRootObject : IModelObject
+    {
+    }
+}
