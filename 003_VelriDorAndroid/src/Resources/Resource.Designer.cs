@@ -16,7 +16,7 @@ namespace VelriDor.Android {
 			}
 		}
 		
-		public class Boolean {
+		public partial class Boolean {
 			
 			public const int abc_action_bar_embed_tabs = 2131034112;
 			

@@ -12,7 +12,7 @@ namespace VelriDor.Android {
             }
         }
         
-        public class Transition {
+        public partial class Transition {
             
             // aapt resource value: 0x7f180000
             public const int lb_browse_enter_transition = 2132279296;
@@ -76,7 +76,7 @@ namespace VelriDor.Android {
             }
         }
         
-        public class Xml {
+        public partial class Xml {
             
             // aapt resource value: 0x7f190000
             public const int appsflyer_backup_rules = 2132344832;

@@ -15,7 +15,7 @@ namespace VelriDor.Android {
 			}
 		}
 		
-		public class String {
+		public partial class String {
 			
 			public const int abc_action_bar_home_description = 2132082690;
 			
