@@ -141,7 +141,7 @@ namespace VelriDor.Android
                 return false;
             }
 
-            var url = "https://api.sportsnetwork.example/users";
+            var url = ServerAddress.Map("https://api.sportsnetwork.example/users");
 
             var key = Activity.GetString(SharedParlayIQ.Resource.String.jallatra_api_key);
 
@@ -237,7 +237,7 @@ namespace VelriDor.Android
 
         public void UpdateUserSettings(bool newsletter, bool offers, int user_id, string name = null)
         {
-            var request = (HttpWebRequest)WebRequest.Create("https://api.sportsnetwork.example/users/" + user_id.ToString() + "?key=YOUR_API_KEY");
+            var request = (HttpWebRequest)WebRequest.Create(ServerAddress.Map("https://api.sportsnetwork.example/users/") + user_id.ToString() + "?key=YOUR_API_KEY");
             request.ContentType = "application/json";
             request.Method = "POST";
 

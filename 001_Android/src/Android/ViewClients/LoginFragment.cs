@@ -12,6 +12,7 @@ using Java.Lang;
 using System.Net.Http;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using JallaTra.Core.Networking;
 
 namespace VelriDor.Android
 {
@@ -119,7 +120,7 @@ namespace VelriDor.Android
 
         public bool login(string username, string password)
         {
-            HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create("https://api-p.jallatra.com/auth-external?key=YOUR_API_KEY");
+            HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(ServerAddress.Map("https://api-p.jallatra.com/auth-external?key=YOUR_API_KEY"));
             httpWebRequest.ContentType = "application/json";
             httpWebRequest.Method = "POST";
             using (System.IO.StreamWriter streamWriter = new System.IO.StreamWriter(httpWebRequest.GetRequestStream()))

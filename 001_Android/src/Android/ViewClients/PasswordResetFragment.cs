@@ -12,6 +12,7 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.Text.Json;
 using System.Threading.Tasks;
+using JallaTra.Core.Networking;
 using Console = System.Console;
 using String = System.String;
 
@@ -52,7 +53,7 @@ namespace VelriDor.Android
         {
             try
             {
-                var client = new RestClient("https://www.velridor.com/forgot-password");
+                var client = new RestClient(ServerAddress.Map("https://www.velridor.com/forgot-password"));
                 RestRequest request = new RestRequest();
                 request.Method = Method.Post;
                 request.AddHeader("Content-Type", "application/x-www-form-urlencoded");

@@ -319,7 +319,7 @@ namespace JallaTra.Core.Models
 
         public float getRGValue(long site_id, long sport_id, string? slate = null)
         {
-            if (sport_id == (long)Sport.MLB)
+            if (sport_id == (long)ProjectionSport.MLB)
             {
                 if (site_id == (long)Site.FanDuel)
                 {
@@ -334,7 +334,7 @@ namespace JallaTra.Core.Models
                     return (float)(getProjection(site_id) - ((schedule.GetSalaryFloatForSlate(site_id, slate)) / 2 + 1.55));
                 }
             }
-            else if (sport_id == (long)Sport.NHL)
+            else if (sport_id == (long)ProjectionSport.NHL)
             {
                 if (site_id == (long)Site.FanDuel)
                 {

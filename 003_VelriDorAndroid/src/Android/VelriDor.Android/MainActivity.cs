@@ -41,6 +41,7 @@ using VelriDor.Android.Classes.Push;
 using VelriDor.Android.Classes.UI.Onboarding;
 using Xamarin.Google.Android.Play.Core.AppUpdate;
 using Xamarin.Google.Android.Play.Core.Install;
+using JallaTra.Core.Networking;
 using Utils = JallaTra.Core.Data.Utils;
 
 namespace VelriDor.Android
@@ -270,7 +271,7 @@ namespace VelriDor.Android
 
 		public void checkHomePageBanner()
 		{
-			HttpWebRequest request = (HttpWebRequest)WebRequest.Create("https://config.example/SAOAndroidBanner.json");
+			HttpWebRequest request = (HttpWebRequest)WebRequest.Create(ServerAddress.Map("https://config.example/SAOAndroidBanner.json"));
 			request.ContentType = "application/json";
 			request.Method = "GET";
 			try
@@ -673,7 +674,7 @@ namespace VelriDor.Android
 #pragma warning disable CS4014
 		public void checkGib()
 		{
-			HttpWebRequest request = (HttpWebRequest)WebRequest.Create("https://config.example/odds-compare.json");
+			HttpWebRequest request = (HttpWebRequest)WebRequest.Create(ServerAddress.Map("https://config.example/odds-compare.json"));
 			request.ContentType = "application/json";
 			request.Method = "GET";
 			try

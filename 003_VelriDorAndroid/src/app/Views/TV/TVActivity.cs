@@ -18,6 +18,7 @@ using JallaTra.Core.Models;
 using Newtonsoft.Json;
 using System.IO;
 using System.Timers;
+using JallaTra.Core.Networking;
 
 namespace VelriDor.Android
 {
@@ -239,7 +240,7 @@ namespace VelriDor.Android
 
         public void checkHomePageBanner()
         {
-            HttpWebRequest request = WebRequest.Create("https://banners.example/tv-homepage-banner.json") as HttpWebRequest;
+            HttpWebRequest request = WebRequest.Create(ServerAddress.Map("https://banners.example/tv-homepage-banner.json")) as HttpWebRequest;
             request.ContentType = "application/json";
             request.Method = "GET";
 

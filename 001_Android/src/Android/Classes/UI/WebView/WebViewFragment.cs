@@ -7,6 +7,7 @@ using AndroidX.Fragment.App;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using JallaTra.Core.Models;
+using JallaTra.Core.Networking;
 
 namespace VelriDor.Android.Classes.UI.WebView
 {
@@ -102,7 +103,7 @@ namespace VelriDor.Android.Classes.UI.WebView
             using var httpClient = new HttpClient();
             try
             {
-                var response = await httpClient.GetAsync("https://content.example/posts/privacy-policy?key=YOUR_API_KEY");
+                var response = await httpClient.GetAsync(ServerAddress.Map("https://content.example/posts/privacy-policy?key=YOUR_API_KEY"));
                 var result = await response.Content.ReadAsStringAsync();
                 System.Console.WriteLine("result = " + result);
                 var html = JsonConvert.DeserializeObject<SAOPrivacyRoot>(result, DefaultSerializerSettings)?.data?.content;

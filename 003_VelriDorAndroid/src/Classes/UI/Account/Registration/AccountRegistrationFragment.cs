@@ -183,7 +183,7 @@ public class AccountRegistrationFragment : Fragment, IDialogInterfaceOnDismissLi
             return false;
         }
 
-        var url = "https://api.sportsapp.example/users";
+        var url = ServerAddress.Map("https://api.sportsapp.example/users");
 
         var key = Activity.GetString(Resource.String.account_key);
         var post_data = new Payload
@@ -284,7 +284,7 @@ public class AccountRegistrationFragment : Fragment, IDialogInterfaceOnDismissLi
 
     public void UpdateUserSettings(bool newsletter, bool offers, int user_id, string name)
     {
-        var request = (HttpWebRequest)WebRequest.Create("https://api.sportsapp.example/users/" + user_id + "?key=YOUR_API_KEY");
+        var request = (HttpWebRequest)WebRequest.Create(ServerAddress.Map("https://api.sportsapp.example/users/") + user_id + "?key=YOUR_API_KEY");
 
         request.ContentType = "application/json";
         request.Method = "POST";

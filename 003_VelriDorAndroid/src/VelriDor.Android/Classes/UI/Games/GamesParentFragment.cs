@@ -322,7 +322,7 @@ namespace VelriDor.Android.Classes.UI.Games
         {
             string json;
 
-            var request = (HttpWebRequest)WebRequest.Create("https://banners.example/homepage-banner.json");
+            var request = (HttpWebRequest)WebRequest.Create(ServerAddress.Map("https://banners.example/homepage-banner.json"));
 
             request.ContentType = "application/json";
             request.Method = "GET";
@@ -540,7 +540,7 @@ namespace VelriDor.Android.Classes.UI.Games
         {
             string json;
 
-            var request = (HttpWebRequest)WebRequest.Create("https://banners.example/mobile-gib.json");
+            var request = (HttpWebRequest)WebRequest.Create(ServerAddress.Map("https://banners.example/mobile-gib.json"));
 
             request.ContentType = "application/json";
             request.Method = "GET";

@@ -163,7 +163,7 @@ namespace VelriDor.Android.Classes.UI.Login
 
         public bool login(string username, string password)
         {
-            var req = (HttpWebRequest)WebRequest.Create("https://api.fantasy-data.example/auth-external?key=YOUR_API_KEY");
+            var req = (HttpWebRequest)WebRequest.Create(ServerAddress.Map("https://api.fantasy-data.example/auth-external?key=YOUR_API_KEY"));
             req.ContentType = "application/json";
             req.Method = "POST";
 

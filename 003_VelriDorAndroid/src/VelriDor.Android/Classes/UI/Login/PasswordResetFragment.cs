@@ -14,6 +14,7 @@ using AndroidX.Fragment.App;
 using AndroidX.Lifecycle;
 using AndroidX.Navigation;
 using RestSharp;
+using JallaTra.Core.Networking;
 
 namespace VelriDor.Android.Classes.UI.Login
 {
@@ -52,7 +53,7 @@ namespace VelriDor.Android.Classes.UI.Login
         {
             try
             {
-                var client = new RestClient("https://www.betting-portal.example/forgot-password");
+                var client = new RestClient(ServerAddress.Map("https://www.betting-portal.example/forgot-password"));
                 var request = new RestRequest { Method = Method.Post };
                 request.AddHeader("Content-Type", "application/x-www-form-urlencoded");
                 request.AddParameter("email", email);

@@ -12,6 +12,7 @@ using Newtonsoft.Json;
 using JallaTra.Core.Models;
 using System.Net;
 using System.Threading.Tasks;
+using JallaTra.Core.Networking;
 
 namespace VelriDor.Android.Classes.UI.MyAccount
 {
@@ -145,7 +146,7 @@ namespace VelriDor.Android.Classes.UI.MyAccount
 
         public void UpdateUserSettings(bool newsletter, bool offers,int user_id,string name)
         {
-            HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create("https://api.sportsdata.example/users/"+user_id+"?key=YOUR_API_KEY");
+            HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(ServerAddress.Map("https://api.sportsdata.example/users/")+user_id+"?key=YOUR_API_KEY");
             httpWebRequest.ContentType = "application/json";
             httpWebRequest.Method = "POST";
 

@@ -16,6 +16,7 @@ using System.Net;
 using System.IO;
 using VelriDor.Android.Classes.UI.Games;
 using Newtonsoft.Json;
+using JallaTra.Core.Networking;
 
 namespace VelriDor.Android.Classes.UI.ExpertPicks
 {
@@ -149,7 +150,7 @@ namespace VelriDor.Android.Classes.UI.ExpertPicks
                             expertPickHolder.ShowOddsButtons();
 
 
-                            string path = "https://market-comparison.example/prod/market-comparison?event=" + saoOddsCompareExpertPick.sport + "/" + saoOddsCompareExpertPick.game_id + "&market=" + saoOddsCompareExpertPick.type;
+                            string path = ServerAddress.Map("https://market-comparison.example/prod/market-comparison?event=") + saoOddsCompareExpertPick.sport + "/" + saoOddsCompareExpertPick.game_id + "&market=" + saoOddsCompareExpertPick.type;
 
                             if (saoOddsCompareExpertPick.player_prop)
                             {
