@@ -68,6 +68,7 @@ public static class SportsApiServer
         app.MapGet("/sports/{sport}/parlay/{id:long}", (string sport, long id, HttpRequest r) =>
             Q(r, "hash") != Store.Md5($"sao:{sport.ToLowerInvariant()}/{id}") ? Error("invalid hash", 403)
             : db.ParlayForGame(sport, id, Q(r, "site") ?? "fanduel", Q(r, "linked")) is JObject p ? J(p) : Error("no game", 404));
+        app.MapGet("/teams/{sport}", (string sport) => J(db.TeamsOf(sport)));
         app.MapGet("/teams/{sport}/{slug}", (string sport, string slug) => db.TeamPage(sport, slug) is JObject t ? J(t) : Error("no team", 404));
         app.MapGet("/players/{id:long}", (long id) => db.Profile(id) is JObject p ? J(p) : Error("no player", 404));
         app.MapGet("/players/{id:long}/props", (long id) => J(new JObject { ["status"] = 200, ["data"] = new JObject { ["props"] = db.PlayerProps(id) } }));

@@ -53,7 +53,9 @@ sealed class Store
     string SportTag(string hashtagOrId) => ((string)Sport(hashtagOrId)?["hashtag"] ?? hashtagOrId)?.ToLowerInvariant();
 
     // books: ordered by "order"; comparisons and book dictionaries are keyed by the book's name in lower case
-    public JObject SportsList() => new() { ["status"] = 200, ["data"] = new JArray(this["sports"].Select(s => Copy(s))) };
+    // a sport's "season_day" is its season's first day, relative to today
+    public JObject SportsList() => new() { ["status"] = 200, ["data"] = new JArray(this["sports"].Select(s => { var c = Copy(s, "season_day"); c["date"] = Today.AddDays((int?)s["season_day"] ?? 0).ToString("yyyy-MM-dd"); return c; })) };
+    public JObject TeamsOf(string sport) => new() { ["data"] = new JArray(this["teams"].Where(t => Eq(t["sport"], SportTag(sport))).Select(t => Team(SportTag(sport), (string)t["key"]))) };
     public IEnumerable<JObject> Books() => this["books"].OrderBy(b => (long?)b["order"] ?? 99).Select(b => Copy(b));
     static string BookKey(JToken b) => ((string)b["name"]).ToLowerInvariant();
     JObject BookDict() => new(Books().Select(b => new JProperty(BookKey(b), b)));

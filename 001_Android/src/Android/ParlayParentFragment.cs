@@ -8,7 +8,6 @@ using AndroidX.Fragment.App;
 using AndroidX.Lifecycle;
 using AndroidX.Navigation;
 using AndroidX.ViewPager2.Widget;
-using DataManager;
 using Firebase.Crashlytics;
 using Google.Android.Material.BottomSheet;
 using Google.Android.Material.Tabs;
@@ -55,7 +54,7 @@ namespace VelriDor.Android
         public override async void OnViewCreated(View view, Bundle savedInstanceState)
         {
             base.OnViewCreated(view, savedInstanceState);
-            progressBar = Activity.FindViewById<ProgressBar>(Resource.Id.progress_bar);
+            progressBar = Activity.FindViewById<ProgressBar>(Resource.Id.progressbar);
             tabLayout = view.FindViewById<TabLayout>(Resource.Id.tab_layout);
             viewPager = view.FindViewById<ViewPager2>(Resource.Id.view_pager);
             info = view.FindViewById<ImageView>(Resource.Id.info);

@@ -4,7 +4,6 @@ using AndroidX.Lifecycle;
 using AndroidX.RecyclerView.Widget;
 using Android.OS;
 using Android.Views;
-using DataManager;
 using JallaTra.Core.Models;
 using SharedParlayIQ;
 using static VelriDor.Android.ParlayMarketsFragment;
@@ -75,7 +74,7 @@ namespace VelriDor.Android
         public void PropsSelected(SAOParlayMarket saoParlayMarket)
         {
             viewModel.PropSelected(saoParlayMarket);
-            viewModel.setupBetslipText(game);
+            viewModel.setupBetslipText(game, viewModel.root);
         }
 
         public void RemovePropToParlayBet()

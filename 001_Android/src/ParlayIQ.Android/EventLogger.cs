@@ -9,7 +9,6 @@ using Android.Views;
 using Android.Widget;
 using Firebase.Analytics;
 using Android.Util;
-using VelriDor.Android.Fragments;
 using JallaTra.Core.Data;
 using Microsoft.AppCenter.Analytics;
 using JallaTra.Core.Models;
@@ -84,6 +83,11 @@ namespace VelriDor.Android
             firebaseAnalytics?.SetCurrentScreen(activity, screen_name, null);
             Analytics.TrackEvent("ScreenView", new Dictionary<string, string> {{ "Name", screen_name } });
         }
+
+        public const string INTERNAL_TESTERS_KEY = "INTERNAL_TESTER_IDS";
+
+        public virtual bool isInternalTester(string userId) =>
+            !string.IsNullOrEmpty(userId) && Preferences.Get(INTERNAL_TESTERS_KEY, "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).Contains(userId);
 
         static public void LogFavorite(ISport sport, SAOGame game, bool isAutoFavorite = false)
         {

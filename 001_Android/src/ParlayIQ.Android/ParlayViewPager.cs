@@ -13,13 +13,11 @@ using AndroidX.Navigation;
 using AndroidX.RecyclerView.Widget;
 using JallaTra.Core;
 using Newtonsoft.Json;
-using VelriDor.Android.Adapters;
 using Xamarin.Essentials;
 using JallaTra.Core.Networking;
 using JallaTra.Core.Models;
 using AndroidX.ViewPager2.Adapter;
 using JallaTra.Core.Push;
-using ParlayIQ.Android.Fragments;
 
 namespace VelriDor.Android
 {

@@ -46,7 +46,7 @@ namespace VelriDor.Android
         {
             base.OnViewCreated(view, savedInstanceState);
 
-            progressBar = Activity.FindViewById<ProgressBar>(SharedParlayIQ.Resource.Id.progress_bar);
+            progressBar = Activity.FindViewById<ProgressBar>(SharedParlayIQ.Resource.Id.progressbar);
             registerButton = view.FindViewById<AppCompatButton>(SharedParlayIQ.Resource.Id.register_button);
             password = view.FindViewById<EditText>(SharedParlayIQ.Resource.Id.register_password);
             email = view.FindViewById<EditText>(SharedParlayIQ.Resource.Id.register_email);

@@ -20,29 +20,29 @@ using Com.Bumptech.Glide;
 using Newtonsoft.Json;
 using RestSharp;
 using Fragment = AndroidX.Fragment.App.Fragment;
-using ZENVOVIOParlayMarket = JallaTra.Core.Models.ZENVOVIOParlayMarket;
+using SAOParlayMarket = JallaTra.Core.Models.SAOParlayMarket;
 using Uri = Android.Net.Uri;
 
 namespace VelriDor.Android
 { 
     public class ParlaySuggestionsFragment : Fragment, IObserver, ParlayMarketsFragment.IParlayOddsSelected, View.IOnClickListener
     {
-        List<JallaTra.Core.Models.ZENVOVIOParlayMarket> parlayMarkets = new List<ZENVOVIOParlayMarket>();
+        List<JallaTra.Core.Models.SAOParlayMarket> parlayMarkets = new List<SAOParlayMarket>();
         private RecyclerView recyclerView;
         TextView? simulationLabel;
-        private JallaTra.Core.Models.ZENVOVIOGame game;
+        private JallaTra.Core.Models.SAOGame game;
         private ParlayViewModel viewModel;
         private ParlaySuggestionsAdapter adapter;
-        public List<JallaTra.Core.Models.ZENVOVIOParlayMarket> firstList = new List<JallaTra.Core.Models.ZENVOVIOParlayMarket>();
-        private JallaTra.Core.Models.ZENVOVIOParlayIQRoot? originalRoot;
+        public List<JallaTra.Core.Models.SAOParlayMarket> firstList = new List<JallaTra.Core.Models.SAOParlayMarket>();
+        private JallaTra.Core.Models.SAOParlayIQRoot? originalRoot;
         CardView? header;
         TextView? sortPercent;
         TextView? sortEdge;
         private string sortMode;
-        JallaTra.Core.Models.ZENVOVIOParlayIQRoot? root;
+        JallaTra.Core.Models.SAOParlayIQRoot? root;
         private ProgressBar progressBar;
 
-        public static ParlaySuggestionsFragment NewInstance(JallaTra.Core.Models.ZENVOVIOParlayIQRoot root, JallaTra.Core.Models.ZENVOVIOGame zenvovioGame)
+        public static ParlaySuggestionsFragment NewInstance(JallaTra.Core.Models.SAOParlayIQRoot root, JallaTra.Core.Models.SAOGame zenvovioGame)
         {
             return new ParlaySuggestionsFragment { originalRoot = root, root = root, game = zenvovioGame };
         }
@@ -66,7 +66,7 @@ namespace VelriDor.Android
             header = view.FindViewById<CardView>(SharedParlayIQ.Resource.Id.header);
             recyclerView = (view.FindViewById<RecyclerView>(SharedParlayIQ.Resource.Id.recycler));
             simulationLabel = view.FindViewById<TextView>(SharedParlayIQ.Resource.Id.simulation_count);
-           progressBar = Activity.FindViewById<ProgressBar>(SharedParlayIQ.Resource.Id.progress_bar);
+           progressBar = Activity.FindViewById<ProgressBar>(SharedParlayIQ.Resource.Id.progressbar);
             sortEdge = view.FindViewById<TextView>(SharedParlayIQ.Resource.Id.sort_edge);
             sortPercent = view.FindViewById<TextView>(SharedParlayIQ.Resource.Id.sort_percent);
 
@@ -79,14 +79,14 @@ namespace VelriDor.Android
             SetupSuggestions(originalRoot);
             recyclerView.SetLayoutManager(new LinearLayoutManager(Activity));
 
-            adapter = new ParlaySuggestionsAdapter(Activity, this, firstList);
+            adapter = new ParlaySuggestionsAdapter(Activity, this, firstList, false, false);
             recyclerView.SetAdapter(adapter);
             recyclerView.AddItemDecoration(new DividerItemDecoration(Activity, DividerItemDecoration.Vertical));
             adapter.SetData(parlayMarkets, viewModel.selectedParlayMarkets,game);
             SetSimulationLabel(originalRoot);
         }
 
-        private void SetSimulationLabel(JallaTra.Core.Models.ZENVOVIOParlayIQRoot? root)
+        private void SetSimulationLabel(JallaTra.Core.Models.SAOParlayIQRoot? root)
         {
             if (root != null && root?.meta?.sims != null && root?.meta?.subset !=  null)
             {
@@ -111,7 +111,7 @@ namespace VelriDor.Android
             viewModel.betSlipData.RemoveObserver(this);
         }
 
-        public void PropsSelected(JallaTra.Core.Models.ZENVOVIOParlayMarket zenvovioParlayMarket)
+        public void PropsSelected(JallaTra.Core.Models.SAOParlayMarket zenvovioParlayMarket)
         {
             viewModel.PropSelected(zenvovioParlayMarket);
         }
@@ -137,7 +137,7 @@ namespace VelriDor.Android
             }
         }
 
-        private void getData(JallaTra.Core.Models.ZENVOVIOGame game)
+        private void getData(JallaTra.Core.Models.SAOGame game)
         {
 
             Activity.RunOnUiThread(() =>
@@ -155,7 +155,7 @@ namespace VelriDor.Android
             string zenvovio_check = "zenvovio:" + DataManager.Manager.PreferredSport.Hashtag.ToLower() + "/" + game.id.ToString();
             string hash = getHash(zenvovio_check);
 
-          Task<JallaTra.Core.Models.ZENVOVIOParlayIQRoot?> LocalResultTask = DataManager.Manager.getParlayIQForGame(DataManager.Manager.PreferredSport.Hashtag.ToLower(), game.id, DataManager.Manager.PreferredSite.Name.ToLower(), linked, hash);
+          Task<JallaTra.Core.Models.SAOParlayIQRoot?> LocalResultTask = DataManager.Manager.getParlayIQForGame(DataManager.Manager.PreferredSport.Hashtag.ToLower(), game.id, DataManager.Manager.PreferredSite.Name.ToLower(), linked, hash);
            root = LocalResultTask.Result;
             if(sortPercent.Selected)
             {
@@ -190,10 +190,10 @@ namespace VelriDor.Android
             catch (Exception) { return ""; }
         }
 
-        private void SetupSuggestions(JallaTra.Core.Models.ZENVOVIOParlayIQRoot? root, bool sortByPercent=true)
+        private void SetupSuggestions(JallaTra.Core.Models.SAOParlayIQRoot? root, bool sortByPercent=true)
         {
             parlayMarkets.Clear();
-            List<JallaTra.Core.Models.ZENVOVIOParlayMarket>? localParlayMarkets = new List<JallaTra.Core.Models.ZENVOVIOParlayMarket>();
+            List<JallaTra.Core.Models.SAOParlayMarket>? localParlayMarkets = new List<JallaTra.Core.Models.SAOParlayMarket>();
 
             if (root == null)
             {
@@ -202,12 +202,12 @@ namespace VelriDor.Android
 
             if (root?.markets?.current != null)
             {
-                foreach (JallaTra.Core.Models.ZENVOVIOOdds? odds in root?.markets?.current)
+                foreach (JallaTra.Core.Models.SAOOdds? odds in root?.markets?.current)
                 {
                     if (odds.stat.Equals("total"))
                     {
-                        JallaTra.Core.Models.ZENVOVIOParlayMarket over = new JallaTra.Core.Models.ZENVOVIOParlayMarket();
-                        JallaTra.Core.Models.ZENVOVIOParlayMarket under = new JallaTra.Core.Models.ZENVOVIOParlayMarket();
+                        JallaTra.Core.Models.SAOParlayMarket over = new JallaTra.Core.Models.SAOParlayMarket();
+                        JallaTra.Core.Models.SAOParlayMarket under = new JallaTra.Core.Models.SAOParlayMarket();
                         over.odds = odds;
                         over.type = "game_line";
                         over.side = "over";
@@ -225,8 +225,8 @@ namespace VelriDor.Android
                     }
                     else if (odds.stat.Equals("spread"))
                     {
-                        JallaTra.Core.Models.ZENVOVIOParlayMarket home = new JallaTra.Core.Models.ZENVOVIOParlayMarket();
-                        JallaTra.Core.Models.ZENVOVIOParlayMarket away = new JallaTra.Core.Models.ZENVOVIOParlayMarket();
+                        JallaTra.Core.Models.SAOParlayMarket home = new JallaTra.Core.Models.SAOParlayMarket();
+                        JallaTra.Core.Models.SAOParlayMarket away = new JallaTra.Core.Models.SAOParlayMarket();
                         home.odds = odds;
                         home.type = "game_line";
                         home.side = "home";
@@ -243,8 +243,8 @@ namespace VelriDor.Android
                     }
                     else if (odds.stat.Equals("moneyline"))
                     {
-                        JallaTra.Core.Models.ZENVOVIOParlayMarket home = new JallaTra.Core.Models.ZENVOVIOParlayMarket();
-                        JallaTra.Core.Models.ZENVOVIOParlayMarket away = new JallaTra.Core.Models.ZENVOVIOParlayMarket();
+                        JallaTra.Core.Models.SAOParlayMarket home = new JallaTra.Core.Models.SAOParlayMarket();
+                        JallaTra.Core.Models.SAOParlayMarket away = new JallaTra.Core.Models.SAOParlayMarket();
 
                         home.odds = odds;
                         home.type = "game_line";
@@ -267,10 +267,10 @@ namespace VelriDor.Android
           
             if (root?.markets?.teamProps != null)
             {
-                foreach (JallaTra.Core.Models.ZENVOVIOOdds odds in root?.markets?.teamProps)
+                foreach (JallaTra.Core.Models.SAOOdds odds in root?.markets?.teamProps)
                 {
-                    JallaTra.Core.Models.ZENVOVIOParlayMarket over = new JallaTra.Core.Models.ZENVOVIOParlayMarket();
-                    JallaTra.Core.Models.ZENVOVIOParlayMarket under = new JallaTra.Core.Models.ZENVOVIOParlayMarket();
+                    JallaTra.Core.Models.SAOParlayMarket over = new JallaTra.Core.Models.SAOParlayMarket();
+                    JallaTra.Core.Models.SAOParlayMarket under = new JallaTra.Core.Models.SAOParlayMarket();
 
                     over.odds = odds;
                     over.type = "team_prop";
@@ -291,10 +291,10 @@ namespace VelriDor.Android
             }
             if ( root?.markets?.playerProps != null)
             {
-                foreach (JallaTra.Core.Models.ZENVOVIOOdds odds in root?.markets?.playerProps)
+                foreach (JallaTra.Core.Models.SAOOdds odds in root?.markets?.playerProps)
                 {
-                    JallaTra.Core.Models.ZENVOVIOParlayMarket over = new JallaTra.Core.Models.ZENVOVIOParlayMarket();
-                    JallaTra.Core.Models.ZENVOVIOParlayMarket under = new JallaTra.Core.Models.ZENVOVIOParlayMarket();
+                    JallaTra.Core.Models.SAOParlayMarket over = new JallaTra.Core.Models.SAOParlayMarket();
+                    JallaTra.Core.Models.SAOParlayMarket under = new JallaTra.Core.Models.SAOParlayMarket();
 
                     over.odds = odds;
                     over.type = "player_prop";
@@ -330,7 +330,7 @@ namespace VelriDor.Android
             } else if (firstList != null && firstList.Count > 0 && viewModel.selectedParlayMarkets.Count > 0)
             {
                 //sort by change
-                localParlayMarkets = localParlayMarkets.OrderByDescending(arg => getPercentChange(arg)).ToList<JallaTra.Core.Models.ZENVOVIOParlayMarket>();
+                localParlayMarkets = localParlayMarkets.OrderByDescending(arg => getPercentChange(arg)).ToList<JallaTra.Core.Models.SAOParlayMarket>();
             }else
             {
                 localParlayMarkets = localParlayMarkets.OrderByDescending(arg => DataManager.Manager.getEVFloat(getOdds(arg),arg.percent)).ToList();
@@ -339,9 +339,9 @@ namespace VelriDor.Android
             parlayMarkets = localParlayMarkets;
         }
 
-        public long getPercentChange(JallaTra.Core.Models.ZENVOVIOParlayMarket prop)
+        public long getPercentChange(JallaTra.Core.Models.SAOParlayMarket prop)
         {
-            var list = firstList.Where(arg => arg.odds.id == prop.odds.id && arg.side.Equals(prop.side)).ToList<JallaTra.Core.Models.ZENVOVIOParlayMarket>();
+            var list = firstList.Where(arg => arg.odds.id == prop.odds.id && arg.side.Equals(prop.side)).ToList<JallaTra.Core.Models.SAOParlayMarket>();
             if (list != null && list.Count > 0)
             {
                 return prop.percent - list[0].percent;
@@ -349,7 +349,7 @@ namespace VelriDor.Android
             return -1;
         }
 
-        public float getOdds(JallaTra.Core.Models.ZENVOVIOParlayMarket prop)
+        public float getOdds(JallaTra.Core.Models.SAOParlayMarket prop)
         {
           
             if (prop.type.Equals("game_line") && !prop.odds.stat.Equals("total"))
@@ -375,7 +375,7 @@ namespace VelriDor.Android
             }
         }
 
-        public bool checkBet(JallaTra.Core.Models.ZENVOVIOParlayMarket prop)
+        public bool checkBet(JallaTra.Core.Models.SAOParlayMarket prop)
         {
             bool returnValue = false;
             var list = viewModel.selectedParlayMarkets.Where(arg => arg.odds.id.Equals(prop.odds.id) && arg.side.Equals(prop.side))

@@ -24,9 +24,6 @@ using JallaTra.Core.Data;
 using JallaTra.Core.Models;
 using JallaTra.Core.Networking;
 using VelriDor.Android.Classes.UI.Account;
-using VelriDor.Android.Classes.UI.Account.TeamPreferences.TeamPreferenceParent;
-using VelriDor.Android.Classes.UI.Onboarding.SportsParent;
-using VelriDor.Android.Fragments;
 using AButton = AndroidX.AppCompat.Widget.AppCompatButton;
 using AFragment = AndroidX.Fragment.App.Fragment;
 

@@ -6,7 +6,6 @@ namespace VelriDor.Android {
 	/// <summary>
 	///  Automatically generated class. Do not modify.
 	/// </summary>
-	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.1.99.94")]
 	public partial class Resource {
 		static Resource() {
 			global::Android.Runtime.ResourceIdManager.UpdateIdValues();

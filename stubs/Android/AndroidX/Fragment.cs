@@ -11,7 +11,6 @@ namespace AndroidX.Fragment.App {
 		internal ViewGroup Container;
 		internal FragmentManager Fm;
 		internal bool InLayout;
-		internal Action OnDismissed;
 		readonly int layoutId;
 		FragmentManager child;
 		readonly LifecycleRegistry life;
@@ -76,7 +75,7 @@ namespace AndroidX.Fragment.App {
 		void Up() {
 			var fm = Fm;
 			switch (State) {
-				case 0: State = 1; OnAttach(fm.HostActivity); fm.Parent?.OnAttachFragment(this); break;
+				case 0: State = 1; OnAttach((Context)fm.HostActivity); fm.Parent?.OnAttachFragment(this); break;
 				case 1: State = 2; OnCreate(null); life.SetCurrentState(LS.Created); child?.Dispatch(2); break;
 				case 2:
 					var container = Container ?? (ContainerId != 0 ? fm.FindContainer(ContainerId) : null);
@@ -181,7 +180,7 @@ namespace AndroidX.Fragment.App {
 			if (!added.Remove(f)) return;
 			if (PrimaryNavigationFragment == f) PrimaryNavigationFragment = null;
 			f.MoveTo(keep ? Math.Min(f.State, 2) : 0);
-			if (!keep) { f.Fm = null; f.OnDismissed?.Invoke(); }
+			if (!keep) f.Fm = null;
 		}
 		internal int Target(Fragment f) {
 			if (State < 0) return 0;

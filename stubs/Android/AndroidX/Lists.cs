@@ -98,7 +98,7 @@ namespace AndroidX.RecyclerView.Widget {
 	public class LinearLayoutManager : RecyclerView.LayoutManager {
 		public const int Horizontal = 0, Vertical = 1;
 		public LinearLayoutManager(Context c) { }
-		public LinearLayoutManager(Context c, int orientation, bool reverse) { Orientation = orientation; ReverseLayout = reverse; }
+		public LinearLayoutManager(Context c, int orientation, bool reverseLayout) { Orientation = orientation; ReverseLayout = reverseLayout; }
 		public LinearLayoutManager(Context c, IAttributeSet a, int d, int r) { }
 		public int Orientation { get; set; } = Vertical;
 		public bool ReverseLayout { get; set; }

@@ -61,7 +61,7 @@ namespace Android.Host {
 				nh.GraphRes = d.Res.RefId(ResourceTable.Attr(e, "navGraph"));
 				nh.DefaultHost = ResourceTable.Attr(e, "defaultNavHost") == "true";
 			}
-			f.InLayout = true;
+			f.InLayout = e.Name.LocalName == "fragment";
 			f.Id = container.Id;
 			fm.Add(f, 0, container, ResourceTable.Attr(e, "tag") ?? (string)e.Attribute("tag"));
 			if (f is AndroidX.Navigation.Fragment.NavHostFragment h && h.DefaultHost) fm.PrimaryNavigationFragment = f;

@@ -68,6 +68,8 @@ namespace Android.Views {
 				i.Icon = Host.ResourceTable.Ref(Host.ResourceTable.Attr(e, "icon")).name;
 				if (Host.ResourceTable.Attr(e, "visible") == "false") i.SetVisible(false);
 				if (Host.ResourceTable.Attr(e, "checked") == "true") i.SetChecked(true);
+				if (Host.ResourceTable.Attr(e, "actionLayout") is string al) i.SetActionView(LayoutInflater.From(d.CurrentActivity).Inflate(d.Res.RefId(al), null));
+				else if (d.FindType(Host.ResourceTable.Attr(e, "actionViewClass")) is System.Type av) i.SetActionView((View)Activator.CreateInstance(av, (Context)d.CurrentActivity));
 			}
 		}
 		public class Item : JObject, IMenuItem {

@@ -28,6 +28,7 @@ namespace Android.Widget {
 		}
 		public IEditable EditableText => new SpannableStringBuilder(Text);
 		public void SetText(string s, BufferType t) => Text = s;
+		public void SetText(string s, BufferType? t) => Text = s;
 		public void SetText(Java.Lang.ICharSequence s, BufferType t) => TextFormatted = s;
 		public void Append(string s) => Text += s;
 		public int Length() => Text.Length;

@@ -4,7 +4,8 @@
 // commit's Resource*.Designer.cs pieces do not already hold; those keep their numbers.
 // New numbers: 0x7fTT0000 + index in ordinal-sorted order. A type that the pieces already number
 // keeps its TT and continues after the pieces' highest index; every other type gets the next TT
-// (in the fixed order of Types below) that no existing constant uses.
+// (in the fixed order of Types below) that no existing constant uses. A name that values/public.xml
+// pins (<public type="layout" name="x" id="0x7f0e0171"/>, as aapt's public.xml) gets that number.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -85,6 +86,12 @@ namespace VelriDor.ResourceGenerator
         {
             string kind = el.Name.LocalName, name = (string)el.Attribute("name");
             if (string.IsNullOrEmpty(name)) return;
+            if (kind == "public")
+            {
+                if (ClassOf.TryGetValue((string)el.Attribute("type") ?? "", out var pinned))
+                    lines.Add("Public|" + pinned + "|" + name + "|" + Convert.ToInt32((string)el.Attribute("id"), 16));
+                return;
+            }
             if (kind == "item") kind = (string)el.Attribute("type") ?? "";
             else if (kind == "string-array" || kind == "integer-array") kind = "array";
             if (kind == "declare-styleable")
@@ -120,6 +127,7 @@ namespace VelriDor.ResourceGenerator
             }
             var names = new Dictionary<string, SortedSet<string>>();
             var styleables = new SortedDictionary<string, List<string>>(StringComparer.Ordinal);
+            var pins = new Dictionary<string, int>();
             foreach (var line in files.SelectMany(f => f.Split('\n')))
             {
                 if (line.StartsWith("!"))
@@ -131,6 +139,7 @@ namespace VelriDor.ResourceGenerator
                 var p = line.Split('|');
                 if (p.Length < 2 || p[1].Length == 0) continue;
                 string name = Ident(p[1]);
+                if (p[0] == "Public") { pins[p[1] + "|" + Ident(p[2])] = int.Parse(p[3]); continue; }
                 if (p[0] == "Styleable") { if (!styleables.ContainsKey(name)) styleables[name] = p[2].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList(); continue; }
                 if (!names.TryGetValue(p[0], out var set)) names[p[0]] = set = new SortedSet<string>(StringComparer.Ordinal);
                 set.Add(name);
@@ -154,9 +163,15 @@ namespace VelriDor.ResourceGenerator
                 var fresh = set.Where(n => have == null || !have.ContainsKey(n.TrimStart('@'))).ToList();
                 if (fresh.Count == 0) continue;
                 sb.Append("\t\tpublic partial class ").Append(cls).Append("\n\t\t{\n");
+                var pinnedValues = new HashSet<int>(fresh.Where(n => pins.ContainsKey(cls + "|" + n)).Select(n => pins[cls + "|" + n]));
+                int next = start;
                 for (int i = 0; i < fresh.Count; i++)
                 {
-                    int v = (0x7f << 24) | (tt << 16) | (start + i);
+                    if (!pins.TryGetValue(cls + "|" + fresh[i], out int v))
+                    {
+                        while (pinnedValues.Contains((0x7f << 24) | (tt << 16) | next)) next++;
+                        v = (0x7f << 24) | (tt << 16) | next++;
+                    }
                     map[fresh[i].TrimStart('@')] = v;
                     sb.Append("\t\t\tpublic const int ").Append(fresh[i]).Append(" = 0x").Append(v.ToString("x8")).Append(";\n");
                 }

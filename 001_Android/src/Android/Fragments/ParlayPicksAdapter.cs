@@ -7,7 +7,6 @@ using AndroidX.RecyclerView.Widget;
 using Android.App;
 using Android.Icu.Util;
 using JallaTra.Core.Models;
-using JallaTra.Core.Extensions;
 using Android.Content;
 using Android.Views;
 using Android.Text;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
 using JallaTra.Core.Models;
-using JallaTra.Core.Extensions;
 using Android.Content;
 using Android.OS;
 using AndroidX.Fragment.App;

@@ -11,7 +11,6 @@ using AndroidX.AppCompat.App;
 using AndroidX.Navigation;
 using AndroidX.RecyclerView.Widget;
 using JallaTra.Core;
-using JallaTra.Core.Extensions;
 using JallaTra.Core.Models;
 
 

@@ -44,7 +44,7 @@ namespace VelriDor.Android
             loginBtn = view.FindViewById<AppCompatButton>(SharedParlayIQ.Resource.Id.loginButton);
             register = view.FindViewById<TextView>(SharedParlayIQ.Resource.Id.register);
             forgotPassword = view.FindViewById<TextView>(SharedParlayIQ.Resource.Id.forgot_password);
-            progressBar = Activity.FindViewById<ProgressBar>(SharedParlayIQ.Resource.Id.progress_bar);
+            progressBar = Activity.FindViewById<ProgressBar>(SharedParlayIQ.Resource.Id.progressbar);
         }
 
         public override void OnResume()
@@ -125,7 +125,7 @@ namespace VelriDor.Android
             httpWebRequest.Method = "POST";
             using (System.IO.StreamWriter streamWriter = new System.IO.StreamWriter(httpWebRequest.GetRequestStream()))
             {
-                var data = JsonConvert.SerializeObject(new { username, password }, JallaTra.Core.Networking.Utils.DefaultSerializerSettings);
+                var data = JsonConvert.SerializeObject(new { username, password }, Utils.DefaultSerializerSettings);
                 streamWriter.Write(data);
                 streamWriter.Flush();
                 streamWriter.Close();
@@ -145,7 +145,7 @@ namespace VelriDor.Android
                         EventLogger.Logger.logEvent("login_fail", evevntKeys, eventValues);
                         return false;
                     }
-                    UserObject thisUser = JsonConvert.DeserializeObject<UserObject>(result, JallaTra.Core.Networking.Utils.DefaultSerializerSettings);
+                    UserObject thisUser = JsonConvert.DeserializeObject<UserObject>(result, Utils.DefaultSerializerSettings);
                     DataManager.Manager.thisUser = thisUser;
                     Preferences.Set("USERNAME", username);
                     Preferences.Set("PASSWORD", password);

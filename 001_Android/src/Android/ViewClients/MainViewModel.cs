@@ -1,12 +1,13 @@
 using AndroidX.Lifecycle;
 using JallaTra.Core.Models;
-using SAOData.DataClasses;
 using SAOSportsModels;
 
 namespace VelriDor.Android
 {
     public class MainViewModel : ViewModel
     {
+        public static bool USER_IS_PREMIUM;
+
         public MutableLiveData userLiveData = new MutableLiveData();
 
         public void SetUser()

@@ -44,7 +44,7 @@ namespace VelriDor.Android
             appCompatActivity.SupportActionBar.SetDisplayHomeAsUpEnabled(true);
             appCompatActivity.SupportActionBar.SetDisplayShowTitleEnabled(false);
 
-            bottomNavigationView = Activity.FindViewById<BottomNavigationView>(SharedParlayIQ.Resource.Id.bottom_nav);
+            bottomNavigationView = Activity.FindViewById<BottomNavigationView>(SharedParlayIQ.Resource.Id.nav_view);
 
             recyclerView = view.FindViewById<RecyclerView>(SharedParlayIQ.Resource.Id.recycler);
             List<MoreItem> items = new List<MoreItem>();

@@ -10,7 +10,6 @@ using AndroidX.Lifecycle;
 using AndroidX.AppCompat.App;
 using AndroidX.ConstraintLayout.Motion.Widget;
 using SAOSportsModels;
-using SAOData.DataClasses;
 using Android.Content;
 using AndroidX.CardView.Widget;
 using JallaTra.Core.Models;

@@ -32,9 +32,9 @@ namespace VelriDor.Android
         public override void OnViewCreated(View view, Bundle savedInstanceState)
         {
             base.OnViewCreated(view, savedInstanceState);
-            progressBar = Activity.FindViewById<ProgressBar>(SharedParlayIQ.Resource.Id.progress_bar);
+            progressBar = Activity.FindViewById<ProgressBar>(SharedParlayIQ.Resource.Id.progressbar);
             emailField = view.FindViewById<EditText>(SharedParlayIQ.Resource.Id.email);
-            send = view.FindViewById<AppCompatButton>(SharedParlayIQ.Resource.Id.send_button);
+            send = view.FindViewById<AppCompatButton>(SharedParlayIQ.Resource.Id.send);
         }
 
         public override void OnResume()

@@ -2,7 +2,6 @@ using System;
 using Android.OS;
 using Android.Views;
 using AndroidX.ViewPager2.Widget;
-using JallaTra.Core.Extensions;
 using JallaTra.Core.Models;
 using Xamarin.Essentials;
 using Google.Android.Material.Tabs;
@@ -69,7 +68,7 @@ namespace VelriDor.Android
             base.OnViewCreated(view, savedInstanceState);
             try
             {
-                progressBar = Activity?.FindViewById<ProgressBar>(Resource.Id.progress_bar);
+                progressBar = Activity?.FindViewById<ProgressBar>(Resource.Id.progressbar);
 
                 tabLayout = view.FindViewById<TabLayout>(Resource.Id.tab_layout);
                 viewPager = view.FindViewById<ViewPager2>(Resource.Id.view_pager);

@@ -18,7 +18,6 @@ using AndroidX.Core.Graphics.Drawable;
 using AndroidX.RecyclerView.Widget;
 using Bumptech.Glide;
 using JallaTra.Core.Models;
-using VelriDor.Android.Activities;
 using SharedParlayIQ;
 using ContextCompat = AndroidX.Core.Content.ContextCompat;
 using Activity = Android.App.Activity;

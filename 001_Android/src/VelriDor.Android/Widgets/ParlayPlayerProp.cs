@@ -9,7 +9,6 @@ using Android.Widget;
 using AndroidX.Core.Content;
 using AndroidX.Core.Graphics.Drawable;
 using JallaTra.Core.Models;
-using VelriDor.Android.Activities;
 using SharedParlayIQ;
 using System.Collections.Generic;
 using System.Linq;

@@ -9,5 +9,8 @@ namespace JallaTra.Core.Models
             var slug = Regex.Replace(value ?? "", "[^A-Za-z0-9]+", "-").Trim('-');
             return toLower ? slug.ToLowerInvariant() : slug;
         }
+
+        public static string ToTitleCase(this string value) =>
+            string.IsNullOrEmpty(value) ? value ?? "" : System.Globalization.CultureInfo.InvariantCulture.TextInfo.ToTitleCase(value.ToLowerInvariant());
     }
 }

@@ -105,7 +105,7 @@ namespace VelriDor.Android
 			var incentivizeTag = new NavIncentiveTagFragment();
 			SupportFragmentManager.BeginTransaction().Add(incentivizeTag, "INCENTIVE_TAG").Commit();
 
-			mainViewModel = new ViewModelProvider(this).Get(Class.FromType(typeof(MainViewModel))) as MainViewModel;
+			mainViewModel = new ViewModelProvider(this).Get(Java.Lang.Class.FromType(typeof(MainViewModel))) as MainViewModel;
 
 			MainViewModel.USER_IS_PREMIUM = Microsoft.Maui.Storage.Preferences.Get ("IS_SUBSCRIPTION_ACTIVE", false);
 			
@@ -488,7 +488,7 @@ namespace VelriDor.Android
 		}
 		private void ShowPremiumAd()
 		{
-			var hasShownOnboarding = Microsoft.Maui.Storage.Preferences.Get("SHOULD_SHOW_ONBOARDING", true);
+			var hasShownOnboarding = !Microsoft.Maui.Storage.Preferences.Get("HAS_SHOWN_ONBOARDING", false);
 			var lastUpsell = DateTime.Now;
 
 			string format = "yyyy-MM-dd HH:mm:ss";

@@ -3,7 +3,6 @@ using AndroidX.Fragment.App;
 using AndroidX.ViewPager2.Adapter;
 using JallaTra.Core.Data;
 using VelriDor.Android.Classes.UI.Home;
-using VelriDor.Android.Data;
 
 namespace VelriDor.Android.Classes.UI;
 

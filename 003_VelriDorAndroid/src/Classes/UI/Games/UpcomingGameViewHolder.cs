@@ -5,7 +5,6 @@ using Android.Content;
 using Android.Views;
 using Android.Widget;
 using JallaTra.Core.Models;
-using VelriDor.Android.UI.Games;
 
 namespace VelriDor.Android.Classes.UI.Games
 {

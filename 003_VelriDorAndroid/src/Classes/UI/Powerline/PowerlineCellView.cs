@@ -15,8 +15,6 @@ using String = System.String;
 using Math = Java.Lang.Math;
 using Exception = System.Exception;
 using static Android.Widget.RelativeLayout;
-using VelriDor.Android.Classes.UI.Gamecast.Overview;
-using VelriDor.Android.Classes.Utilities;
 using VelriDor.Android.Classes.UI.Premium;
 using Android.BillingClient.Api;
 using Purchase = Android.BillingClient.Api.Purchase;

@@ -37,7 +37,7 @@ public class GameResultsFragment : Fragment, IObserver, IOnGameClickedListener, 
         base.OnViewCreated(view, savedInstanceState);
         
         recycler = view.FindViewById<RecyclerView>(Resource.Id.baseRecycler);
-        navController = global::AndroidX.Navigation.Navigation.FindNavController(Activity, Resource.Id.fragment_container);
+        navController = global::AndroidX.Navigation.Navigation.FindNavController(Activity, Resource.Id.nav_host_fragment);
     }
 
     public override void OnResume()

@@ -35,7 +35,7 @@ public class ScheduledGamesFragment : Fragment, IObserver, IOnGameClickedListene
         base.OnViewCreated(view, savedInstanceState);
         
         recycler = view.FindViewById<RecyclerView>(Resource.Id.baseRecycler);
-        navController = global::AndroidX.Navigation.Navigation.FindNavController(Activity, Resource.Id.fragment_container);
+        navController = global::AndroidX.Navigation.Navigation.FindNavController(Activity, Resource.Id.nav_host_fragment);
     }
 
     public override void OnResume()

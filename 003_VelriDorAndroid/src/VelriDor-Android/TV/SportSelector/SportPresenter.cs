@@ -17,9 +17,9 @@ public class SportsPresenter : Presenter
         if (sportGridView == null) return;
         
         sportGridView.SetTitle(sport?.Hashtag);
-        if (sport?.Id.HasValue == true)
+        if (sport != null)
         {
-            switch (sport.Id.Value)
+            switch (sport.Id)
             {
                 case 1: case 7:
                     sportGridView.SetIcon(Resource.Drawable.ic_nfl);

@@ -80,7 +80,7 @@ namespace VelriDor.Android
         {
             base.OnResume();
 
-            VelriDor.EventLogger.Logger.setCurrentScreen(this, "TVOdds_" + DataManager.Manager.PreferredSport.Hashtag.ToUpper());
+            EventLogger.Logger.setCurrentScreen(this, "TVOdds_" + DataManager.Manager.PreferredSport.Hashtag.ToUpper());
 
             await Task.Run(() => {
                 gamesViewModel.InitDates();
@@ -132,15 +132,15 @@ namespace VelriDor.Android
 
             switch (dPad.getDirectionPressed(e))
             {
-                case Dpad.DPAD_LEFT:
+                case Dpad.LEFT:
                     Log.Debug(Class.SimpleName, "Left button hit");
                     ReverseScroll();
                     return true;
-                case Dpad.DPAD_RIGHT:
+                case Dpad.RIGHT:
                     Log.Debug(Class.SimpleName, "Right button hit");
                     ForwardScroll();
                     return true;
-                case Dpad.DPAD_CENTER:
+                case Dpad.CENTER:
                     scrollToPosition = layoutManager.FindLastVisibleItemPosition() + 1;
                     StartTimer();
                     return true;

@@ -58,7 +58,7 @@ namespace VelriDor.Android
         {
             base.OnViewCreated(view, savedInstanceState);
 
-            progressBar = Activity.FindViewById<ProgressBar>(Resource.Id.progress_bar);
+            progressBar = Activity.FindViewById<ProgressBar>(Resource.Id.progressbar);
             noSims = view.FindViewById<LinearLayout>(Resource.Id.no_sims);
             
             headerLabel = view.FindViewById<TextView>(Resource.Id.header);

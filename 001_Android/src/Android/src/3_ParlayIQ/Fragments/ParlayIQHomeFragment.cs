@@ -8,7 +8,6 @@ using AndroidX.Fragment.App;
 using AndroidX.Lifecycle;
 using AndroidX.ViewPager2.Widget;
 using Google.Android.Material.Tabs;
-using JallaTra.Core.Networking.Saves;
 
 namespace VelriDor.Android
 {
@@ -38,7 +37,7 @@ namespace VelriDor.Android
         {
             base.OnViewCreated(view, savedInstanceState);
             pagerAdapter = new ParlayIQHomeViewPager(this);
-            progressBar = Activity.FindViewById<ProgressBar>(Resource.Id.progress_bar);
+            progressBar = Activity.FindViewById<ProgressBar>(Resource.Id.progressbar);
             viewPager = view.FindViewById<ViewPager2>(Resource.Id.view_pager);
             tabLayout = view.FindViewById<TabLayout>(Resource.Id.tab_layout);
             viewPager.RequestFocus();

@@ -1,6 +1,5 @@
 using AndroidX.Fragment.App;
 using AndroidX.ViewPager2.Adapter;
-using JallaTra.Core.Networking.Saves;
 using SharedParlayIQ;
 
 namespace VelriDor.Android

@@ -14,7 +14,6 @@ using Bumptech.Glide;
 using JallaTra.Core.Models;
 using Xamarin.Jetbrains.Annotations;
 using SharedParlayIQ;
-using SharedParlayIQ.Adapters;
 
 namespace VelriDor.Android
 {

@@ -17,7 +17,7 @@ using Rect = Android.Graphics.Rect;
 using Android.Util;
 using Android.Widget;
 using Android.App;
-using EventLogger;
+using static VelriDor.Android.EventLogger;
 using Xamarin.Essentials;
 
 namespace VelriDor.Android
@@ -259,7 +259,7 @@ namespace VelriDor.Android
             }
         }
 
-        public void PropsSelected(ZENVOVIOParlayMarket zenvovioParlayMarket)
+        public void PropsSelected(SAOParlayMarket zenvovioParlayMarket)
         {
             viewModel.PropSelected(zenvovioParlayMarket);
         }

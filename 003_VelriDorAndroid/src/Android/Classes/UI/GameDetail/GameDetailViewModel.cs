@@ -4,11 +4,8 @@ using AndroidX.Navigation;
 using Firebase.Crashlytics;
 using JallaTra.Core.Data;
 using JallaTra.Core.Models;
-using JallaTra.Core.Mutations;
-using VelriDor.Android.Classes.UI.Expert_Picks;
 using VelriDor.Android.Classes.UI.Games;
 using VelriDor.Android.Classes.UI.PropCast;
-using VelriDor.Android.PropCast;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -16,7 +13,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Timers;
 using Android.Util;
-using JallaTra.Core.Networking.Responses;
 using WebSocketSharp;
 
 namespace VelriDor.Android.Classes.UI.GameDetail

@@ -61,7 +61,7 @@ public class AccountRegistrationFragment : Fragment, IDialogInterfaceOnDismissLi
     public override void OnAttach(Context context)
     {
         base.OnAttach(context);
-        progressBar = Activity.FindViewById<ProgressBar>(Resource.Id.progressBar);
+        progressBar = Activity.FindViewById<ProgressBar>(Resource.Id.progressbar);
     }
 
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)

@@ -9,7 +9,6 @@ using JallaTra.Core.Models;
 using AndroidX.RecyclerView.Widget;
 using Google.Android.Material.AppBar;
 using Xamarin.Essentials;
-using Utils = JallaTra.Core.Utils;
 
 namespace VelriDor.Android.Classes.UI.Account.SecondaryBookPreference
 {

@@ -1,7 +1,6 @@
 using Android.Views;
 using JallaTra.Core.Data;
 using JallaTra.Core.Models;
-using Utils = JallaTra.Core.Utils;
 
 namespace VelriDor.Android.Classes.UI.Account.SportBookPreferences
 {

@@ -8,7 +8,6 @@ using AndroidX.Lifecycle;
 using AndroidX.RecyclerView.Widget;
 using Java.Lang;
 using JallaTra.Core.Models;
-using VelriDor.Android.Classes.UI.GameDetail.Preview.v2;
 
 namespace VelriDor.Android.Classes.UI.GameDetail.Preview
 {

@@ -12,7 +12,6 @@ using VelriDor.Android.Classes.UI.GameDetail.ScoreSummary;
 using VelriDor.Android.Classes.UI.GameDetail.ScoringPlays;
 using VelriDor.Android.Classes.UI.GameDetail.ScoringPlays.MLB;
 using Debug = Android.Util.Log;
-using VelriDor.Android.Classes.UI.GameDetail.ScoringPlays.NFL;
 using Android.Widget;
 
 namespace VelriDor.Android.Classes.UI.GameDetail.Summary {

@@ -9,7 +9,6 @@ using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using JetBrains.Annotations;
 using JallaTra.Core.Models;
-using VelriDor.Android.UI.Books;
 
 namespace VelriDor.Android.Classes.UI.Games.Golf
 {

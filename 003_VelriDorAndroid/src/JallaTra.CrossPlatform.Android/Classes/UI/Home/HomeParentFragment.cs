@@ -64,7 +64,7 @@ public class HomeParentFragment : Fragment, View.IOnClickListener, TabLayoutMedi
 		// Show the bottom navigation
 		if (Activity != null)
 		{
-			Activity.FindViewById<BottomNavigationView>(Resource.Id.bottom_navigation).Visibility = ViewStates.Visible;
+			Activity.FindViewById<BottomNavigationView>(Resource.Id.nav_view).Visibility = ViewStates.Visible;
 		}
 
 		EventLogger.Logger.setCurrentScreen((global::Android.App.Activity)Activity, "odds_comparison_parent_fragment");

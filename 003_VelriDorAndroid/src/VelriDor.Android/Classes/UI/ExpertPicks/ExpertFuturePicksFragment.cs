@@ -14,7 +14,6 @@ using System.Linq;
 using Exception = System.Exception;
 using VelriDor.Android.Billing;
 using DividerItemDecoration = AndroidX.RecyclerView.Widget.DividerItemDecoration;
-using VelriDor.Android.Classes.RG.Database;
 using Debug = System.Diagnostics.Debug;
 
 namespace VelriDor.Android.Classes.UI.ExpertPicks
@@ -72,7 +71,7 @@ namespace VelriDor.Android.Classes.UI.ExpertPicks
 		{
 			base.OnViewCreated(view, savedInstanceState);
 
-			progressBar = Activity.FindViewById<ProgressBar>(Resource.Id.progressBar);
+			progressBar = Activity.FindViewById<ProgressBar>(Resource.Id.progressbar);
 			noPicksView = view.FindViewById<LinearLayout>(Resource.Id.no_picks);
 			betTypeFrame = view.FindViewById<FrameLayout>(Resource.Id.bet_type_frame);
 			sortByFrame = view.FindViewById<FrameLayout>(Resource.Id.sort_by_frame);

@@ -21,7 +21,7 @@ using Microsoft.Maui.Storage;
 using Newtonsoft.Json;
 using Plugin.StoreReview;
 using JallaTra.Core.Models;
-using VelriDor.Android.EventLogger;
+using static VelriDor.Android.EventLogger;
 using AndroidX.Core.Content;
 using System.Net.Http;
 using Android.Content;
@@ -38,9 +38,6 @@ using Context = Android.Content.Context;
 using View = Android.Views.View;
 using JallaTra.Core.Data;
 using JallaTra.Core.Networking;
-using VelriDor.Android.Classes.AppState;
-using VelriDor.Android.Classes.UI.Modals.Search;
-using VelriDor.Android.Classes.UI.Games.GamesHome;
 
 namespace VelriDor.Android.Classes.UI.Games
 {
@@ -170,7 +167,7 @@ namespace VelriDor.Android.Classes.UI.Games
 
             if (Activity != null)
             {
-                Activity.FindViewById<BottomNavigationView>(Resource.Id.bottomNavigationView).Visibility =
+                Activity.FindViewById<BottomNavigationView>(Resource.Id.nav_view).Visibility =
                     ViewStates.Visible;
             }
 

@@ -652,13 +652,13 @@ namespace VelriDor.Android.Classes.UI.Games
         {
             this.picks = picks;
 
-            var expertPicks = new ExpertPicks { expertPicks = picks };
+            var expertPicks = new GameDetail.ExpertPicks { expertPicks = picks };
             this.expertPicks.PostValue(expertPicks);
         }
 
         public List<SAOPremiumPick > GetExpertPicks()
         {
-            var expertPicks = this.expertPicks.Value as ExpertPicks;
+            var expertPicks = this.expertPicks.Value as GameDetail.ExpertPicks;
             return expertPicks?.expertPicks;
         }
 

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using static AndroidX.ConstraintLayout.Widget.ConstraintLayout;
 using System.Linq;
 using AndroidX.ConstraintLayout.Widget;
-using ZenteTec.Android.Classes;
 using JallaTra.Core.Data;
 using JallaTra.Core.Models;
 using Bumptech.Glide;

@@ -5,7 +5,6 @@ using Android.Widget;
 using AndroidX.Fragment.App;
 using AndroidX.Lifecycle;
 using AndroidX.RecyclerView.Widget;
-using ZenteTec.Android.Classes;
 using JallaTra.Core.Models;
 using System;
 using System.Collections.Generic;

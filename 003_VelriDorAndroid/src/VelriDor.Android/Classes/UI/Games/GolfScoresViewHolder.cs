@@ -4,7 +4,6 @@ using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using Bumptech.Glide;
 using Java.Util;
-using ZenteTec.Android.Classes;
 using JallaTra.Core.Data;
 using JallaTra.Core.Models;
 using System.Collections.Generic;

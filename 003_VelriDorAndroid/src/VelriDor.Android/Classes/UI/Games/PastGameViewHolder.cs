@@ -48,36 +48,36 @@ namespace VelriDor.Android.Classes.UI.Games
 
             if (mGame?.home?.score > mGame?.away?.score)
             {
-                mHomeScore.SetTextColor(Android.Utils.GetColor(2131099761));
-                mAwayScore.SetTextColor(Android.Utils.GetColor(2131099758));
+                mHomeScore.SetTextColor(Utils.GetColor(2131099761));
+                mAwayScore.SetTextColor(Utils.GetColor(2131099758));
 
-                mHomeCity.SetTextColor(Android.Utils.GetColor(2131099761));
-                mAwayCity.SetTextColor(Android.Utils.GetColor(2131099758));
+                mHomeCity.SetTextColor(Utils.GetColor(2131099761));
+                mAwayCity.SetTextColor(Utils.GetColor(2131099758));
                 
-                mHomeTeam.SetTextColor(Android.Utils.GetColor(2131099761));
-                mAwayTeam.SetTextColor(Android.Utils.GetColor(2131099758));
+                mHomeTeam.SetTextColor(Utils.GetColor(2131099761));
+                mAwayTeam.SetTextColor(Utils.GetColor(2131099758));
             }
             else if (mGame?.home?.score == mGame?.away?.score)
             {
-                mHomeScore.SetTextColor(Android.Utils.GetColor(2131099761));
-                mAwayScore.SetTextColor(Android.Utils.GetColor(2131099761));
+                mHomeScore.SetTextColor(Utils.GetColor(2131099761));
+                mAwayScore.SetTextColor(Utils.GetColor(2131099761));
 
-                mHomeCity.SetTextColor(Android.Utils.GetColor(2131099761));
-                mAwayCity.SetTextColor(Android.Utils.GetColor(2131099761));
+                mHomeCity.SetTextColor(Utils.GetColor(2131099761));
+                mAwayCity.SetTextColor(Utils.GetColor(2131099761));
                 
-                mHomeTeam.SetTextColor(Android.Utils.GetColor(2131099761));
-                mAwayTeam.SetTextColor(Android.Utils.GetColor(2131099761));
+                mHomeTeam.SetTextColor(Utils.GetColor(2131099761));
+                mAwayTeam.SetTextColor(Utils.GetColor(2131099761));
             }
             else
             {
-                mHomeScore.SetTextColor(Android.Utils.GetColor(2131099758));
-                mAwayScore.SetTextColor(Android.Utils.GetColor(2131099761));
+                mHomeScore.SetTextColor(Utils.GetColor(2131099758));
+                mAwayScore.SetTextColor(Utils.GetColor(2131099761));
 
-                mHomeCity.SetTextColor(Android.Utils.GetColor(2131099758));
-                mAwayCity.SetTextColor(Android.Utils.GetColor(2131099761));
+                mHomeCity.SetTextColor(Utils.GetColor(2131099758));
+                mAwayCity.SetTextColor(Utils.GetColor(2131099761));
                 
-                mHomeTeam.SetTextColor(Android.Utils.GetColor(2131099758));
-                mAwayTeam.SetTextColor(Android.Utils.GetColor(2131099761));
+                mHomeTeam.SetTextColor(Utils.GetColor(2131099758));
+                mAwayTeam.SetTextColor(Utils.GetColor(2131099761));
             }
             
             if (game.odds?.current?.spread != null)
@@ -288,7 +288,7 @@ namespace VelriDor.Android.Classes.UI.Games
         
         private void SetLosingBetTextViews(TextView tv)
         {
-            tv.SetTextColor(Android.Utils.GetColor(2131099831));
+            tv.SetTextColor(Utils.GetColor(2131099831));
             tv.SetBackgroundResource(2131230928);
             tv.SetTypeface(Typeface.Default, TypefaceStyle.Normal);
         }

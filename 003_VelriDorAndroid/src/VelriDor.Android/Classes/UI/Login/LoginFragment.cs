@@ -57,7 +57,7 @@ namespace VelriDor.Android.Classes.UI.Login
             base.OnViewCreated(view, savedInstanceState);
             if (Activity != null)
             {
-                navController = Navigation.FindNavController(Activity, Resource.Id.nav_host_fragment_activity_home);
+                navController = Navigation.FindNavController(Activity, Resource.Id.nav_host_fragment);
             }
 
             userName = view.FindViewById<EditText>(Resource.Id.username);
@@ -68,7 +68,7 @@ namespace VelriDor.Android.Classes.UI.Login
             progressBar = Activity.FindViewById<ProgressBar>(Resource.Id.progressbar);
 
 
-            bottomNavigationView = Activity.FindViewById<BottomNavigationView>(Resource.Id.bottom_navigation);
+            bottomNavigationView = Activity.FindViewById<BottomNavigationView>(Resource.Id.nav_view);
         }
 
         public override void OnResume()

@@ -92,7 +92,7 @@ public class CompareOddsChildFragment : Fragment, IObserver, View.IOnClickListen
             totalTab = tabLayout.GetTabAt(1);
             moneyLineTab = tabLayout.GetTabAt(2);
         }
-        progressBar = Activity.FindViewById<ProgressBar>(Resource.Id.progressBar);
+        progressBar = Activity.FindViewById<ProgressBar>(Resource.Id.progressbar);
     }
 
     public override void OnResume()

@@ -8,7 +8,6 @@ using AndroidX.ConstraintLayout.Widget;
 using AndroidX.RecyclerView.Widget;
 using Bumptech.Glide;
 using JallaTra.Core.Models;
-using VelriDor.Android.Classes.Widgets;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -7,9 +7,7 @@ using AndroidX.ConstraintLayout.Widget;
 using AndroidX.RecyclerView.Widget;
 using Bumptech.Glide;
 using JallaTra.Core.Models;
-using VelriDor.Android.Classes.Widgets;
 using System.Collections.Generic;
-using System.Diagnostics;
 
 namespace VelriDor.Android.Classes.UI.Odds.Futures
 {

@@ -7,7 +7,6 @@ using AndroidX.ViewPager2.Widget;
 using Bumptech.Glide;
 using Google.Android.Material.BottomNavigation;
 using Google.Android.Material.Tabs;
-using VelriDor.Android.Classes.UI.Player.PlayerGameLogs;
 using AndroidX.Fragment.App;
 using VelriDor.Android.Classes.UI.Player.PlayerPropCompare;
 using AndroidX.AppCompat.App;
@@ -43,8 +42,8 @@ namespace VelriDor.Android.Classes.UI.Player
         {
             base.OnAttach(context);
 
-            progressBar = Activity.FindViewById<ProgressBar>(Resource.Id.radial_progress);
-            bottomNavigationView = Activity.FindViewById<BottomNavigationView>(Resource.Id.bottom_navigation);
+            progressBar = Activity.FindViewById<ProgressBar>(Resource.Id.progressbar);
+            bottomNavigationView = Activity.FindViewById<BottomNavigationView>(Resource.Id.nav_view);
         }
 
         public override async void OnCreate(Bundle savedInstanceState)
@@ -90,7 +89,7 @@ namespace VelriDor.Android.Classes.UI.Player
 
             if (Activity != null)
             {
-                navController = Navigation.FindNavController(Activity, Resource.Id.nav_host_fragment_activity_main);
+                navController = Navigation.FindNavController(Activity, Resource.Id.nav_host_fragment);
             }
             appCompatActivity.SetSupportActionBar(view.FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.toolbar));
             appCompatActivity.SupportActionBar.SetDisplayHomeAsUpEnabled(true);

@@ -9,7 +9,6 @@ using JallaTra.Core.Models;
 using System.Linq;
 using Newtonsoft.Json;
 using System.Threading.Tasks;
-using VelriDor.Android.Classes.UI.Player.PlayerGameLogs;
 using DateTime = System.DateTime;
 
 namespace VelriDor.Android.Classes.UI.Player

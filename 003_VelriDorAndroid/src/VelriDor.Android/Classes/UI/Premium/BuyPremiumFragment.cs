@@ -78,7 +78,7 @@ namespace VelriDor.Android.Classes.UI.Premium
             dismissButton = view.FindViewById<Button>(Resource.Id.dismissButton);
             logo = view.FindViewById<ImageView>(Resource.Id.logo);
             trialLengthImage = view.FindViewById<ImageView>(Resource.Id.trialLengthImage);
-            bottomNav = Activity.FindViewById<BottomNavigationView>(Resource.Id.bottom_navigation);
+            bottomNav = Activity.FindViewById<BottomNavigationView>(Resource.Id.nav_view);
             bestValueLabel = view.FindViewById<TextView>(Resource.Id.bestValueLabel);
             login = view.FindViewById<ImageView>(Resource.Id.loginButton);
 

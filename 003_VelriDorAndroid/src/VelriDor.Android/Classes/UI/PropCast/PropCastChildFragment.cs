@@ -16,8 +16,6 @@ using Newtonsoft.Json;
 using JallaTra.Core.Data;
 using JallaTra.Core.Models;
 using JallaTra.Core.Networking;
-using VelriDor.Android.Classes.UI.Support;
-using VelriDor.Android.Classes.UI.Wall;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -67,7 +65,7 @@ namespace VelriDor.Android.Classes.UI.PropCast
         public override async void OnViewCreated(View view, Bundle savedInstanceState)
         {
             base.OnViewCreated(view, savedInstanceState);
-            progressBar = ((Activity)Activity).FindViewById<ProgressBar>(Resource.Id.progressBar);
+            progressBar = ((Activity)Activity).FindViewById<ProgressBar>(Resource.Id.progressbar);
             tabLayout = view.FindViewById<TabLayout>(Resource.Id.tabLayout);
             viewPager = view.FindViewById<ViewPager2>(Resource.Id.pager);
             swipeRefresh = view.FindViewById<SwipeRefreshLayout>(Resource.Id.swipeRefresh);

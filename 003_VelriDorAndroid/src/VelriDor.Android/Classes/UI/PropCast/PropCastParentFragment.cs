@@ -13,16 +13,12 @@ using Google.Android.Material.Tabs;
 using Java.Util;
 using JallaTra.Core.Data;
 using JallaTra.Core.Models;
-using VelriDor.Android.Classes.UI.Support;
-using VelriDor.Android.Classes.UI.Wall;
-using VelriDor.Android.Classes.Wall;
 using static AndroidX.AppCompat.Widget.Toolbar;
 using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
 using Fragment = AndroidX.Fragment.App.Fragment;
 using Console = System.Console;
 using Android.Util;
 using Exception = System.Exception;
-using VelriDor.Android.Controllers;
 
 namespace VelriDor.Android.Classes.UI.PropCast
 {
@@ -54,7 +50,7 @@ namespace VelriDor.Android.Classes.UI.PropCast
         public override void OnViewCreated(View view, Bundle savedInstanceState)
         {
             base.OnViewCreated(view, savedInstanceState);
-            bottomNavigationView = Activity.FindViewById<BottomNavigationView>(Resource.Id.bottomNavigationView);
+            bottomNavigationView = Activity.FindViewById<BottomNavigationView>(Resource.Id.nav_view);
             if (bottomNavigationView != null)
                 bottomNavigationView.Visibility = ViewStates.Visible;
             mTabLayout = view.FindViewById<TabLayout>(Resource.Id.tabLayout);

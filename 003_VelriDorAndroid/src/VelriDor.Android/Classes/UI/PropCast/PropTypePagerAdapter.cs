@@ -3,7 +3,6 @@ using AndroidX.RecyclerView.Widget;
 using AndroidX.ViewPager2.Adapter;
 using JallaTra.Core.Data;
 using JallaTra.Core.Models;
-using VelriDor.Android.Classes.UI.Base;
 using VelriDor.Android.Classes.UI.GameDetail.Props.PlayerProps;
 using System.Collections.Generic;
 using System.Linq;

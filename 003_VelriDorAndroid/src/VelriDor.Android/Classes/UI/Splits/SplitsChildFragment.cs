@@ -50,7 +50,7 @@ namespace VelriDor.Android.Classes.UI.Splits
         {
             base.OnViewCreated(view, savedInstanceState);
 
-            progressBar = Activity.FindViewById<global::Android.Widget.ProgressBar>(Resource.Id.progress_bar);
+            progressBar = Activity.FindViewById<global::Android.Widget.ProgressBar>(Resource.Id.progressbar);
 
             recyclerView = view.FindViewById<RecyclerView>(Resource.Id.splits_recyclerView);
 

@@ -100,7 +100,7 @@ namespace VelriDor.Android.Classes.UI.Teams
             // viewpager
             tabLayout = view.FindViewById<TabLayout>(Resource.Id.tab_layout);
             viewPager = view.FindViewById<AndroidX.ViewPager2.Widget.ViewPager2>(Resource.Id.view_pager);
-            progressBar = Activity.FindViewById<ProgressBar>(Resource.Id.progress_bar);
+            progressBar = Activity.FindViewById<ProgressBar>(Resource.Id.progressbar);
 
         }
 
@@ -234,7 +234,7 @@ namespace VelriDor.Android.Classes.UI.Teams
         {
             base.OnActivityCreated(savedInstanceState);
 
-            Activity.FindViewById<BottomNavigationView>(Resource.Id.nav_bar).Visibility = ViewStates.Gone;
+            Activity.FindViewById<BottomNavigationView>(Resource.Id.nav_view).Visibility = ViewStates.Gone;
         }
     }
 }

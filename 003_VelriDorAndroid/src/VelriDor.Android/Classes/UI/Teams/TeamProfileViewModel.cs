@@ -1,3 +1,4 @@
+using VelriDor.Android.Classes.UI.Games;
 using Android.Graphics;
 using Android.Runtime;
 using AndroidX.Lifecycle;

@@ -104,7 +104,7 @@ namespace VelriDor.Android.Classes.UI.ExpertPicks
 
             if (Activity != null)
             {
-                Activity.FindViewById<BottomNavigationView>(Resource.Id.main_nav_view).Visibility = ViewStates.Visible;
+                Activity.FindViewById<BottomNavigationView>(Resource.Id.nav_view).Visibility = ViewStates.Visible;
 
                 if (navController == null)
                     navController = Navigation.FindNavController(Activity, Resource.Id.nav_host_fragment);

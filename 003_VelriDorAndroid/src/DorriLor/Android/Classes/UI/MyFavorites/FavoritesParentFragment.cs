@@ -28,7 +28,6 @@ using Google.Android.Material.BottomSheet;
 using AndroidX.ConstraintLayout.Widget;
 using AndroidX.Core.View;
 using AndroidX.Navigation;
-using PCLStorage;
 using Keys = VelriDor.Android.Keys;
 
 
@@ -63,7 +62,7 @@ namespace VelriDor.Android.Classes.UI.MyFavorites
         {
             base.OnViewCreated(view, savedInstanceState);
 
-            bottomNavigationView = ((Activity)this.Activity).FindViewById<BottomNavigationView>(Resource.Id.bottom_navigation);
+            bottomNavigationView = ((Activity)this.Activity).FindViewById<BottomNavigationView>(Resource.Id.nav_view);
 
             mTabLayout = view.FindViewById<TabLayout>(Resource.Id.tab_layout);
             mViewPager = view.FindViewById<ViewPager2>(Resource.Id.view_pager);
@@ -91,7 +90,7 @@ namespace VelriDor.Android.Classes.UI.MyFavorites
             appCompatActivity.SupportActionBar.SetDisplayHomeAsUpEnabled(true);
 
             if (Activity != null)
-                navController = global::AndroidX.Navigation.Navigation.FindNavController(Activity, Resource.Id.finalNavHostFragment);
+                navController = global::AndroidX.Navigation.Navigation.FindNavController(Activity, Resource.Id.nav_host_fragment);
 
             if (!IsNotificationPermissionGranted() && IsGooglePlayServicesInstalled())
             {

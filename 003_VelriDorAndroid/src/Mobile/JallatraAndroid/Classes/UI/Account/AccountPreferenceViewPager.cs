@@ -4,7 +4,6 @@ using AndroidX.Lifecycle;
 using AndroidX.ViewPager2.Adapter;
 using Microsoft.Maui.Storage;
 using JallaTra.Core.Data;
-using VelriDor.Android.Classes.UI.Account.InitialPreference;
 using VelriDor.Android.Classes.UI.Account.PrimaryBookPreference;
 using VelriDor.Android.Classes.UI.Account.Registration;
 using VelriDor.Android.Classes.UI.Account.SecondaryBookPreference;

@@ -3,7 +3,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using AndroidX.Fragment.App;
-using VelriDor.Android.Classes.UI.Account.InitialPreference;
 using VelriDor.Android.Classes.UI.Account.Login;
 using VelriDor.Android.Classes.UI.Account.Registration;
 using Fragment = AndroidX.Fragment.App.Fragment;

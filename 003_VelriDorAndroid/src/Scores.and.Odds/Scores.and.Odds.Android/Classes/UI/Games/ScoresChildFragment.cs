@@ -24,7 +24,6 @@ using Java.Lang;
 using OneSignalSDK.DotNet;
 using OneSignalSDK.DotNet.Core.Debug;
 using VelriDor.Android.Classes.UI.StickyHeader;
-using VelriDor.Android.Classes.Utils;
 using JallaTra.Core.Data;
 using JallaTra.Core.Models;
 using JallaTra.Core.Networking;
@@ -103,7 +102,7 @@ namespace VelriDor.Android.Classes.UI.Games
             this.mForwardArrow = view.FindViewById<ImageView>(Resource.Id.iv_dates_right);
 			this.startupContainer = view.FindViewById<FrameLayout>(Resource.Id.splash_container);
 			this.saveLogo = view.FindViewById<ImageView>(Resource.Id.saoLogo);
-			this.progressBar = ((Activity)Activity)?.FindViewById<ProgressBar>(Resource.Id.progress_bar);
+			this.progressBar = ((Activity)Activity)?.FindViewById<ProgressBar>(Resource.Id.progressbar);
 
             this.lastDay = mTabLayout?.GetTabAt(0);
             this.currentDay = mTabLayout?.GetTabAt(1);

@@ -17,16 +17,14 @@ using Google.Android.Material.BottomSheet;
             using JallaTra.Core.Data;
 using JallaTra.Core.Models;
 
-using VelriDor.Android.Classes.UI.Bets;
 using VelriDor.Android.Classes.UI.ExpertPicks;
-using VelriDor.Android.Services;
-using VelriDor.Android.Shared;
 
 using static VelriDor.Android.Classes.UI.ExpertPicks.ExpertPickViewHolder;
 
 using Animation = Android.Views.Animations.Animation;
 
 namespace VelriDor.Android.Classes.UI.Home.Widgets;
+using Android = global::Android;
 public class TopPickHomeBottomSheet : BottomSheetDialogFragment
 {
 
@@ -51,7 +49,7 @@ public class TopPickHomeBottomSheet : BottomSheetDialogFragment
     
     public TextView showOddsButton, matchupButton;
     View analysisBottomBorder;
-    WebView webView;
+    global::Android.Webkit.WebView webView;
 
     public class PickOddsObject
     {
@@ -134,7 +132,7 @@ public class TopPickHomeBottomSheet : BottomSheetDialogFragment
         showOddsButton = itemView.FindViewById<TextView>(Resource.Id.showOddsButton);
 
         analysisBottomBorder = itemView.FindViewById<View>(Resource.Id.analysisBottomBorder);
-        webView = itemView.FindViewById<WebView>(Resource.Id.webView);
+        webView = itemView.FindViewById<global::Android.Webkit.WebView>(Resource.Id.webView);
 
         BindView(pick);
     }

@@ -12,7 +12,6 @@ using AndroidX.Lifecycle;
 using AndroidX.RecyclerView.Widget;
 using JallaTra.Core.Data;
 using JallaTra.Core.Models;
-using VelriDor.Android.Classes.Helpers.EventLogging;
 
 namespace VelriDor.Android.Classes.UI.GameDetail.BoxScore;
 

@@ -7,7 +7,6 @@ using AndroidX.Fragment.App;
 using AndroidX.Lifecycle;
 using AndroidX.ViewPager2.Widget;
 using Google.Android.Material.Tabs;
-using JallaTra.Core.Helpers.Networking.WebSockets;
 using JallaTra.Core.Models;
 
 namespace VelriDor.Android.Classes.UI.GameDetail.BoxScore;

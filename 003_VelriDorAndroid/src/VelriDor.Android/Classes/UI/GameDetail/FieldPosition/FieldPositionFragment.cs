@@ -15,9 +15,7 @@ using AndroidX.Lifecycle;
 using AndroidX.RecyclerView.Widget;
 using Bumptech.Glide;
 using Java.Interop;
-using JallaTra.Core.Helpers.Networking;
 using JallaTra.Core.Models;
-using VelriDor.Android.Classes.Helpers.EventLogging;
  
 
 namespace VelriDor.Android.Classes.UI.GameDetail.FieldPosition;

@@ -10,7 +10,6 @@ using AndroidX.Fragment.App;
 using AndroidX.Lifecycle;
 using AndroidX.RecyclerView.Widget;
 using JallaTra.Core.Models;
-using JallaTra.Core.Networking.Model;
 using VelriDor.Android.Billing;
 using VelriDor.Android.Classes.UI.GameDetail.Props.PlayerProps;
 using VelriDor.Android.Classes.UI.Home.Widgets;

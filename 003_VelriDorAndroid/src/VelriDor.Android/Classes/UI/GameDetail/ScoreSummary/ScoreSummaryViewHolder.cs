@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Android.Graphics;
 using Android.Text;
 using Android.Views;

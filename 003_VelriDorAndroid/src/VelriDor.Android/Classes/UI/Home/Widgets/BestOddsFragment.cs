@@ -8,11 +8,10 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.Fragment.App;
 using VelriDor.Android;
-using VelriDor.Android.Classes.UI.Home.Models.HomeViewItems;
+using static VelriDor.Android.Classes.UI.Home.Models.HomeViewItems;
 using Google.Android.Material.Tabs;
 using Java.Interop;
 using JallaTra.Core.Models;
-using VelriDor.Android.Classes.UI.Home.HomeTabs;
 using AndroidX.Navigation;
 using AndroidX.Lifecycle;
 using Object = Java.Lang.Object;
@@ -54,7 +53,7 @@ namespace VelriDor.Android.Classes.UI.Home.Widgets
             total = view.FindViewById<BestOddsView>(Resource.Id.total);
             if (Activity != null)
             {
-                navController = Navigation.FindNavController(Activity, Resource.Id.fragment_container);
+                navController = Navigation.FindNavController(Activity, Resource.Id.nav_host_fragment);
             }
         }
 

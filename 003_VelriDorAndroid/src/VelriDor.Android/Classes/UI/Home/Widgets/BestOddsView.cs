@@ -11,7 +11,6 @@ using Bumptech.Glide;
 using JetBrains.Annotations;
 using Newtonsoft.Json;
 using JallaTra.Core.Models;
-using VelriDor.Android.Classes.UI.Home.Models.HomeViewItems;
 using String = Java.Lang.String;
 
 namespace VelriDor.Android.Classes.UI.Home.Widgets

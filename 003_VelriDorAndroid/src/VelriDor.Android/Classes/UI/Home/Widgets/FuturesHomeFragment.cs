@@ -11,8 +11,6 @@ using AndroidX.Lifecycle;
 using AndroidX.Navigation;
 using AndroidX.Fragment.App;
 using VelriDor.Android;
-using VelriDor.Android.Classes.UI.Home.Models.HomeViewItems;
-using VelriDor.Android.Classes.UI.Home.HomeTabs;
 using Java.Interop;
 using JallaTra.Core.Models;
 using Object = Java.Lang.Object;
@@ -60,7 +58,7 @@ namespace VelriDor.Android.Classes.UI.Home.Widgets
             arrow = view.FindViewById<ImageView>(Resource.Id.right_arrow);
             if (Activity != null)
             {
-                navController = Navigation.FindNavController(Activity, Resource.Id.fragment_container);
+                navController = Navigation.FindNavController(Activity, Resource.Id.nav_host_fragment);
             }
         }
 

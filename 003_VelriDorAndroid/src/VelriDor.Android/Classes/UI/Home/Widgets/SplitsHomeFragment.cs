@@ -16,7 +16,7 @@ namespace VelriDor.Android.Classes.UI.Home.Widgets
     using AndroidX.Lifecycle;
     using AndroidX.Navigation;
     using Bumptech.Glide;
-    using VelriDor.Android.Classes.UI.Home.Models.HomeViewItems;
+    using static VelriDor.Android.Classes.UI.Home.Models.HomeViewItems;
     using JallaTra.Core.Data;
     using JallaTra.Core.Models;
     using Fragment = AndroidX.Fragment.App.Fragment;
@@ -136,7 +136,7 @@ namespace VelriDor.Android.Classes.UI.Home.Widgets
 
             if (this.Activity != null)
             {
-                this.navController = AndroidX.Navigation.Navigation.FindNavController(this.Activity, VelriDor.Android.Resource.Id.main_nav_container);
+                this.navController = AndroidX.Navigation.Navigation.FindNavController(this.Activity, VelriDor.Android.Resource.Id.nav_host_fragment);
             }
         }
     

@@ -15,8 +15,7 @@ using Bumptech.Glide.Request.Target;
 using Java.Lang;
 using JallaTra.Core.Data;
 using JallaTra.Core.Models;
-using VelriDor.Android.Classes.UI.Home.Models.HomeViewItems;
-using VelriDor.Models;
+using static VelriDor.Android.Classes.UI.Home.Models.HomeViewItems;
 using Exception = System.Exception;
 
 namespace VelriDor.Android.Classes.UI.Home.Widgets
@@ -121,7 +120,7 @@ namespace VelriDor.Android.Classes.UI.Home.Widgets
 
             if (Activity != null)
             {
-                this.navController = Navigation.FindNavController(Activity, VelriDor.Android.Resource.Id.home_nav_fragment);
+                this.navController = Navigation.FindNavController(Activity, VelriDor.Android.Resource.Id.nav_host_fragment);
             }
         }
 

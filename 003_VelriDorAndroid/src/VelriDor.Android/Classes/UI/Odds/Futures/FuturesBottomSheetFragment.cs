@@ -1,13 +1,13 @@
+using System;
+using System.Collections.Generic;
 using AndroidX.Core.Content;
 using AndroidX.Core.Graphics.Drawable;
 using Bumptech.Glide;
 using Google.Android.Material.BottomSheet;
-using ParlayIQ.Android.UI.Controls.Ext;
 using JallaTra.Core.Data;
 using JallaTra.Core.Models;
 using VelriDor.Android.Classes.UI.Games.Golf;
 using Color = Android.Graphics.Color;
-using VelriDor.Core.MasterClasses;
 using Android.Content;
 using Android.Graphics;
 using Android.Widget;

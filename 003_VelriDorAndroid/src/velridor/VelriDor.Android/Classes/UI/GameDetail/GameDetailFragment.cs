@@ -16,12 +16,9 @@ using AndroidX.Lifecycle;
 using AndroidX.Navigation;
 using AndroidX.ViewPager2.Widget;
 using Google.Android.Material.Tabs;
-using JallaTra.Core.Analytics;
 using JallaTra.Core.Data;
 using JallaTra.Core.Models;
 using JallaTra.Core.Networking;
-using VelriDor.Android.Classes.Shared;
-using VelriDor.Android.Classes.Upgrades;
 using Google.Android.Material.BottomNavigation;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
@@ -196,7 +193,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail
             awayTimeout3 = view.FindViewById<ImageView>(Resource.Id.awayTimeout3);
 
 
-            progressBar = Activity.FindViewById<ProgressBar>(Resource.Id.progressBar);
+            progressBar = Activity.FindViewById<ProgressBar>(Resource.Id.progressbar);
 
             SAOGame saoGame = viewModel?.game?.saoGame;
 
@@ -273,7 +270,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail
 
             if (Activity != null)
             {
-                navController = Navigation.FindNavController(Activity, Resource.Id.main_navHost);
+                navController = Navigation.FindNavController(Activity, Resource.Id.nav_host_fragment);
             }
             
             if (progressBar != null)
@@ -463,7 +460,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail
 
             if (Activity != null)
             {
-                navController = Navigation.FindNavController(Activity, Resource.Id.main_navHost);
+                navController = Navigation.FindNavController(Activity, Resource.Id.nav_host_fragment);
             }
             viewModel?.expertPicksForEvent?.Observe(this, this);
             viewModel?.arePicksEligibleForSale.Observe(this, this);
@@ -804,7 +801,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail
         {
             base.OnActivityCreated(savedInstanceState);
 
-            Activity.FindViewById<BottomNavigationView>(Resource.Id.bottom_navbar).Visibility = ViewStates.Gone;
+            Activity.FindViewById<BottomNavigationView>(Resource.Id.nav_view).Visibility = ViewStates.Gone;
         }
 
         public override void OnCreateOptionsMenu(IMenu menu, MenuInflater inflater)

@@ -12,11 +12,9 @@ using Google.Android.Material.Snackbar;
 using Microsoft.Maui.Storage;
 using Newtonsoft.Json;
 using OneSignalSDK.DotNet;
-using JallaTra.Core.Classes;
 using JallaTra.Core.Data;
 using JallaTra.Core.Models;
 using JallaTra.Core.Networking;
-using VelriDor.Android.Classes.UI.GameDetail.Props.Base;
 using VelriDor.Android.Classes.UI.Games;
 
 namespace VelriDor.Android.Classes.UI.GameDetail.Props.PlayerProps;

@@ -8,7 +8,7 @@ using AndroidX.RecyclerView.Widget;
 using JallaTra.Core.Data;
 using VelriDor.Android.Billing;
 using VelriDor.Android.Classes.UI.Home.Models;
-using HomeViewModel = VelriDor.Android.Classes.UI.Home.Models.HomeViewModel;
+using HomeViewModel = VelriDor.Android.Classes.UI.Home.HomeViewModel;
 using AppCompatActivity = AndroidX.AppCompat.App.AppCompatActivity;
 using Java.Lang;
 using static VelriDor.Android.Classes.UI.Home.Models.HomeViewItems;
@@ -55,7 +55,7 @@ public class TopPicksHomeFragment : Fragment, IObserver, View.IOnClickListener, 
         base.OnViewCreated(view, savedInstanceState);
         if (Activity != null)
         {
-            navController = Navigation.FindNavController(Activity, Resource.Id.nav_host);
+            navController = Navigation.FindNavController(Activity, Resource.Id.nav_host_fragment);
         }
         recyclerView = view.FindViewById<RecyclerView>(Resource.Id.topPicksRecyclerView);
         oddsIcon = view.FindViewById<ImageView>(Resource.Id.oddsIcon);

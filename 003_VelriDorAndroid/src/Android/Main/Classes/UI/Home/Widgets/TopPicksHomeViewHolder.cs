@@ -37,7 +37,7 @@ public class TopPicksHomeViewHolder : RecyclerView.ViewHolder, View.IOnClickList
         blur = itemView.FindViewById<FrameLayout>(Resource.Id.blur_container);
         if (activity != null)
         {
-            navController = Navigation.FindNavController(activity, Resource.Id.nav_host);
+            navController = Navigation.FindNavController(activity, Resource.Id.nav_host_fragment);
         }
     }
 

@@ -53,7 +53,7 @@ namespace VelriDor.Android.Classes.UI.Odds.Futures {
             tournament = view.FindViewById<TextView>(Resource.Id.tournamentName)!;
             playerLabel = view.FindViewById<TextView>(Resource.Id.playerTag)!;
 
-            progressBar = Activity!.FindViewById<ProgressBar>(Resource.Id.progress_loader);
+            progressBar = Activity!.FindViewById<ProgressBar>(Resource.Id.progressbar);
             adapter = new FuturesAdapter(Activity!, this) {
             };
             recyclerView?.SetLayoutManager(new LinearLayoutManager(Activity));

@@ -44,7 +44,7 @@ namespace VelriDor.Android.Classes.UI.Odds.Futures {
             SelectPreferredSport();
             
             if (Activity != null) {
-                navController = Navigation.FindNavController(Activity, Resource.Id.navHostFragmentFutures);
+                navController = Navigation.FindNavController(Activity, Resource.Id.nav_host_fragment);
             }
         }
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Android.App;
 using AndroidX.RecyclerView.Widget;
 using Android.Views;

@@ -1,3 +1,6 @@
+using System.Linq;
+using System;
+using System.Collections.Generic;
 using Android.Util;
 using AndroidX.Lifecycle;
 using JallaTra.Core.Data;

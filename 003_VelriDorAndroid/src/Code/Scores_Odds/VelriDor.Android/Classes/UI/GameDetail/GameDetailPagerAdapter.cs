@@ -1,5 +1,4 @@
 using Android.Content;
-using VelriDor.Android.Classes.UI.AddressBook.AddressBookList;
 using VelriDor.Android.Classes.UI.ExpertPicks;
 using VelriDor.Android.Classes.UI.GameDetail.BookComparison;
 using VelriDor.Android.Classes.UI.GameDetail.BoxScore;
@@ -11,7 +10,6 @@ using VelriDor.Android.Classes.UI.GameDetail.Props;
 using VelriDor.Android.Classes.UI.GameDetail.Props.GameProps;
 using VelriDor.Android.Classes.UI.GameDetail.Summary;
 using VelriDor.Android.Classes.UI.GameDetail.Trends;
-using VelriDor.Android.Classes.UI.MatchupDiscussion;
 using AndroidX.Fragment.App;
 using AndroidX.Lifecycle;
 using AndroidX.ViewPager2.Adapter;
@@ -124,7 +122,7 @@ public class GameDetailPagerAdapter : FragmentStateAdapter
                         case (long)SAOCategory.NHL:
                             List<Possessions> possessions = new();
                             if (game?.possessions != null) possessions.AddRange(game.possessions.Select(possession => new Possessions { possessions = possession }));
-                            return PossessionFragment.NewInstance(new JavaList<Possessions>(possessions), new OddsGame{ oddsGame = game });
+                            return PossessionFragment.NewInstance(new JavaList<Possessions>(possessions), new SingleGameOdds{ oddsGame = game });
                         case (long)SAOCategory.NCAAB:
                         case (long)SAOCategory.MLB:
                         case (long)SAOCategory.NBA:

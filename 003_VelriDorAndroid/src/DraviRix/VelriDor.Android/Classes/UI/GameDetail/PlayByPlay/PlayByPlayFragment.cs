@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Google.Android.Material.Tabs;
-using ParlayIQ.Android.Classes.UI.ViewElements;
 using AndroidX.ViewPager2.Adapter;
 using AndroidX.ViewPager2.Widget;
 using Android.OS;

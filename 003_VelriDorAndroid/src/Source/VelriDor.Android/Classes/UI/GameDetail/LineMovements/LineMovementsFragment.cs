@@ -26,15 +26,8 @@ using Google.Android.Material.FloatingActionButton;
 using Google.Android.Material.TextField;
 using OxyPlot;
 using OxyPlot.Series;
-using JallaTra.Core.Data.Framework;
-using JallaTra.Core.Data.MVP;
-using JallaTra.Core.Data.MVP.PickPage;
-using JallaTra.Core.Models.MVP.BoardDetail.GameModule;
-using VelriDor.Android.Classes.UI.GameDetail.LineTimeline;
-using VelriDor.Android.Components;
 using Java.Lang;
 using System.ComponentModel.Design;
-using VelriDor.Android.Classes.Managers;
 using VelriDor.Android.Classes.UI.GameDetail.LineMovements.Moneyline;
 
 namespace VelriDor.Android.Classes.UI.GameDetail.LineMovements

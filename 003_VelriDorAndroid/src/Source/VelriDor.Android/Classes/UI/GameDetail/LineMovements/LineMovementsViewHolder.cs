@@ -9,7 +9,6 @@ using Bumptech.Glide.Load.Engine;
 using Bumptech.Glide.Request;
 using Bumptech.Glide.Request.Target;
 using JallaTra.Core.Models;
-using VelriDor.Android.Classes.UI.GameDetail.LineTimeline;
 using Android.Content.Res;
 using Android.OS;
 using Java.Lang;

@@ -55,7 +55,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.PlayByPlay
 
         public void OnChanged(Java.Lang.Object? p0)
         {
-            if (p0 is Containers.OddsGame odds) {
+            if (p0 is SingleGameOdds odds) {
                 EventLogger.Logger.logEvent("play_by_play_odds_game_updated", null, null);
                 this.playsAdapter.oddsGame = odds.oddsGame;
                 return;

@@ -16,13 +16,13 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Possession
     public class PossessionFragment : Fragment, IObserver
     {
         private GameDetailViewModel? viewModel;
-        private global::Android.Runtime.JavaList<Containers.Possessions>? possessions;
-        private Containers.OddsGame? oddsGame;
+        private global::Android.Runtime.JavaList<Possessions>? possessions;
+        private SingleGameOdds? oddsGame;
         private RecyclerView recyclerView;
         private PossessionAdapter? adapter;
         private TextView homeTeam, awayTeam;
 
-        public static PossessionFragment NewInstance(global::Android.Runtime.JavaList<Containers.Possessions>? possessions, Containers.OddsGame? oddsGame) =>
+        public static PossessionFragment NewInstance(global::Android.Runtime.JavaList<Possessions>? possessions, SingleGameOdds? oddsGame) =>
             new PossessionFragment { possessions = possessions, oddsGame = oddsGame };
 
         public override void OnCreate(Bundle? savedInstanceState)

@@ -3,8 +3,6 @@ using Android.Graphics;
 using Android;
 using JallaTra.Core.Models;
 using static Android.Graphics.Path;
-using VelriDor.Android.Classes.UI.Explore.ScoreCellViewModel;
-using JallaTra.Core.Extensions;
 using JallaTra.Core.Data;
 
 namespace VelriDor.Android.Classes.UI.GameDetail.Possession
@@ -22,7 +20,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Possession
 
         public MutableLiveData oddsGame = new MutableLiveData();
 
-        public void SetOddsGame(OddsGame oddsGame)
+        public void SetOddsGame(SingleGameOdds oddsGame)
         {
             if (this.havePitchersBeenAdded == false) {
                 AddPitchers(oddsGame.oddsGame);

@@ -7,8 +7,6 @@ using AndroidX.ViewPager.Widget;
 using FragmentPagerAdapter = AndroidX.Fragment.App.FragmentPagerAdapter;
 using Google.Android.Material.Tabs;
 using JallaTra.Core.Models;
-using VelriDor.Android.Classes.UI.Base;
-using VelriDor.Android.Helpers.ViewPagerAdapters;
 using View = Android.Views.View;
 
 namespace VelriDor.Android.Classes.UI.GameDetail.Props.GameProps

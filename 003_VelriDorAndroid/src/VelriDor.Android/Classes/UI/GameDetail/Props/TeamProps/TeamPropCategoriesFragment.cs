@@ -1,3 +1,5 @@
+using System.Threading.Tasks;
+using System.Collections.Generic;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Android.Runtime;
 
 using AndroidX.Fragment.App;

@@ -3,7 +3,6 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.Fragment.App;
 using AndroidX.Lifecycle;
-using ParlayIQ.Android.Classes.Services;
 using JallaTra.Core.Models;
 using System;
 

@@ -1,5 +1,4 @@
 using AndroidX.Lifecycle;
-using ParlayIQ.Android.Classes.Services;
 
 namespace VelriDor.Android.Classes.UI.GameDetail.Trends
 {

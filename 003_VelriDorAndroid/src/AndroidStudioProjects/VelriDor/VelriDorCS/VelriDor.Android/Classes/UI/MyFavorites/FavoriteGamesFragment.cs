@@ -18,10 +18,7 @@ using Google.Android.Material.Snackbar;
 using Newtonsoft.Json;
 using JallaTra.Core.Data;
 using JallaTra.Core.Models;
-using JallaTra.Core.Models.Event;
-using JallaTra.Core.Models.Message;
 using JallaTra.Core.Networking;
-using JallaTra.Core.Networking.Socket;
 using VelriDor.Android.Classes.UI.GameDetail;
 using VelriDor.Android.Classes.UI.Games;
 using VelriDor.Android.Classes.UI.GameDetail.Props.PlayerProps;
@@ -59,7 +56,7 @@ namespace VelriDor.Android.Classes.UI.MyFavorites {
 
         public override void OnViewCreated(global::Android.Views.View view, Bundle savedInstanceState) {
             base.OnViewCreated(view, savedInstanceState);
-            navController = Navigation.FindNavController(Activity, Resource.Id.nav_host_fragment_activity_main);
+            navController = Navigation.FindNavController(Activity, Resource.Id.nav_host_fragment);
             swipeRefresh = view.FindViewById<SwipeRefreshLayout>(Resource.Id.refresh_lo);
             recyclerView = view.FindViewById<RecyclerView>(Resource.Id.fragment_child_recyclerview);
             loginButton = view.FindViewById<Button>(Resource.Id.fragment_child_my_favorites_login);

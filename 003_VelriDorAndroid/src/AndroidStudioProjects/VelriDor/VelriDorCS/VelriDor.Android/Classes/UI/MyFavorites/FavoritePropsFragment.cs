@@ -27,7 +27,6 @@ namespace VelriDor.Android.Classes.UI.MyFavorites {
     using AndroidX.RecyclerView.Widget;
     using AndroidX.ViewPager2.Widget;
     using Fragment = AndroidX.Fragment.App.Fragment;
-    using VelriDor.Android.Classes.UI.Leagues;
     using VelriDor.Android.Classes.UI.StickyHeader;
     using JallaTra.Core.Models;
     using Google.Android.Material.Tabs;
@@ -37,7 +36,6 @@ namespace VelriDor.Android.Classes.UI.MyFavorites {
     using AndroidX.Navigation;
     using VelriDor.Android.Classes.UI.GameDetail.Props.PlayerProps;
     using VelriDor.Android.Classes.UI.Games;
-    using VelriDor.Android.Classes.UI.ViewPager;
     using JallaTra.Core.Data;
 
     public class FavoritePropsFragment : AndroidX.Fragment.App.Fragment, AndroidX.Lifecycle.IObserver, global::Android.Views.View.IOnClickListener {
@@ -67,7 +65,7 @@ namespace VelriDor.Android.Classes.UI.MyFavorites {
 
         public override void OnViewCreated(global::Android.Views.View view, Bundle savedInstanceState) {
             base.OnViewCreated(view, savedInstanceState);
-            navController = Navigation.FindNavController(Activity, Resource.Id.nav_host_fragment_activity_main);
+            navController = Navigation.FindNavController(Activity, Resource.Id.nav_host_fragment);
             recyclerView = view.FindViewById<RecyclerView>(Resource.Id.fragment_child_recyclerview);
             loginButton = view.FindViewById<Button>(Resource.Id.fragment_child_my_favorites_login);
             loginButton.SetOnClickListener(this);

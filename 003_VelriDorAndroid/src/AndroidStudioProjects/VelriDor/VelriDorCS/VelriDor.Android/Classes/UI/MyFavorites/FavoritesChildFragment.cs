@@ -23,7 +23,6 @@ using VelriDor.Android.Classes.UI.GameDetail;
 using VelriDor.Android.Classes.UI.GameDetail.Props.PlayerProps;
 using VelriDor.Android.Classes.UI.Games;
 using VelriDor.Android.Classes.UI.StickyHeader;
-using VelriDor.Android.Classes.UI.ViewPager;
 using static Android.Icu.Text.CaseMap;
 
 namespace VelriDor.Android.Classes.UI.MyFavorites {
@@ -33,7 +32,6 @@ namespace VelriDor.Android.Classes.UI.MyFavorites {
     using Google.Android.Material.Tabs;
     using JallaTra.Core.Models;
     using AndroidX.Navigation;
-    using JallaTra.Core.Networking.Socket;
 
     public class FavoritesChildFragment : AndroidX.Fragment.App.Fragment, TabLayoutMediator.ITabConfigurationStrategy {
         FavoritesViewModel viewModel;
@@ -62,7 +60,7 @@ namespace VelriDor.Android.Classes.UI.MyFavorites {
         }
         public override void OnViewCreated(global::Android.Views.View view, Bundle savedInstanceState) {
             base.OnViewCreated(view, savedInstanceState);
-            progressBar = Activity.FindViewById<ProgressBar>(Resource.Id.progressBar);
+            progressBar = Activity.FindViewById<ProgressBar>(Resource.Id.progressbar);
             tabLayout = view.FindViewById<TabLayout>(Resource.Id.fragment_favorites_tablayout);
             viewPager = view.FindViewById<ViewPager2>(Resource.Id.fragment_favorites_viewpager);
         }

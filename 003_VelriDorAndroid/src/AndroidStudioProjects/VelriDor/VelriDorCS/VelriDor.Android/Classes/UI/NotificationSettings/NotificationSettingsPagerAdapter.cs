@@ -5,7 +5,6 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.Fragment.App;
 using VelriDor.Android;
-using VelriDor.Android.Classes.UI.Notifications;
 
 namespace VelriDor.Android.Classes.UI.NotificationSettings {
     using Fragment = AndroidX.Fragment.App.Fragment;

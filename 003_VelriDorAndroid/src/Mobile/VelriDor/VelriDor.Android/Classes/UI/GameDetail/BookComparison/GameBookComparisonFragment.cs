@@ -4,10 +4,8 @@ using Android.OS;
 using Android.Views;
 using AndroidX.Lifecycle;
 using AndroidX.RecyclerView.Widget;
-using VelriDor.Android.Classes.UI.GameDetail.Overview;
 using JallaTra.Core.Data;
 using JallaTra.Core.Models;
-using VelriDor.Android.Classes.UI.Sport;
 
 namespace VelriDor.Android.Classes.UI.GameDetail.BookComparison;
 

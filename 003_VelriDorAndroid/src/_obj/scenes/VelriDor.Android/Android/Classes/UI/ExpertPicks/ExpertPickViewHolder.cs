@@ -68,7 +68,7 @@ namespace VelriDor.Android.Classes.UI.ExpertPicks
         readonly RecyclerView pickOddsRecycler;
         public TextView showOddsButton, matchupButton;
         View analysisBottomBorder;
-        WebView webView;
+        global::Android.Webkit.WebView webView;
         LinearLayout exportBetButton;
         String pick_url;
         bool hasProduct;
@@ -117,7 +117,7 @@ namespace VelriDor.Android.Classes.UI.ExpertPicks
             showOddsButton = itemView.FindViewById<TextView>(Resource.Id.showOddsButton);
 
             analysisBottomBorder = itemView.FindViewById<View>(Resource.Id.analysisBottomBorder);
-            webView = itemView.FindViewById<WebView>(Resource.Id.embedWebView);
+            webView = itemView.FindViewById<global::Android.Webkit.WebView>(Resource.Id.embedWebView);
 
             ratingStars = itemView.FindViewById<TextView>(Resource.Id.ratingStars);
 

@@ -10,7 +10,7 @@ using AndroidX.Lifecycle;
 using AndroidX.Navigation;
 using AndroidX.RecyclerView.Widget;
 using DataManager = JallaTra.Core.Data.DataManager;
-using VelriDor.Android.Classes.UI.Home.Models.HomeViewItems;
+using static VelriDor.Android.Classes.UI.Home.Models.HomeViewItems;
 using JallaTra.Core.Models;
 using Firebase.Crashlytics;
 
@@ -48,7 +48,7 @@ namespace VelriDor.Android.Classes.UI.Home.Widgets
             recyclerView = view.FindViewById<RecyclerView>(Resource.Id.suggestions_recycler);
 
             if (Activity != null)
-                navController = Navigation.FindNavController(Activity, Resource.Id.suggestions_nav_host_fragment);
+                navController = Navigation.FindNavController(Activity, Resource.Id.nav_host_fragment);
         }
 
         public override void OnResume()

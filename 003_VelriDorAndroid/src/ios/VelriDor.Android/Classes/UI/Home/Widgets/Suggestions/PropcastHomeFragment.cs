@@ -11,7 +11,7 @@ using AndroidX.Lifecycle;
 using AndroidX.Navigation;
 using AndroidX.RecyclerView.Widget;
 using DataManager = JallaTra.Core.Data.DataManager;
-using VelriDor.Android.Classes.UI.Home.Models.HomeViewItems;
+using static VelriDor.Android.Classes.UI.Home.Models.HomeViewItems;
 using JallaTra.Core.Models;
 using PlayerPropsAdapter = VelriDor.Android.Classes.UI.GameDetail.Props.PlayerProps.PlayerPropsAdapter;
 
@@ -60,7 +60,7 @@ namespace VelriDor.Android.Classes.UI.Home.Widgets
             arrow = view.FindViewById<ImageView>(Resource.Id.arrow);
 
             if (Activity != null)
-                navController = Navigation.FindNavController(Activity, Resource.Id.suggestions_nav_host_fragment);
+                navController = Navigation.FindNavController(Activity, Resource.Id.nav_host_fragment);
         }
 
         public override void OnResume()

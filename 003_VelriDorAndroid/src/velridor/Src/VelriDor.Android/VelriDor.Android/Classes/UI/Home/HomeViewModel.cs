@@ -7,14 +7,11 @@
     using Android.Util;
     using AndroidX.Lifecycle;
     using JallaTra.Core.Data;
-    using JallaTra.Core.Data.Models;
-    using JallaTra.Core.Infrastructure.Helpers;
     using JallaTra.Core.Models;
     using Android.App;
     using Firebase.Crashlytics;
     using Newtonsoft.Json;
-    using JallaTra.Core.Data.Models.ParlayIQ;
-    using VelriDor.Android.Classes.UI.Home.Models.HomeViewItems;
+    using static VelriDor.Android.Classes.UI.Home.Models.HomeViewItems;
 
     namespace VelriDor.Android.Classes.UI.Home
     {
@@ -30,7 +27,7 @@
                 var suggestionsData = new Models.HomeViewItems.Suggestions();
                 var picksData = new Picks();
                 var propcastData = new Propcasts();
-                var splitsData = new Splits();
+                var splitsData = new Models.HomeViewItems.Splits();
                 var futureData = new FuturesWrapper();
 
                 futuresLiveData.PostValue(futureData);
@@ -104,7 +101,7 @@
                     picksData.picks = premiumPicks;
                     var propcastData = new Propcasts();
                     propcastData.props = propcast;
-                    var splitsData = new Splits
+                    var splitsData = new Models.HomeViewItems.Splits
                     {
                         games = games,
                         myBooks = this.books

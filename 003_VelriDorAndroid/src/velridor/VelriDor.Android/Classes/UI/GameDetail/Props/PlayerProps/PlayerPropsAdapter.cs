@@ -7,14 +7,12 @@ using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using Google.Android.Material.Tabs;
 using JallaTra.Core.Data;
-using JallaTra.Core.Managers;
 using JallaTra.Core.Models;
 using Xamarin.Essentials;
 using VelriDor.Android.Classes.UI.ExpertPicks;
 using VelriDor.Android.Classes.UI.Games;
 using VelriDor.Android.Classes.UI.SAOItemTouchHelper;
 using VelriDor.Android.Classes.UI.StickyHeader;
-using Utils = VelriDor.Android.Utils;
 
 namespace VelriDor.Android.Classes.UI.GameDetail.Props.PlayerProps
 {

@@ -13,7 +13,6 @@ using AndroidX.RecyclerView.Widget;
 using AndroidX.SwipeRefreshLayout.Widget;
 using AndroidX.ViewPager2.Widget;
 using Google.Android.Material.Tabs;
-using JallaTra.Core.Managers;
 using JallaTra.Core.Models;
 using Xamarin.Essentials;
 using VelriDor.Android.Classes.UI.Games;

@@ -13,7 +13,6 @@ using AndroidX.RecyclerView.Widget;
 using AndroidX.SwipeRefreshLayout.Widget;
 using Google.Android.Material.Tabs;
 using JallaTra.Core.Data;
-using JallaTra.Core.Managers;
 using JallaTra.Core.Models;
 using Xamarin.Essentials;
 using VelriDor.Android.Classes.UI.Games;
@@ -23,7 +22,6 @@ using Kotlin.Text;
 using Java.Lang;
 using Task = System.Threading.Tasks.Task;
 using SearchView = AndroidX.AppCompat.Widget.SearchView;
-using Utils = VelriDor.Android.Utils;
 
 namespace VelriDor.Android.Classes.UI.GameDetail.Props.PlayerProps
 {
@@ -61,7 +59,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Props.PlayerProps
         public override void OnAttach(Context context)
         {
             base.OnAttach(context);
-            progressBar = Activity.FindViewById<ProgressBar>(Resource.Id.progressBar);
+            progressBar = Activity.FindViewById<ProgressBar>(Resource.Id.progressbar);
         }
 
         public override void OnCreate(Bundle savedInstanceState)

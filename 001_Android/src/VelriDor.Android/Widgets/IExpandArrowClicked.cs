@@ -1,0 +1,7 @@
+namespace VelriDor.Android
+{
+    public interface IExpandArrowClicked
+    {
+        void ArrowClicked(int position);
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelriDor.Android.Classes.UI.GameDetail
+{
+    public interface IShortcutClickListener
+    {
+        void ShiftToTab(int pos);
+    }
+}

@@ -1,0 +1,8 @@
+namespace VelriDor.Android.Classes.UI.Account
+{
+    public interface ILoginClickListener
+    {
+        void navigateToLoginPage();
+        void navigateToRegistrationPage();
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelriDor.Android.Classes.UI.GameDetail.Possession
+{
+    public interface IViewHolderExpandedListener
+    {
+        void OnExpandedChanged(int pos);
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelriDor.Android.Classes.UI.Onboarding
+{
+    public interface IContinueButtonListener
+    {
+        void IOnContinueClicked();
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Android.Host;
+using Microsoft.AspNetCore.Builder;
+using VelriDor.Tests.Data;
+
+namespace VelriDor.Tests.App
+{
+    // The servers' replacement on a free loopback port with the data a test makes, and the stand-in phone in a fresh data folder.
+    public sealed class Phone : IDisposable
+    {
+        readonly WebApplication server;
+        public readonly string DeviceData;
+
+        public Phone(Dictionary<string, string> data)
+        {
+            DataFolder.Fresh();
+            string dir = Directory.CreateTempSubdirectory("velridor-data").FullName;
+            foreach (var file in data)
+            {
+                File.WriteAllText(Path.Combine(dir, file.Key + ".json"), file.Value);
+            }
+            server = SportsApi.SportsApiServer.Start(dir, "http://127.0.0.1:0");
+            Environment.SetEnvironmentVariable("VELRIDOR_API_URL", SportsApi.SportsApiServer.BaseUrl(server));
+            DeviceData = Directory.CreateTempSubdirectory("velridor-device").FullName;
+        }
+
+        public Device Start(bool television = false)
+        {
+            JallaTra.Core.Data.DataManager.Manager = null;
+            var device = new Device(typeof(VelriDor.Android.Resource), Path.Combine(AppContext.BaseDirectory, "Resources"), DeviceData, television);
+            device.Launch();
+            return device;
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("VELRIDOR_API_URL", null);
+            server.StopAsync().Wait();
+        }
+    }
+}
