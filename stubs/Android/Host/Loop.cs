@@ -43,13 +43,13 @@ namespace Android.Host {
 						if (best >= 0) { next = queue[best].act; queue.RemoveAt(best); }
 					}
 					if (next != null) { Invoke(next); quiet = 0; continue; }
-					bool busy = Volatile.Read(ref ops) > 0 || HttpWatch.InFlight > 0;
+					bool busy = Volatile.Read(ref ops) > 0 || HttpWatch.InFlight > 0 || ThreadPool.PendingWorkItemCount > 0;
 					if (sw.ElapsedMilliseconds > timeoutMs) break;
 					bool woke;
 					lock (gate) woke = queue.Exists(q => q.due <= now) || Monitor.Wait(gate, busy ? 20 : 15);
 					if (woke) { quiet = 0; continue; }
 					if (busy) continue;
-					if (++quiet < 3) continue;
+					if (++quiet < 12) continue; // background work (Task.Run) that has yet to start a request
 					lock (gate) {
 						long due = long.MaxValue;
 						foreach (var q in queue) due = Math.Min(due, q.due);
