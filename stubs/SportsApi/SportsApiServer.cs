@@ -54,10 +54,11 @@ public static class SportsApiServer
 
     static void Map(WebApplication app, Store db)
     {
+        app.Use((context, next) => { db.Refresh(); return next(context); });
         // api: scores, odds, props, picks, futures, teams, matchups, players, ParlayIQ
         app.MapGet("/sports", () => J(db.SportsList()));
         app.MapGet("/books", () => J(new JObject { ["status"] = 200, ["data"] = new JArray(db.Books()) }));
-        app.MapGet("/sports/{sport}/extended", (string sport, HttpRequest r) => J(db.Scores(db.GamesOf(sport, Q(r, "date") ?? db.TodayKey))));
+        app.MapGet("/sports/{sport}/extended", (string sport, HttpRequest r) => J(db.Scores(db.ScoresOf(sport, Q(r, "date") ?? db.TodayKey))));
         app.MapGet("/events", (HttpRequest r) => J(db.Scores(db.Favorites(r.Query, Q(r, "date") ?? db.TodayKey))));
         app.MapGet("/events/{sport}/{teams}", (string sport, string teams) => db.Matchup(sport, teams) is JObject m ? J(m) : Error("no matchup", 404));
         app.MapGet("/sports/{sport}/futures", (string sport) => J(db.Futures(sport)));

@@ -10,7 +10,8 @@ namespace SportsApi;
 sealed class Store
 {
     static readonly string[] Lines = { "moneyline", "spread", "total" };
-    readonly Dictionary<string, JArray> kinds = new(StringComparer.OrdinalIgnoreCase);
+    Dictionary<string, JArray> kinds = new(StringComparer.OrdinalIgnoreCase);
+    DateTime stamp;
     public readonly string Dir;
     public readonly Users Users = new();
     /// <summary>The app's "today": the UTC date ten hours back, as the app computes it.</summary>
@@ -21,9 +22,28 @@ sealed class Store
     {
         Dir = Path.GetFullPath(dir);
         if (!Directory.Exists(Dir)) throw new DirectoryNotFoundException("SportsApi data folder: " + Dir);
-        foreach (var file in Directory.GetFiles(Dir, "*.json"))
-            if (JToken.Parse(File.ReadAllText(file)) is JArray list) kinds[Path.GetFileNameWithoutExtension(file)] = list;
-        foreach (JObject g in this["games"])
+        Refresh();
+    }
+
+    /// <summary>Reads the data folder again when a file in it changed since it was read (a live score edited in games.json reaches the next request).</summary>
+    public void Refresh()
+    {
+        lock (Dir)
+        {
+            var files = Directory.GetFiles(Dir, "*.json");
+            var last = files.Select(File.GetLastWriteTimeUtc).DefaultIfEmpty().Max();
+            if (last == stamp) return;
+            var read = new Dictionary<string, JArray>(StringComparer.OrdinalIgnoreCase);
+            foreach (var file in files)
+                if (JToken.Parse(File.ReadAllText(file)) is JArray list) read[Path.GetFileNameWithoutExtension(file)] = list;
+            Dated(read.TryGetValue("games", out var games) ? games : new JArray());
+            (kinds, stamp) = (read, last);
+        }
+    }
+
+    void Dated(JArray games)
+    {
+        foreach (JObject g in games)
         {
             // "day": offset from today (0 today, -1 yesterday, 1 tomorrow) and "time": UTC start, turned into dates here.
             if (g["day"] is JValue d && d.Type == JTokenType.Integer)
@@ -73,7 +93,15 @@ sealed class Store
     // games
     public IEnumerable<JObject> GamesOf(string sport, string day) =>
         this["games"].Cast<JObject>().Where(g => (sport == null || Eq(g["sport"], SportTag(sport))) && (day == null || Eq(g["_day"], day)));
-    string Label(JToken g) => $"{g["away"]} @ {g["home"]}";
+    string Label(JToken g) => (string)g["name"] ?? $"{g["away"]} @ {g["home"]}";
+    /// <summary>The scores page's games: NFL and NCAAF (ids 1, 7) by the week of their season that holds the day, as the app pages them; other sports by the day.</summary>
+    public IEnumerable<JObject> ScoresOf(string sport, string day)
+    {
+        if (Sport(sport) is not JObject s || (long)s["id"] is not (1 or 7)) return GamesOf(sport, day);
+        var start = Today.AddDays((int?)s["season_day"] ?? 0);
+        int Week(string d) => (int)Math.Floor((DateTime.Parse(d) - start).TotalDays / 7);
+        return GamesOf(sport, null).Where(g => Week((string)g["_day"]) == Week(day));
+    }
     JObject GameRecord(long id) => this["games"].Cast<JObject>().FirstOrDefault(g => (long)g["id"] == id);
 
     public JObject Scores(IEnumerable<JObject> games) => new()
@@ -94,9 +122,10 @@ sealed class Store
         if (!full) return o;
         var odds = Odds(g);
         o["odds"] = odds;
-        o["favorite"] = odds["current"]?["spread"]?["favorite"];
+        o["favorite"] = (odds["current"] as JObject)?["spread"]?["favorite"];
         var plays = this["plays"].Where(p => Of(p, g)).Select(p => Copy(p, "game")).ToList();
         if (plays.Count > 0) o["possessions"] = new JArray(plays);
+        o["boxscore"] = g["boxscore"];
         return o;
     }
 
@@ -123,10 +152,17 @@ sealed class Store
             return set.Count > 0 ? set : null;
         }
         var current = Set("current");
+        // movements: the game's line history, each record's "hours" from the start stamped as the "date" of its markets; none given, none sent
+        var moves = this["movements"].Where(m => Of(m, g)).OrderBy(m => (double?)m["hours"] ?? 0).Select(m => new JObject(Lines.Where(l => m[l] is JObject).Select(l =>
+            { var x = Favored(Copy(m[l]), l); x["date"] = (long)g["date"] + (long)(((double?)m["hours"] ?? 0) * 3600); return new JProperty(l, x); }))).ToList();
         return new JObject
         {
+            ["movements"] = moves.Count > 0 ? new JArray(moves) : null,
             ["open"] = Set("open"), ["current"] = current, ["live"] = (string)g["state"] == "live" ? Set("live") ?? current : null,
             ["player props"] = new JArray(this["props"].Where(p => Of(p, g)).Select(p => Prop(p, g))),
+            // gameprops: a game's markets that no player holds: a team's (with "team") or the whole game's, each with its "description"
+            ["team props"] = new JArray(this["gameprops"].Where(p => Of(p, g) && p["team"] != null).Select(p => Prop(p, g))),
+            ["game props"] = new JArray(this["gameprops"].Where(p => Of(p, g) && p["team"] == null).Select(p => Prop(p, g))),
         };
     }
 
@@ -146,16 +182,16 @@ sealed class Store
     };
 
     /// <summary>A prop's id: sport.game.player.stat (the sport first, as the app reads it back).</summary>
-    static string PropId(JToken p, JObject g) => $"{g["sport"]}.{g["id"]}.{p["player"]}.{Slug((string)p["stat"])}";
+    static string PropId(JToken p, JObject g) => $"{g["sport"]}.{g["id"]}.{p["player"] ?? p["team"]}.{Slug((string)p["stat"])}";
     JObject Prop(JToken p, JObject g)
     {
         string sport = (string)g["sport"], stat = (string)p["stat"];
-        var player = Player(p["player"]) ?? new JObject { ["id"] = p["player"] };
+        var player = Player(p["player"]) ?? new JObject { ["id"] = p["player"], ["team"] = p["team"] };
         var books = ((JObject)p["books"] ?? new JObject()).Properties().OrderBy(b => BookRank(b.Name)).ToList();
         var o = new JObject
         {
-            ["id"] = PropId(p, g), ["stat"] = stat, ["description"] = $"{player["first_name"]} {player["last_name"]} {stat}",
-            ["player"] = PlayerObject(player, sport), ["team"] = Team(sport, (string)player["team"]), ["game"] = Label(g),
+            ["id"] = PropId(p, g), ["stat"] = stat, ["description"] = p["player"] == null ? p["description"] : $"{player["first_name"]} {player["last_name"]} {stat}",
+            ["player"] = p["player"] == null ? null : PlayerObject(player, sport), ["team"] = Team(sport, (string)player["team"]), ["game"] = Label(g),
             ["date"] = g["date"], ["start"] = g["date"], ["state"] = g["state"], ["status"] = g["state"],
             ["projection"] = p["projection"], ["current"] = p["current"], ["parity"] = p["parity"],
             ["comparison"] = new JObject(books.Select(b => new JProperty(b.Name.ToLowerInvariant(), b.Value.DeepClone()))),
@@ -167,7 +203,7 @@ sealed class Store
 
     JObject PropOf(JObject g, JToken player, string stat) =>
         this["props"].FirstOrDefault(x => Of(x, g) && Eq(x["player"], (string)player) && Eq(x["stat"], stat)) is JToken p ? Prop(p, g) : null;
-    JToken LineOf(JObject g, string stat) => Game(g)["odds"]["current"]?[stat];
+    JToken LineOf(JObject g, string stat) => (Game(g)["odds"]["current"] as JObject)?[stat];
 
     IEnumerable<(JToken prop, JObject game)> PropsWhere(Func<JToken, JObject, bool> keep) =>
         this["props"].Select(p => (p, GameRecord((long)p["game"]))).Where(x => x.Item2 != null && keep(x.p, x.Item2));
@@ -178,7 +214,7 @@ sealed class Store
         ["data"] = new JObject
         {
             ["books"] = BookDict(),
-            ["props"] = ByStat(PropsWhere((p, g) => Eq(g["sport"], SportTag(sport)) && Eq(g["_day"], day)).Select(x => Prop(x.prop, x.game))),
+            ["props"] = ByStat(PropsWhere((p, g) => Eq(g["sport"], SportTag(sport)) && Eq(g["_day"], day)).Select(x => Prop(x.prop, x.game))) is { HasValues: true } props ? props : null,
         }
     };
 
@@ -267,18 +303,22 @@ sealed class Store
         var price = quote?["comparison"]?[site] ?? quote;
         var o = new JObject { ["id"] = quote?["id"] ?? $"{game["sport"]}.{game["id"]}.{Slug(stat)}", ["stat"] = stat, ["value"] = price?["value"] ?? rec["value"], ["parity"] = rec["probability"] };
         if (quote != null) foreach (var f in new[] { "player", "team", "description", "favorite" }) if (quote[f] != null) o[f] = quote[f].DeepClone();
+        if (o["team"]?["key"] is JToken key) o["side"] = Eq(game["home"], (string)key) ? "home" : "away"; // the prop's team's side of the game
         var delta = new JObject();
+        var meta = new JObject { ["xid"] = o["id"] }; // the book's market and selection ids, for its add-to-betslip link
         string best = null; double bestEdge = double.MinValue;
         foreach (var side in ((JObject)rec["probability"]).Properties())
         {
             long american = (long?)price?[side.Name] ?? -110;
             o[side.Name] = american;
+            meta[side.Name] = $"{o["id"]}.{side.Name}";
             var edge = (double)side.Value - Implied(american);
             delta[side.Name] = (long)Math.Round(edge * 10000);
             if (edge > bestEdge) (best, bestEdge) = (side.Name, edge);
         }
         delta["favorite"] = best;
         o["delta"] = delta;
+        o["meta"] = meta;
         return o;
     }
 

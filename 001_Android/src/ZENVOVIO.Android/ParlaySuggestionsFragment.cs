@@ -152,7 +152,7 @@ namespace VelriDor.Android
 
                 linked = System.Text.Encodings.Web.UrlEncoder.Default.Encode(linked);
             }
-            string zenvovio_check = "zenvovio:" + DataManager.Manager.PreferredSport.Hashtag.ToLower() + "/" + game.id.ToString();
+            string zenvovio_check = "sao:" + DataManager.Manager.PreferredSport.Hashtag.ToLower() + "/" + game.id.ToString();
             string hash = getHash(zenvovio_check);
 
           Task<JallaTra.Core.Models.SAOParlayIQRoot?> LocalResultTask = DataManager.Manager.getParlayIQForGame(DataManager.Manager.PreferredSport.Hashtag.ToLower(), game.id, DataManager.Manager.PreferredSite.Name.ToLower(), linked, hash);

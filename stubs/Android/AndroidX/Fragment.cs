@@ -91,7 +91,7 @@ namespace AndroidX.Fragment.App {
 						OnViewCreated(View, null);
 						OnViewStateRestored(null);
 					}
-					child?.Dispatch(3);
+					child?.Dispatch(InLayout ? Math.Min(3, fm.State) : 3); // a <fragment>'s children wait for the activity
 					break;
 				case 3: State = 4; OnActivityCreated(null); child?.Dispatch(4); break;
 				case 4: State = 5; OnStart(); life.SetCurrentState(LS.Started); viewOwner?.Life.SetCurrentState(LS.Started); Started(); child?.Dispatch(5); break;

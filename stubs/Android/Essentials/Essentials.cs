@@ -12,12 +12,14 @@ namespace Microsoft.Maui.Storage {
 	public static class Preferences {
 		static PrefStore S => Device.Current?.Prefs ?? throw new InvalidOperationException("no stand-in device");
 		public static IPreferences Default { get; } = new Impl();
-		public static bool ContainsKey(string key, string sharedName = null) => S.Contains(sharedName ?? "essentials", key);
-		public static void Remove(string key, string sharedName = null) => S.Remove(sharedName ?? "essentials", key);
-		public static void Clear(string sharedName = null) => S.Clear(sharedName ?? "essentials");
-		public static string Get(string key, string defaultValue, string sharedName = null) => S.Get(sharedName ?? "essentials", key, defaultValue);
-		public static T Get<T>(string key, T defaultValue, string sharedName = null) => S.Get(sharedName ?? "essentials", key, defaultValue);
-		public static void Set<T>(string key, T value, string sharedName = null) => S.Put(sharedName ?? "essentials", key, value);
+		// as on Android, no sharedName means the app's default preferences, whose listeners hear Set and Remove
+		static string N(string sharedName) => sharedName ?? Device.Current?.PackageName + "_preferences";
+		public static bool ContainsKey(string key, string sharedName = null) => S.Contains(N(sharedName), key);
+		public static void Remove(string key, string sharedName = null) { S.Remove(N(sharedName), key); SharedPrefs.Changed(N(sharedName), key); }
+		public static void Clear(string sharedName = null) => S.Clear(N(sharedName));
+		public static string Get(string key, string defaultValue, string sharedName = null) => S.Get(N(sharedName), key, defaultValue);
+		public static T Get<T>(string key, T defaultValue, string sharedName = null) => S.Get(N(sharedName), key, defaultValue);
+		public static void Set<T>(string key, T value, string sharedName = null) { S.Put(N(sharedName), key, value); SharedPrefs.Changed(N(sharedName), key); }
 		sealed class Impl : IPreferences {
 			public bool ContainsKey(string key, string sharedName = null) => Preferences.ContainsKey(key, sharedName);
 			public void Remove(string key, string sharedName = null) => Preferences.Remove(key, sharedName);

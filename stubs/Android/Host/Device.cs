@@ -10,6 +10,7 @@ namespace Android.Host {
 			Current = this;
 			Television = television; ResourcesDir = resourcesDir; DataDir = Path.GetFullPath(dataDir);
 			Directory.CreateDirectory(DataDir);
+			Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataDir); // LocalApplicationData is the app's files folder, as on the phone
 			AppAssembly = resourceClass?.Assembly;
 			Res = new ResourceTable(resourceClass, resourcesDir);
 			Prefs = new PrefStore(DataDir);
@@ -166,7 +167,7 @@ namespace Android.Host {
 			a.OptionsMenu = m;
 			(a as AndroidX.AppCompat.App.AppCompatActivity)?.Bar?.ShowMenu(m, i => a.PerformOptionsItemSelected(i));
 		}
-		// The screen as text: one line a visible view (indentation, id name, class, text or [image]), then windows, then transient lines.
+		// The screen as text: one line a visible view (indentation, id name, class, text or [image], {background} set from a resource), then windows, then transient lines.
 		public string Screen() {
 			Current = this;
 			Loop.RunUntilIdle(IdleTimeoutMs);
@@ -194,6 +195,7 @@ namespace Android.Host {
 				if (t != null) sb.Append(' ').Append(t);
 				if (!v.Enabled) sb.Append(" (disabled)");
 				if (v.Selected) sb.Append(" (selected)");
+				if (v.Background is { Name: not null } bg and not Android.Graphics.Drawables.ColorDrawable) sb.Append(" {").Append(bg.Name).Append('}');
 				sb.AppendLine();
 				depth++;
 			}

@@ -128,7 +128,7 @@ namespace Android.Host {
 				var hint = A("hint"); if (hint != null) tv.Hint = r.Text(hint);
 				if (v is CompoundButton cb && A("checked") == "true") cb.Checked = true;
 			}
-			if (v is ImageView iv) { var src = A("src") ?? A("srcCompat"); if (src != null) iv.Image = ResourceTable.Ref(src).name ?? src; }
+			if (v is ImageView iv) { var src = A("src") ?? A("srcCompat"); if (src != null) { var (k, n) = ResourceTable.Ref(src); iv.Image = n ?? src; if (k == "Drawable") iv.drawable = Android.Content.Res.Resources.System.GetDrawable(r.Id(k, n)); } }
 			if (v is LinearLayout ll) ll.Orientation = A("orientation") == "vertical" ? Orientation.Vertical : Orientation.Horizontal;
 			if (v is ViewStub vs) { vs.LayoutResource = r.RefId(A("layout")); var inf = A("inflatedId"); if (inf != null) vs.InflatedId = r.RefId(inf); }
 			if (v is AndroidX.ConstraintLayout.Widget.Group grp) { var ids = A("constraint_referenced_ids"); if (ids != null) grp.SetReferencedIds(ids.Split(',').Select(s => r.Id("Id", s.Trim())).ToArray()); }
@@ -197,9 +197,10 @@ namespace Android.Host {
 	}
 	sealed class SharedPrefs : JObject, ISharedPreferences {
 		readonly string name;
-		readonly List<ISharedPreferencesOnSharedPreferenceChangeListener> ls = new();
+		List<ISharedPreferencesOnSharedPreferenceChangeListener> ls { get { lock (S.Listeners) return S.Listeners.TryGetValue(name, out var l) ? l : S.Listeners[name] = new(); } }
 		public SharedPrefs(string name) { this.name = name; }
 		static PrefStore S => Device.Current.Prefs;
+		public static void Changed(string name, string key) { var p = new SharedPrefs(name); Device.Current.Loop.Run(() => { foreach (var l in p.ls.ToArray()) l.OnSharedPreferenceChanged(p, key); }); }
 		public string GetString(string k, string d) => S.Get(name, k, d);
 		public bool GetBoolean(string k, bool d) => S.Get(name, k, d);
 		public int GetInt(string k, int d) => S.Get(name, k, d);

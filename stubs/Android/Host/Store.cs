@@ -6,6 +6,8 @@ namespace Android.Host {
 	public sealed class PrefStore {
 		readonly string file;
 		readonly Dictionary<string, Dictionary<string, string>> sets;
+		// Android keeps one SharedPreferences a name: its listeners hear each change made through any instance of it or through Preferences.
+		public readonly Dictionary<string, List<Android.Content.ISharedPreferencesOnSharedPreferenceChangeListener>> Listeners = new();
 		public PrefStore(string dataDir) {
 			file = Path.Combine(dataDir, "shared_prefs.json");
 			sets = File.Exists(file) ? JsonSerializer.Deserialize<Dictionary<string, Dictionary<string, string>>>(File.ReadAllText(file)) : new Dictionary<string, Dictionary<string, string>>();

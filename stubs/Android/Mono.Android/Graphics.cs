@@ -77,9 +77,9 @@ namespace Android.Graphics.Drawables {
 	}
 	public class ColorDrawable : Drawable { public ColorDrawable() { } public ColorDrawable(Color c) { Color = c; Name = c.ToString(); } public Color Color { get; set; } }
 	public class LayerDrawable : Drawable {
-		readonly Drawable[] layers;
+		readonly Drawable[] layers; internal int[] Ids;
 		public LayerDrawable(Drawable[] layers) { this.layers = layers; }
 		public Drawable GetDrawable(int i) => layers[i];
-		public Drawable FindDrawableByLayerId(int id) => null;
+		public Drawable FindDrawableByLayerId(int id) => System.Array.IndexOf(Ids ?? new int[0], id) is var i && i >= 0 ? layers[i] : null;
 	}
 }

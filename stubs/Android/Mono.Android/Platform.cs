@@ -8,9 +8,12 @@ namespace Android.Webkit {
 		WebViewClient client;
 		public void SetWebViewClient(WebViewClient c) => client = c;
 		public void LoadUrl(string url) { Url = url; Dev.Current?.Record("webview", url); client?.OnPageFinished(this, url); }
-		public void LoadData(string data, string mime, string enc) { Url = "data:" + mime; Dev.Current?.Record("webview", "data " + mime); }
-		public void LoadDataWithBaseURL(string baseUrl, string data, string mime, string enc, string history) { Url = baseUrl; Dev.Current?.Record("webview", "data at " + baseUrl); }
-		internal override string ScreenText => Url == null ? null : "[page " + Url + "]";
+		public void LoadData(string data, string mime, string enc) { Url = "data:" + mime; PageText = Plain(data); Dev.Current?.Record("webview", "data " + mime); }
+		public void LoadDataWithBaseURL(string baseUrl, string data, string mime, string enc, string history) { Url = baseUrl; PageText = Plain(data); Dev.Current?.Record("webview", "data at " + baseUrl); }
+		// No renderer: a page given as data shows as its text.
+		string PageText;
+		static string Plain(string html) => System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(html ?? "", "<(script|style)[^>]*>.*?</\\1>|<[^>]+>", " ", System.Text.RegularExpressions.RegexOptions.Singleline), "\\s+", " ").Trim();
+		internal override string ScreenText => Url == null ? null : "[page " + Url + "]" + (string.IsNullOrEmpty(PageText) ? "" : " \"" + PageText + "\"");
 	}
 	public class WebSettings : JObject {
 		public bool JavaScriptEnabled { get; set; }

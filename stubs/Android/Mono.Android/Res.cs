@@ -24,7 +24,15 @@ namespace Android.Content.Res {
 			return v == null ? 0 : TypedValue.Parse(R.Text(v), DisplayMetrics);
 		}
 		public bool GetBoolean(int id) => R?.Value("Boolean", id)?.Value == "true";
-		public Drawable GetDrawable(int id) => new Drawable { Name = R?.Name("Drawable", id) ?? R?.Name("Mipmap", id) };
+		public Drawable GetDrawable(int id) {
+			var name = R?.Name("Drawable", id);
+			// A layer-list: a LayerDrawable of its items, found by their android:id.
+			if (name != null && R.Xml("drawable", name)?.Root is { Name.LocalName: "layer-list" } x) {
+				var items = x.Elements("item").ToArray();
+				return new LayerDrawable(items.Select(_ => new Drawable()).ToArray()) { Name = name, Ids = items.Select(i => R.RefId(Host.ResourceTable.Attr(i, "id"))).ToArray() };
+			}
+			return new Drawable { Name = name ?? R?.Name("Mipmap", id) };
+		}
 		public int GetIdentifier(string name, string type, string pkg) => R?.Id(type == "id" ? "Id" : char.ToUpperInvariant(type[0]) + type.Substring(1), name) ?? 0;
 		public class NotFoundException : Java.Lang.RuntimeException { public NotFoundException(string m) : base(m) { } }
 		public class Theme : JObject {

@@ -57,7 +57,7 @@ namespace Android.Views {
 		public void Measure(int w, int h) { }
 		public Drawable Background { get; set; }
 		public virtual void SetBackgroundColor(Color c) => Background = new ColorDrawable(c);
-		public void SetBackgroundResource(int id) => Background = new Drawable { Name = Dev.Current?.Res.Name("Drawable", id) };
+		public void SetBackgroundResource(int id) => Background = new Drawable { Name = Dev.Current?.Res.Name("Drawable", id) ?? Dev.Current?.Res.Name("Color", id) };
 		public void SetBackgroundDrawable(Drawable d) => Background = d;
 		public Resources Resources => Context?.Resources;
 		public Android.OS.IBinder WindowToken { get; } = new Android.OS.Binder();

@@ -98,7 +98,7 @@ namespace Android.Widget {
 		public ImageView(Context c, IAttributeSet a, int d) : base(c, a, d) { }
 		// A drawable resource name or the URL that Glide was asked to load.
 		public string Image { get; set; }
-		Drawable drawable;
+		internal Drawable drawable;
 		public Drawable Drawable => drawable;
 		public void SetImageResource(int id) { Image = Dev.Current?.Res.Name("Drawable", id) ?? Dev.Current?.Res.Name("Mipmap", id) ?? id.ToString(); drawable = new Drawable { Name = Image }; }
 		public virtual void SetImageDrawable(Drawable d) { drawable = d; Image = d?.Name ?? (d == null ? null : d.GetType().Name); }

@@ -12,11 +12,12 @@ namespace VelriDor.Tests.App
     {
         readonly WebApplication server;
         public readonly string DeviceData;
+        public string DataDir { get; private set; }
 
         public Phone(Dictionary<string, string> data)
         {
             DataFolder.Fresh();
-            string dir = Directory.CreateTempSubdirectory("velridor-data").FullName;
+            string dir = DataDir = Directory.CreateTempSubdirectory("velridor-data").FullName;
             foreach (var file in data)
             {
                 File.WriteAllText(Path.Combine(dir, file.Key + ".json"), file.Value);

@@ -755,7 +755,7 @@ namespace JallaTra.Core.Data
             {
                 if (value == null)
                 {
-                    File.Delete(path);
+                    if (File.Exists(path)) File.Delete(path);
                     return;
                 }
                 Directory.CreateDirectory(Path.GetDirectoryName(path));
@@ -842,12 +842,13 @@ namespace JallaTra.Core.Data
 
         /// <summary>
         /// Whether the signed-in user owns product <paramref name="product_id"/> for everything (a product without an identifier),
-        /// or, asked with an identifier ("nfl/123"), for that one game.
+        /// or, asked with an identifier ("nfl/123"), for that one game. A premium subscription bought on this phone is the premium product.
         /// </summary>
         public bool hasProductWithId(long product_id, string identifier = null)
         {
             return OwnedProducts.Any(arg => arg.product_id == product_id
-                                            && (string.IsNullOrEmpty(arg.identifier) || identifier != null && string.Equals(arg.identifier, identifier, StringComparison.OrdinalIgnoreCase)));
+                                            && (string.IsNullOrEmpty(arg.identifier) || identifier != null && string.Equals(arg.identifier, identifier, StringComparison.OrdinalIgnoreCase)))
+                   || product_id == PREMIUM_PRODUCT_ID && HasLocalPremium;
         }
 
         bool HasLocalPremium => Utils.CheckLocalSubscriptions(PREMIUM_MONTHLY_SKU) || Utils.CheckLocalSubscriptions(PREMIUM_SIX_MONTH_SKU);

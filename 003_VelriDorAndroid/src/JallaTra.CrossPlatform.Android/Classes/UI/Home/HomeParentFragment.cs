@@ -55,6 +55,8 @@ public class HomeParentFragment : Fragment, View.IOnClickListener, TabLayoutMedi
 		{
 			tabMediator.Attach();
 		}
+		SetupTabSelection();
+		SelectPreferredSport();
 	}
 
 	public override void OnResume()

@@ -72,6 +72,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.LineMovements
             viewPager = view.FindViewById<ViewPager>(Resource.Id.view_pager);
             betTypeTabs = view.FindViewById<TabLayout>(Resource.Id.gameDetail_lineMovement_betTypeTabs);
             recycler = view.FindViewById<RecyclerView>(Resource.Id.lineMovementsList);
+            SetUpMovementGraph(game);
         }
 
         public override void OnResume()
