@@ -1,6 +1,7 @@
 // The example does the device's part: it starts the stand-in phone (or TV with --tv), launches the app's
 // launcher activity, prints the screen, then runs one command a line from standard input and prints the
 // screen after each: tap <id-name|text> [n], type <id-name> <text>, tab <title>, menu <item-id-name>, back, screen.
+// --link app://<destination>?sport=..&matchup=.. opens MainActivity as a push or a link does, instead of the launcher.
 using System;
 using System.IO;
 using System.Linq;
@@ -17,7 +18,15 @@ namespace VelriDor.Example
             string dataDir = at >= 0 && at + 1 < args.Length ? args[at + 1]
                 : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "velridor-device");
             var device = new Device(typeof(VelriDor.Android.Resource), Path.Combine(AppContext.BaseDirectory, "Resources"), dataDir, tv);
-            device.Launch();
+            int link = Array.IndexOf(args, "--link");
+            if (link >= 0 && link + 1 < args.Length)
+            {
+                device.Launch(typeof(VelriDor.Android.MainActivity), new global::Android.Content.Intent(global::Android.Content.Intent.ActionView, global::Android.Net.Uri.Parse(args[link + 1])));
+            }
+            else
+            {
+                device.Launch();
+            }
             Console.WriteLine(device.Screen());
             string line;
             while ((line = Console.ReadLine()) != null)

@@ -59,7 +59,7 @@ public static class SportsApiServer
         app.MapGet("/sports", () => J(db.SportsList()));
         app.MapGet("/books", () => J(new JObject { ["status"] = 200, ["data"] = new JArray(db.Books()) }));
         app.MapGet("/sports/{sport}/extended", (string sport, HttpRequest r) => J(db.Scores(db.ScoresOf(sport, Q(r, "date") ?? db.TodayKey))));
-        app.MapGet("/events", (HttpRequest r) => J(db.Scores(db.Favorites(r.Query, Q(r, "date") ?? db.TodayKey))));
+        app.MapGet("/events", (HttpRequest r) => J(db.Scores(db.Favorites(r.Query, Q(r, "date") is "all" ? null : Q(r, "date") ?? db.TodayKey))));
         app.MapGet("/events/{sport}/{teams}", (string sport, string teams) => db.Matchup(sport, teams) is JObject m ? J(m) : Error("no matchup", 404));
         app.MapGet("/sports/{sport}/futures", (string sport) => J(db.Futures(sport)));
         app.MapGet("/sports/{sport}/props", (string sport, HttpRequest r) => J(db.PropsOfSport(sport, Q(r, "date") ?? db.TodayKey)));
@@ -85,6 +85,7 @@ public static class SportsApiServer
         app.MapGet("/users/{id:long}", (long id) => db.Users.Get(id) is JObject u ? J(u) : Error("no user", 404));
         app.MapPost("/users/{id:long}", async (long id, HttpRequest r) => db.Users.Update(id, await Body(r)) is JObject u ? J(u) : Error("no user", 404));
         app.MapPost("/auth-external", async (HttpRequest r) => db.Users.Login(await Body(r)) is JObject u ? J(u) : Error("invalid username or password", 401));
+        app.MapPost("/forgot-password", async (HttpRequest r) => r.HasFormContentType && db.Users.Has((string)(await r.ReadFormAsync())["email"]) ? J(new JObject { ["status"] = 200, ["message"] = "reset link sent" }) : Error("no user with that email", 404));
     }
 }
 
@@ -123,6 +124,7 @@ sealed class Users
     static bool Same(JObject u, string field, string value) => string.Equals((string)u[field], value, StringComparison.OrdinalIgnoreCase);
 
     public JObject Get(long id) => all.TryGetValue(id, out var u) ? Wrap(u.user) : null;
+    public bool Has(string email) => email != null && all.Values.Any(u => Same(u.user, "email", email));
 
     public JObject Update(long id, JObject body)
     {

@@ -37,11 +37,13 @@ namespace JallaTra.Core.Data
             return new SAOEventRootObject { data = new SAOEventData { @event = fresh, books = Utils.getBooksDictionary() } };
         }
 
-        public static Task<SAOEventRootObject> GetEventData(string sportData, string gameData)
+        /// <summary>A game given as a push names it: its sport's hashtag ("nfl") and its id ("1002").</summary>
+        public static async Task<SAOEventRootObject> GetEventData(string sportData, string gameData)
         {
-            var game = string.IsNullOrEmpty(gameData) ? null : Utils.DeserializeData<SAOGame>(gameData);
-            var sport = string.IsNullOrEmpty(sportData) ? null : Utils.DeserializeData<Sport>(sportData);
-            return GetEventData(sport, game);
+            var sport = DataManager.Manager.GetSport(sportData);
+            if (sport == null || !long.TryParse(gameData, out long id)) return null;
+            var scores = await DataManager.Manager.getSAOExtendedScores("events", "all", sport.Id).ConfigureAwait(false);
+            return await GetEventData(sport, scores?.data?.FirstOrDefault(arg => arg?.id == id)).ConfigureAwait(false);
         }
     }
 }

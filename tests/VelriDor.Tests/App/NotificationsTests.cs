@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Android.Content;
+using Android.Host;
+using Xunit;
+
+namespace VelriDor.Tests.App
+{
+    [Collection("data folder")]
+    public class NotificationsTests
+    {
+        static readonly Dictionary<string, string> Data = new Dictionary<string, string>
+        {
+            ["sports"] = @"[{""id"":1,""name"":""Football"",""hashtag"":""NFL"",""season_day"":-30}]",
+            ["books"] = @"[{""id"":1,""order"":1,""name"":""FanDuel"",""slug"":""fanduel""}]",
+            ["teams"] = @"[{""sport"":""nfl"",""id"":21,""key"":""PHI"",""hashtag"":""PHI"",""city"":""Philadelphia"",""mascot"":""Eagles""},
+                           {""sport"":""nfl"",""id"":8,""key"":""DAL"",""hashtag"":""DAL"",""city"":""Dallas"",""mascot"":""Cowboys""}]",
+            ["games"] = @"[{""id"":1002,""sport"":""nfl"",""day"":2,""time"":""18:00"",""away"":""PHI"",""home"":""DAL"",""state"":""pregame""}]",
+            ["posts"] = @"[{""id"":1,""slug"":""privacy-policy"",""title"":""Privacy Policy"",""content"":""<p>We never sell your data.</p>""}]",
+        };
+
+        static Device Started(Phone phone)
+        {
+            var device = phone.Start();
+            device.Tap("Get Started");
+            return device;
+        }
+
+        [Fact]
+        public void ASportsPicksAlertIsSwitchedOnAndOffAndKept()
+        {
+            using var phone = new Phone(Data);
+            var device = Started(phone);
+            device.Tap("account");
+            device.Tap("Notification Settings");
+            Assert.Contains("notification_sport_checkbox CheckBox [ ]", device.Screen());
+            device.Tap("notification_sport_checkbox");
+            Assert.Contains(device.Records, r => r.StartsWith("onesignal: tag ") && r.EndsWith("=1"));
+            device.Back();
+            device.Tap("Notification Settings");
+            Assert.Contains("notification_sport_checkbox CheckBox [x]", device.Screen());
+            device.Tap("notification_sport_checkbox");
+            Assert.Contains(device.Records, r => r.StartsWith("onesignal: delete tag "));
+            Assert.Contains("notification_sport_checkbox CheckBox [ ]", device.Screen());
+        }
+
+        [Fact]
+        public void APushOpensTheScreenItNames()
+        {
+            using var phone = new Phone(Data);
+            Started(phone);
+            string Opened(Intent intent)
+            {
+                JallaTra.Core.Data.DataManager.Manager = null;
+                var device = new Device(typeof(VelriDor.Android.Resource), Path.Combine(AppContext.BaseDirectory, "Resources"), phone.DeviceData);
+                device.Launch(typeof(VelriDor.Android.MainActivity), intent);
+                Assert.Empty(device.Crashes);
+                return device.Screen();
+            }
+            string Pushed(string destination, string matchup = null)
+            {
+                var intent = new Intent();
+                if (destination != null) intent.PutExtra("DESTINATION_KEY", destination);
+                intent.PutExtra("SPORT_HASHTAG_KEY", "nfl");
+                if (matchup != null) intent.PutExtra("MATCH_UP_ID_KEY", matchup);
+                return Opened(intent);
+            }
+
+            Assert.Contains("purchaseButton", Pushed("premium"));
+            Assert.Contains("purchaseButton", Pushed("salesview"));
+            Assert.Contains("toolbarTitle TextView \"PHI @ DAL\"", Pushed("matchup", "1002"));
+            Assert.Contains("toolbarTitle TextView \"PHI @ DAL\"", Pushed("favorites", "1002"));
+            Assert.Contains("alerts_icon", Pushed("favorites/props"));
+            Assert.Contains("maintoolbar", Pushed("propcast"));
+            Assert.Contains("splits ImageView", Pushed("oddscompare"));
+            Assert.Contains("\"Home\" (selected)", Pushed(null));
+            var link = new Intent(Intent.ActionView, global::Android.Net.Uri.Parse("app://matchup?sport=nfl&matchup=1002"));
+            Assert.Contains("toolbarTitle TextView \"PHI @ DAL\"", Opened(link));
+        }
+
+        [Fact]
+        public void MoresPrivacyPolicyShowsThePageTheServerServes()
+        {
+            using var phone = new Phone(Data);
+            var device = Started(phone);
+            device.Tap("account");
+            string more = device.Screen();
+            foreach (var item in new[] { "My Account", "Privacy Policy", "Support/Feedback", "Notification Settings" })
+            {
+                Assert.Contains("\"" + item + "\"", more);
+            }
+            device.Tap("Privacy Policy");
+            Assert.Contains("Privacy Policy We never sell your data.", device.Screen());
+        }
+    }
+}
