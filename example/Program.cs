@@ -35,26 +35,39 @@ namespace VelriDor.Example
                 if (words.Length == 0) continue;
                 string rest = words.Length > 1 ? words[1] : "";
                 Console.WriteLine("> " + line.Trim());
-                switch (words[0])
+                try
                 {
-                    case "tap":
-                        string[] parts = rest.Split(' ');
-                        bool numbered = parts.Length > 1 && int.TryParse(parts[^1], out _);
-                        device.Tap(numbered ? string.Join(" ", parts[..^1]) : rest, numbered ? int.Parse(parts[^1]) : 0);
-                        break;
-                    case "type":
-                        string[] typed = rest.Split(' ', 2);
-                        device.Type(typed[0], typed.Length > 1 ? typed[1] : "");
-                        break;
-                    case "tab": device.Tab(rest); break;
-                    case "menu": device.Menu(rest); break;
-                    case "back": device.Back(); break;
-                    case "screen": device.RunUntilIdle(); break;
-                    default: Console.WriteLine("unknown command: " + words[0]); continue;
+                    Run(device, words[0], rest);
+                }
+                catch (InvalidOperationException e)
+                {
+                    Console.WriteLine(e.Message);
+                    continue;
                 }
                 Console.WriteLine(device.Screen());
             }
             return 0;
+        }
+
+        static void Run(Device device, string command, string rest)
+        {
+            switch (command)
+            {
+                case "tap":
+                    string[] parts = rest.Split(' ');
+                    bool numbered = parts.Length > 1 && int.TryParse(parts[^1], out _);
+                    device.Tap(numbered ? string.Join(" ", parts[..^1]) : rest, numbered ? int.Parse(parts[^1]) : 0);
+                    break;
+                case "type":
+                    string[] typed = rest.Split(' ', 2);
+                    device.Type(typed[0], typed.Length > 1 ? typed[1] : "");
+                    break;
+                case "tab": device.Tab(rest); break;
+                case "menu": device.Menu(rest); break;
+                case "back": device.Back(); break;
+                case "screen": device.RunUntilIdle(); break;
+                default: throw new InvalidOperationException("unknown command: " + command);
+            }
         }
     }
 }

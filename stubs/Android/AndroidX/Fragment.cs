@@ -139,7 +139,8 @@ namespace AndroidX.Fragment.App {
 		public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
 		public bool ExecutePendingTransactions() { var any = pending.Count > 0; foreach (var t in pending.ToList()) Run(t); return any; }
 		public void PopBackStack() => Loop(() => PopBackStackImmediate());
-		public bool PopBackStackImmediate() { ExecutePendingTransactions(); if (backStack.Count == 0) return false; Undo(backStack[^1]); return true; }
+		// A nav host's destinations pop through its NavController, as FragmentNavigator does.
+		public bool PopBackStackImmediate() { ExecutePendingTransactions(); if (backStack.Count == 0) return Parent is AndroidX.Navigation.Fragment.NavHostFragment h && h.NavController.PopBackStack(); Undo(backStack[^1]); return true; }
 		static void Loop(Action a) { var l = Dev.Current?.Loop; if (l == null) a(); else l.Post(a); }
 		internal void Enqueue(FragmentTransaction t) { pending.Add(t); Loop(() => { if (pending.Contains(t)) Run(t); }); }
 		// Work that runs with this manager's pending transactions (e.g. a NavController's fragment swaps).

@@ -77,6 +77,7 @@ namespace AndroidX.Lifecycle {
 		readonly List<Reg> regs = new();
 		JObject value, pending; bool posted;
 		int version = -1;
+		readonly Dev device = Dev.Current; // its posts go to the main thread of the device that made it
 		protected LiveData() { }
 		protected LiveData(JObject v) { value = v; version = 0; }
 		public JObject Value => value;
@@ -93,14 +94,14 @@ namespace AndroidX.Lifecycle {
 			foreach (var r in regs.Where(r => r.Obs == observer).ToList()) { regs.Remove(r); r.Owner?.Lifecycle.RemoveObserver(r); }
 		}
 		protected virtual void SetValue(JObject v) {
-			var loop = Dev.Current?.Loop;
+			var loop = (device ?? Dev.Current)?.Loop;
 			if (loop != null && !loop.IsMainThread) { loop.Post(() => SetValue(v)); return; }
 			value = v; version++;
 			foreach (var r in regs.ToArray()) Deliver(r);
 		}
 		protected virtual void PostValue(JObject v) {
 			lock (regs) { pending = v; if (posted) return; posted = true; }
-			var loop = Dev.Current?.Loop;
+			var loop = (device ?? Dev.Current)?.Loop;
 			void run() { JObject p; lock (regs) { p = pending; pending = null; posted = false; } SetValue(p); }
 			if (loop == null) run(); else loop.Post(run);
 		}

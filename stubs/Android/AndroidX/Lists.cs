@@ -12,7 +12,7 @@ namespace AndroidX.RecyclerView.Widget {
 		readonly List<ViewHolder> holders = new();
 		readonly List<OnScrollListener> scroll = new();
 		public Adapter GetAdapter() => adapter;
-		public virtual void SetAdapter(Adapter a) { adapter?.Views.Remove(this); adapter = a; a?.Views.Add(this); Rebind(); }
+		public virtual void SetAdapter(Adapter a) { adapter?.Views.Remove(this); adapter = a; a?.Views.Add(this); Rebind(); Dev.Current?.Loop?.Post(() => { if (adapter == a && a != null && a.ItemCount != holders.Count) Rebind(); }); } // the layout pass sees items set after SetAdapter
 		public LayoutManager GetLayoutManager() => Layout;
 		public void SetLayoutManager(LayoutManager l) => Layout = l;
 		internal LayoutManager Layout;

@@ -94,7 +94,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail
             {
                 case 4:
                 {
-                    var plays = DataManager.Manager.getNHLScoringPlays(GetSAOGame()?.possessions);
+                    var plays = DataManager.Manager.getNHLScoringPlays(game?.saoGame?.possessions);
 
 
                         var lis = new JavaList<SAOPlay>(plays);
@@ -104,7 +104,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail
                 }
                 case 3:
                 {
-                    var plays = DataManager.Manager.getNHLScoringPlays(GetSAOGame()?.possessions);
+                    var plays = DataManager.Manager.getNHLScoringPlays(game?.saoGame?.possessions);
 
 
                         var lis = new JavaList<SAOPlay>(plays);

@@ -121,10 +121,10 @@ namespace VelriDor.Android.Classes.UI.MyAccount
             foreach(var sport in DataManager.Manager.SAOPremiumSports)
             {
                 if (subscribedSports.Contains(sport.Hashtag)){
-                    Preferences.Set("INTERESTED_IN_PREFIX_"+sport, true);
+                    Preferences.Set("INTERESTED_IN_PREFIX_"+sport.Hashtag, true);
                 }else
                 {
-                    Preferences.Set("INTERESTED_IN_PREFIX_" + sport, false);
+                    Preferences.Set("INTERESTED_IN_PREFIX_" + sport.Hashtag, false);
                 }
             }
         }

@@ -206,6 +206,9 @@ namespace VelriDor.Android.Classes.UI.MyFavorites
                 case Resource.Id.action_tutorial:
                     navController.Navigate(Resource.Id.navigation_settings);
                     return true;
+                case Resource.Id.favoriteBooksFragment:
+                    navController.Navigate(Resource.Id.favoriteBooksFragment);
+                    return true;
             }
 
             return base.OnOptionsItemSelected(item);

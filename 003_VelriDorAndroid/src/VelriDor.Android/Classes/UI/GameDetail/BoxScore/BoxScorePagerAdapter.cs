@@ -19,8 +19,8 @@ public class BoxScorePagerAdapter : FragmentStateAdapter
      
         return position switch
         {
-            0 => BoxScoreChildFragment.NewInstance(false),
-            1 => BoxScoreChildFragment.NewInstance(true),
+            0 => BoxScoreChildFragment.NewInstance(true),
+            1 => BoxScoreChildFragment.NewInstance(false),
             _ => new Fragment()
         };
 

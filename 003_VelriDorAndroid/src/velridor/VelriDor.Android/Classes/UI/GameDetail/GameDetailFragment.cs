@@ -231,6 +231,9 @@ namespace VelriDor.Android.Classes.UI.GameDetail
 
             Bumptech.Glide.Glide.With(homeLogo).Load(saoGame?.home?.logo).Into(homeLogo);
             Bumptech.Glide.Glide.With(awayLogo).Load(saoGame?.away?.logo).Into(awayLogo);
+            void ShowTeam(SAOTeam team) { var b = new Bundle(); b.PutString(Teams.TeamProfileParentFragment.TEAM_DATA_KEY, JsonConvert.SerializeObject(team)); navController?.Navigate(Resource.Id.teamProfileFragment, b); }
+            homeLogo.Click += (s, e) => ShowTeam(saoGame?.home);
+            awayLogo.Click += (s, e) => ShowTeam(saoGame?.away);
 
             SetTeamHashtagTextSize();
 
