@@ -1,9 +1,6 @@
 using Android.App;
-using Android.Graphics;
 using Android.Views;
 using Android.Widget;
-using AndroidX.Core.Content;
-using AndroidX.Core.Graphics.Drawable;
 using AndroidX.RecyclerView.Widget;
 using JallaTra.Core.Models;
 
@@ -56,24 +53,9 @@ namespace VelriDor.Android
             betType.Text = odds?.stat;
             ev_percent.Text = suggestion?.percent + "%";
             parlayProp.BindData(suggestion, isSelected);
-            SetFlagColors(team?.colors);
+            ParlayPropViewHolder.SetFlagColors(activity, teamRectangleMain, teamRectangleAccent, team?.colors);
         }
 
-        private void SetFlagColors(SAOColors colors)
-        {
-            if (colors?.primary != null)
-            {
-                var main = ContextCompat.GetDrawable(activity, Resource.Drawable.ic_team_rectangle_main);
-                DrawableCompat.SetTint(main, Color.ParseColor(colors.primary));
-                teamRectangleMain.SetImageDrawable(main);
-            }
-            if (colors?.secondary != null)
-            {
-                var accent = ContextCompat.GetDrawable(activity, Resource.Drawable.ic_team_rectangle_accent);
-                DrawableCompat.SetTint(accent, Color.ParseColor(colors.secondary));
-                teamRectangleAccent.SetImageDrawable(accent);
-            }
-        }
 
         public void OnClick(View v)
         {

@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using Android.App;
-using Android.Graphics;
 using Android.Views;
 using Android.Widget;
-using AndroidX.Core.Content;
-using AndroidX.Core.Graphics.Drawable;
 using JallaTra.Core.Models;
 
 namespace VelriDor.Android
@@ -46,28 +43,13 @@ namespace VelriDor.Android
             rightBet.BindData(odds, ParlayPropView.TEAM_PROP_KEY, ParlayPropView.UNDER_KEY, IsSelected(odds, ParlayPropView.UNDER_KEY));
             leftBet.SetOnClickListener(this);
             rightBet.SetOnClickListener(this);
-            SetFlagColors(team?.colors);
+            SetFlagColors(activity, teamRectangleMain, teamRectangleAccent, team?.colors);
         }
 
         public override void SetGame(SAOGame game) => this.game = game;
 
         private bool IsSelected(SAOOdds odds, string side) => currentBets.Any(arg => arg.odds?.id == odds?.id && arg.side == side);
 
-        private void SetFlagColors(SAOColors colors)
-        {
-            if (colors?.primary != null)
-            {
-                var main = ContextCompat.GetDrawable(activity, Resource.Drawable.ic_team_rectangle_main);
-                DrawableCompat.SetTint(main, Color.ParseColor(colors.primary));
-                teamRectangleMain.SetImageDrawable(main);
-            }
-            if (colors?.secondary != null)
-            {
-                var accent = ContextCompat.GetDrawable(activity, Resource.Drawable.ic_team_rectangle_accent);
-                DrawableCompat.SetTint(accent, Color.ParseColor(colors.secondary));
-                teamRectangleAccent.SetImageDrawable(accent);
-            }
-        }
 
         public void OnClick(View v)
         {

@@ -147,8 +147,6 @@ namespace JallaTra.Core.Data
             return laborDay.AddDays(3);
         }
 
-        IEnumerable<Sport> KnownSports => allSports.Concat(Sports.OfType<Sport>()).Distinct();
-
         public const string SportsAddress = "https://api.sportsapp.example/sports";
         public const string TeamsAddress = "https://api.sportsapp.example/teams/";
 
@@ -168,12 +166,12 @@ namespace JallaTra.Core.Data
 
         public ISport GetSport(long id)
         {
-            return KnownSports.FirstOrDefault(arg => arg.Id == id);
+            return allSports.FirstOrDefault(arg => arg.Id == id);
         }
 
         public ISport GetSport(string hashtag)
         {
-            return KnownSports.FirstOrDefault(arg => string.Equals(arg.Hashtag, hashtag, StringComparison.OrdinalIgnoreCase));
+            return allSports.FirstOrDefault(arg => string.Equals(arg.Hashtag, hashtag, StringComparison.OrdinalIgnoreCase));
         }
 
         public void removeSport(ISport sport)

@@ -19,17 +19,28 @@ namespace VelriDor.Android.Classes.UI
         public override int GetItemType() => CATEGORY;
     }
 
-    public class PlayerPropItem : PlayerPropCategories
+    /// <summary>A prop row: its odds, game and sport, with its over and under prices as the rows show them.</summary>
+    public abstract class PropItem : PlayerPropCategories
     {
         public SAOOdds saoOdds;
         public SAOGame game;
         public string sport;
 
-        public PlayerPropItem(SAOOdds saoOdds, SAOGame game, string sport)
+        protected PropItem(SAOOdds saoOdds, SAOGame game, string sport)
         {
             this.saoOdds = saoOdds;
             this.game = game;
             this.sport = sport;
+        }
+
+        public string underValue => FormatOdds(saoOdds?.under);
+        public string overValue => FormatOdds(saoOdds?.over);
+    }
+
+    public class PlayerPropItem : PropItem
+    {
+        public PlayerPropItem(SAOOdds saoOdds, SAOGame game, string sport) : base(saoOdds, game, sport)
+        {
         }
 
         public string playerDisplayName
@@ -43,26 +54,15 @@ namespace VelriDor.Android.Classes.UI
             }
         }
 
-        public string underValue => FormatOdds(saoOdds?.under);
-        public string overValue => FormatOdds(saoOdds?.over);
         public override int GetItemType() => PLAYERPROPITEM;
     }
 
-    public class TeamPropItem : PlayerPropCategories
+    public class TeamPropItem : PropItem
     {
-        public SAOOdds saoOdds;
-        public SAOGame game;
-        public string sport;
-
-        public TeamPropItem(SAOOdds saoOdds, SAOGame game, string sport)
+        public TeamPropItem(SAOOdds saoOdds, SAOGame game, string sport) : base(saoOdds, game, sport)
         {
-            this.saoOdds = saoOdds;
-            this.game = game;
-            this.sport = sport;
         }
 
-        public string underValue => FormatOdds(saoOdds?.under);
-        public string overValue => FormatOdds(saoOdds?.over);
         public override int GetItemType() => TEAMPROPITEM;
     }
 }
