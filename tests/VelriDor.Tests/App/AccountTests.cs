@@ -23,7 +23,7 @@ namespace VelriDor.Tests.App
         static Device OpenMore(Phone phone, bool first = true)
         {
             var device = phone.Start();
-            if (first) device.Tap("Get Started");
+            if (first) Phone.Onboard(device);
             device.Tap("account");
             return device;
         }

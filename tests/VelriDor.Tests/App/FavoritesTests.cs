@@ -27,7 +27,7 @@ namespace VelriDor.Tests.App
         static Device OpenGame(Phone phone)
         {
             var device = phone.Start();
-            device.Tap("Get Started");
+            Phone.Onboard(device);
             device.Menu("games_parent_fragment");
             device.Tap("Eagles");
             return device;
@@ -93,7 +93,7 @@ namespace VelriDor.Tests.App
         {
             using var phone = new Phone(Data);
             var device = phone.Start();
-            device.Tap("Get Started");
+            Phone.Onboard(device);
             device.Menu("games_parent_fragment");
             device.Tap("game_favorite_star");
             device.Tab("NBA");

@@ -24,7 +24,7 @@ namespace VelriDor.Tests.App
         {
             using var phone = new Phone(Data);
             var device = phone.Start();
-            device.Tap("Get Started");
+            Phone.Onboard(device);
             device.Tap("View All Futures");
             string screen = device.Screen();
             Assert.Contains("propType TextView \"Bet Type: SUPER BOWL WINNER\"", screen);
@@ -59,7 +59,7 @@ namespace VelriDor.Tests.App
         {
             using var phone = new Phone(Data);
             var device = phone.Start();
-            device.Tap("Get Started");
+            Phone.Onboard(device);
             device.Tab("NBA");
             device.Tap("View All Futures");
             string screen = device.Screen();

@@ -40,7 +40,7 @@ namespace VelriDor.Tests.App
         static Device OpenScores(Phone phone)
         {
             var device = phone.Start();
-            device.Tap("Get Started");
+            Phone.Onboard(device);
             device.Menu("games_parent_fragment");
             return device;
         }

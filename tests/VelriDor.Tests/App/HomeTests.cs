@@ -35,7 +35,7 @@ namespace VelriDor.Tests.App
         static Device Home(Phone phone)
         {
             var device = phone.Start();
-            device.Tap("Get Started");
+            Phone.Onboard(device);
             return device;
         }
 
@@ -121,7 +121,7 @@ namespace VelriDor.Tests.App
             BillingStandIn.SetOwnedForTest(DataManager.PREMIUM_MONTHLY_SKU);
             try
             {
-                device.Tap("Get Started");
+                Phone.Onboard(device);
                 string screen = device.Screen();
                 Assert.Contains("pickTitle TextView \"Hurts over 224.5\"", screen);
                 Assert.DoesNotContain("blur_container", screen);

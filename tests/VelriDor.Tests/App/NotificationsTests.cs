@@ -24,7 +24,7 @@ namespace VelriDor.Tests.App
         static Device Started(Phone phone)
         {
             var device = phone.Start();
-            device.Tap("Get Started");
+            Phone.Onboard(device);
             return device;
         }
 

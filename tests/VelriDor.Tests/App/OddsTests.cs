@@ -37,7 +37,7 @@ namespace VelriDor.Tests.App
         {
             using var phone = new Phone(Data);
             var device = phone.Start();
-            device.Tap("Get Started");
+            Phone.Onboard(device);
             device.Tap("View All Odds");
             string screen = device.Screen();
             Assert.Contains("TabView \"Spread\" (selected)", screen);
@@ -70,7 +70,7 @@ namespace VelriDor.Tests.App
         {
             using var phone = new Phone(Data);
             var device = phone.Start();
-            device.Tap("Get Started");
+            Phone.Onboard(device);
             device.Tap("View All Odds");
             device.Tab("MLB");
             string screen = device.Screen();

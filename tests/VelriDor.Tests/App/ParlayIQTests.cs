@@ -21,7 +21,7 @@ namespace VelriDor.Tests.App
         static Device OpenParlayIQ(Phone phone)
         {
             var device = phone.Start();
-            device.Tap("Get Started");
+            Phone.Onboard(device);
             device.Tap("View All Suggestions");
             return device;
         }
@@ -116,7 +116,7 @@ namespace VelriDor.Tests.App
         {
             using var phone = new Phone(Data);
             var device = phone.Start();
-            device.Tap("Get Started");
+            Phone.Onboard(device);
             BillingStandIn.SetOwnedForTest(DataManager.PREMIUM_MONTHLY_SKU);
             device.Tap("View All Suggestions");
             device.Tab("PHI @ DAL");

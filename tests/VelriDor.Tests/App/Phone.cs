@@ -35,6 +35,12 @@ namespace VelriDor.Tests.App
             return device;
         }
 
+        // A first launch: past the onboarding to MainActivity.
+        public static void Onboard(Device device)
+        {
+            device.Tap("Get Started");
+        }
+
         public void Dispose()
         {
             Environment.SetEnvironmentVariable("VELRIDOR_API_URL", null);

@@ -38,7 +38,7 @@ namespace VelriDor.Tests.App
         {
             using var phone = new Phone(Data);
             var device = phone.Start();
-            device.Tap("Get Started");
+            Phone.Onboard(device);
             device.Menu("games_parent_fragment");
             device.Tap("Cowboys");
             device.Tab("$ PICKS");
@@ -64,7 +64,7 @@ namespace VelriDor.Tests.App
         {
             using var phone = new Phone(Data);
             var device = phone.Start();
-            device.Tap("Get Started");
+            Phone.Onboard(device);
             BillingStandIn.SetOwnedForTest(Monthly);
             device.Menu("premiumFragment");
             string screen = device.Screen();
@@ -96,7 +96,7 @@ namespace VelriDor.Tests.App
             var device = new Device(typeof(VelriDor.Android.Resource), Path.Combine(AppContext.BaseDirectory, "Resources"), phone.DeviceData);
             BillingStandIn.SetFreeTrialForTest(Monthly, "P1W");
             device.Launch();
-            device.Tap("Get Started");
+            Phone.Onboard(device);
             device.Menu("premiumFragment");
             string screen = device.Screen();
             Assert.Contains("trialLengthImage ImageView [seven_day_free_trial]", screen);

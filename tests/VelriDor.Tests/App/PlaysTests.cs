@@ -47,7 +47,7 @@ namespace VelriDor.Tests.App
         static Device OpenScores(Phone phone, string sport = null)
         {
             var device = phone.Start();
-            device.Tap("Get Started");
+            Phone.Onboard(device);
             device.Menu("games_parent_fragment");
             if (sport != null) device.Tab(sport);
             return device;

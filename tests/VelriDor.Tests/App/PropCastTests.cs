@@ -12,7 +12,7 @@ namespace VelriDor.Tests.App
         {
             using var phone = new Phone(PicksTests.Data);
             var device = phone.Start();
-            device.Tap("Get Started");
+            Phone.Onboard(device);
             BillingStandIn.SetOwnedForTest(DataManager.PREMIUM_MONTHLY_SKU);
             device.Menu("newFavPropsTab");
             string screen = device.Screen();
@@ -40,7 +40,7 @@ namespace VelriDor.Tests.App
         {
             using var phone = new Phone(PicksTests.Data);
             var device = phone.Start();
-            device.Tap("Get Started");
+            Phone.Onboard(device);
             device.Menu("newFavPropsTab");
             string screen = device.Screen();
             Assert.Contains("button_over_prop TextView \"o224.5\"", screen);

@@ -31,7 +31,7 @@ namespace VelriDor.Tests.App
         static Device OpenPlayerProps(Phone phone)
         {
             var device = phone.Start();
-            device.Tap("Get Started");
+            Phone.Onboard(device);
             device.Menu("games_parent_fragment");
             device.Tap("Eagles");
             device.Tab("PROPS");

@@ -42,7 +42,7 @@ namespace VelriDor.Tests.App
         {
             using var phone = new Phone(Data);
             var device = phone.Start();
-            device.Tap("Get Started");
+            Phone.Onboard(device);
             device.Tap("View All Splits");
             string screen = device.Screen();
             Assert.Contains("TabView \"spread\" (selected)", screen);
@@ -64,7 +64,7 @@ namespace VelriDor.Tests.App
         {
             using var phone = new Phone(Data);
             var device = phone.Start();
-            device.Tap("Get Started");
+            Phone.Onboard(device);
             device.Tap("View All Splits");
             device.Tap("total");
             string screen = device.Screen();
@@ -90,7 +90,7 @@ namespace VelriDor.Tests.App
         {
             using var phone = new Phone(Data);
             var device = phone.Start();
-            device.Tap("Get Started");
+            Phone.Onboard(device);
             Matchup(device, "Trends");
             string screen = device.Screen();
             Assert.Contains("buyButton TextView \"Unlock Trends\"", screen);
@@ -107,7 +107,7 @@ namespace VelriDor.Tests.App
         {
             using var phone = new Phone(Data);
             var device = phone.Start();
-            device.Tap("Get Started");
+            Phone.Onboard(device);
             Matchup(device, "Powerline");
             string screen = device.Screen();
             Assert.Contains("fragment_powerline_buybutton TextView \"Unlock Powerline\"", screen);
@@ -125,7 +125,7 @@ namespace VelriDor.Tests.App
         public void UnlockingEndsUnpaidAndKeepsTheTrendsLocked()
         {
             using var phone = new Phone(Data);
-            phone.Start().Tap("Get Started");
+            Phone.Onboard(phone.Start());
             // A second launch: the first one's onboarding stops MainActivity, whose OnStop drops its billing manager.
             var device = Matchup(phone.Start(), "Trends");
             device.Tap("Unlock Trends");
@@ -141,7 +141,7 @@ namespace VelriDor.Tests.App
         {
             using var phone = new Phone(Data);
             var device = phone.Start();
-            device.Tap("Get Started");
+            Phone.Onboard(device);
             BillingStandIn.SetOwnedForTest(DataManager.PREMIUM_MONTHLY_SKU);
             Matchup(device, "Trends");
             string screen = device.Screen();

@@ -18,7 +18,7 @@ namespace VelriDor.Tests.App
             using var phone = new Phone(Data);
             var device = phone.Start();
             Assert.StartsWith("== OnboardingActivity ==", device.Screen());
-            device.Tap("Get Started");
+            Phone.Onboard(device);
             string screen = device.Screen();
             Assert.StartsWith("== MainActivity ==", screen);
             foreach (var item in new[] { "Home", "Scores", "Picks", "PropCast", "Favorites" })
