@@ -9,17 +9,19 @@ namespace VelriDor.Tests.App
     [Collection("data folder")]
     public class HomeTests
     {
-        // Today's NFL and NBA games with their lines, splits, picks, ParlayIQ and props; NFL futures only (NBA has none), nothing for MLB.
+        // Today's NFL game and live NBA game with their lines, splits, picks, ParlayIQ and props; NFL futures only (NBA has none), nothing for MLB.
+        // FanDuel has each side's best line: the away favourite's in the NFL (and its best moneyline), the home favourite's spread in the NBA, where DraftKings has its best moneyline.
         static readonly Dictionary<string, string> Data = new Dictionary<string, string>
         {
             ["sports"] = @"[{""id"":1,""name"":""Football"",""hashtag"":""NFL"",""season_day"":-95},{""id"":3,""name"":""Basketball"",""hashtag"":""NBA"",""season_day"":-50}]",
             ["books"] = @"[{""id"":1,""order"":1,""name"":""FanDuel"",""slug"":""fanduel"",""icon"":""https://books.example/fd.png"",""color"":""#1493FF""},{""id"":20,""order"":2,""name"":""DraftKings"",""slug"":""draftkings"",""icon"":""https://books.example/dk.png"",""color"":""#53D337""}]",
             ["teams"] = @"[{""sport"":""nfl"",""key"":""PHI"",""hashtag"":""PHI"",""city"":""Philadelphia"",""mascot"":""Eagles""},{""sport"":""nfl"",""key"":""DAL"",""hashtag"":""DAL"",""city"":""Dallas"",""mascot"":""Cowboys""},
                 {""sport"":""nba"",""key"":""BOS"",""hashtag"":""BOS"",""city"":""Boston"",""mascot"":""Celtics""},{""sport"":""nba"",""key"":""NYK"",""hashtag"":""NYK"",""city"":""New York"",""mascot"":""Knicks""}]",
-            ["games"] = @"[{""id"":1002,""sport"":""nfl"",""day"":0,""time"":""18:00"",""away"":""PHI"",""home"":""DAL"",""state"":""pregame""},{""id"":2001,""sport"":""nba"",""day"":0,""time"":""23:30"",""away"":""NYK"",""home"":""BOS"",""state"":""pregame""}]",
-            ["odds"] = @"[{""game"":1002,""book"":""fanduel"",""moneyline"":{""away"":-270,""home"":220},""spread"":{""favorite"":""away"",""value"":6.5,""away"":-110,""home"":-110},""total"":{""favorite"":""under"",""value"":44.5,""over"":-110,""under"":-110}},
+            ["games"] = @"[{""id"":1002,""sport"":""nfl"",""day"":0,""time"":""18:00"",""away"":""PHI"",""home"":""DAL"",""state"":""pregame""},{""id"":2001,""sport"":""nba"",""day"":0,""time"":""23:30"",""away"":""NYK"",""home"":""BOS"",""state"":""live"",""status"":{""state"":""live"",""period"":""3""},""score"":{""away"":54,""home"":60}}]",
+            ["odds"] = @"[{""game"":1002,""book"":""fanduel"",""moneyline"":{""away"":-270,""home"":220},""spread"":{""favorite"":""away"",""value"":6.5,""away"":-112,""home"":-110},""total"":{""favorite"":""under"",""value"":44.5,""over"":-110,""under"":-110}},
                 {""game"":1002,""book"":""draftkings"",""moneyline"":{""away"":-275,""home"":225},""spread"":{""favorite"":""away"",""value"":7.0,""away"":-115,""home"":-105},""total"":{""value"":45.0,""over"":-105,""under"":-115}},
-                {""game"":2001,""book"":""fanduel"",""moneyline"":{""home"":-220,""away"":180},""spread"":{""favorite"":""home"",""value"":5.5,""away"":-110,""home"":-110},""total"":{""value"":221.5,""over"":-110,""under"":-110}}]",
+                {""game"":2001,""book"":""fanduel"",""moneyline"":{""home"":-220,""away"":180},""spread"":{""favorite"":""home"",""value"":5.5,""away"":-110,""home"":-110},""total"":{""value"":221.5,""over"":-110,""under"":-110}},
+                {""game"":2001,""book"":""draftkings"",""moneyline"":{""home"":-215,""away"":175},""spread"":{""favorite"":""home"",""value"":6.0,""away"":-105,""home"":-115},""total"":{""value"":222.0,""over"":-110,""under"":-110}}]",
             ["splits"] = @"[{""game"":1002,""market"":""spread"",""away"":0.64,""home"":0.36,""away$"":0.55,""home$"":0.45}]",
             ["futures"] = @"[{""sport"":""nfl"",""market"":""Super Bowl Winner"",""team"":""PHI"",""books"":{""fanduel"":450,""draftkings"":500}},{""sport"":""nfl"",""market"":""Super Bowl Winner"",""team"":""DAL"",""books"":{""fanduel"":2000}}]",
             ["players"] = @"[{""id"":101,""sport"":""nfl"",""team"":""PHI"",""first_name"":""Jalen"",""last_name"":""Hurts""},{""id"":201,""sport"":""nba"",""team"":""BOS"",""first_name"":""Jayson"",""last_name"":""Tatum""}]",
@@ -52,6 +54,8 @@ namespace VelriDor.Tests.App
             Assert.Contains("horizontal_scroll_subheader TextView \"SUPER BOWL WINNER\"", screen);
             Assert.Contains("bet_book_logo ImageView [https://books.example/dk.png]\n        odds TextView \"+500\"", screen);
             Assert.Contains("odds TextView \"Under 45\"\n        value TextView \"-115\"", screen);
+            Assert.Contains("bet_book_logo ImageView [https://books.example/fd.png]\n        odds TextView \"PHI -6.5\"\n        value TextView \"-112\"", screen);
+            Assert.Contains("bet_book_logo ImageView [https://books.example/fd.png]\n        odds TextView \"Eagles\"\n        value TextView \"-270\"", screen);
             Assert.Contains("spread_away_percent TextView \"64%\"", screen);
             Assert.Contains("spread_home_percent TextView \"36%\"", screen);
             Assert.Contains("name TextView \"Dana Reyes\"", screen);
@@ -72,6 +76,10 @@ namespace VelriDor.Tests.App
             device.Tab("NBA");
             string screen = device.Screen();
             Assert.Contains("away_hashtag_textview TextView \"NYK\"", screen);
+            Assert.Contains("away_score TextView \"54\"", screen);
+            Assert.Contains("home_score TextView \"60\"", screen);
+            Assert.Contains("bet_book_logo ImageView [https://books.example/fd.png]\n        odds TextView \"BOS -5.5\"\n        value TextView \"-110\"", screen);
+            Assert.Contains("bet_book_logo ImageView [https://books.example/dk.png]\n        odds TextView \"Celtics\"\n        value TextView \"-215\"", screen);
             Assert.Contains("textViewPlayerName TextView \"J. Tatum\"", screen);
             Assert.Contains("name TextView \"Sam Okafor\"", screen);
             Assert.DoesNotContain("View All Futures", screen);
@@ -81,8 +89,14 @@ namespace VelriDor.Tests.App
             Assert.DoesNotContain("View All", device.Screen());
 
             device.Tab("NBA");
+            string games = System.IO.Path.Combine(phone.DataDir, "games.json");
+            System.IO.File.WriteAllText(games, System.IO.File.ReadAllText(games).Replace(@"""state"":""live"",""status"":{""state"":""live"",""period"":""3""},""score"":{""away"":54,""home"":60}",
+                @"""state"":""postgame"",""status"":{""state"":""postgame"",""period"":""4""},""score"":{""away"":101,""home"":108}"));
             var restarted = phone.Start();
-            Assert.Contains("away_hashtag_textview TextView \"NYK\"", restarted.Screen());
+            screen = restarted.Screen();
+            Assert.Contains("away_hashtag_textview TextView \"NYK\"", screen);
+            Assert.Contains("away_score TextView \"101\"", screen);
+            Assert.Contains("home_score TextView \"108\"", screen);
             Assert.Empty(device.Crashes);
             Assert.Empty(restarted.Crashes);
         }
@@ -110,6 +124,10 @@ namespace VelriDor.Tests.App
             device.Tap("Dana Reyes");
             Assert.Contains("purchaseButton LinearLayout", device.Screen());
             Assert.False(DataManager.Manager.hasProductWithId(DataManager.PREMIUM_PRODUCT_ID));
+            device.Back();
+            Assert.Contains("top_game_fragment_container_view", device.Screen());
+            device.Back();
+            Assert.Contains("(no activity)", device.Screen());
             Assert.Empty(device.Crashes);
         }
 

@@ -535,7 +535,6 @@ namespace VelriDor.Android.Classes.UI.Games
 				if (categories.Count == 0)
 				{
 					progressBar.Visibility = ViewStates.Gone;
-					return;
 				}
 
                 EventLogger.Logger.logEvent("game_list_data_updated");

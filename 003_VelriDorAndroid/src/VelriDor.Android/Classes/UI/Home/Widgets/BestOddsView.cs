@@ -97,46 +97,52 @@ namespace VelriDor.Android.Classes.UI.Home.Widgets
             var bestOddsPair = DataManager.Manager.getBestOddsList(game?.odds?.current?.spread, books, "spread");
             var teamHashtag = getFavorite(game).hashtag;
             var value = " ";
-            var theValue = (bestOddsPair == null || bestOddsPair.top?.value != 0) ? "-" + bestOddsPair?.top?.value :"Even";
-            var line = teamHashtag + value + theValue;
             SAOBookObject book = null;
             SAOOdds odds = null;
+            long? price = null;
             if (game != null && game.odds?.current?.spread?.favorite != null && game.odds.current.spread.favorite.ToLower().Equals("away"))
             {
                 book =  bestOddsPair.topBook;
                 odds =  bestOddsPair.top;
+                price = odds?.away;
             }
             else
             {
                 book =  bestOddsPair.bottomBook;
                 odds =  bestOddsPair.bottom;
+                price = odds?.home;
             }
+            var theValue = (odds == null || odds.value != 0) ? "-" + odds?.value :"Even";
+            var line = teamHashtag + value + theValue;
 
             Glide.With(Context).Load(book?.icon ?? "").Into(logo);
             logo.SetBackgroundColor(Color.ParseColor(book?.color ?? "#00000000"));
             this.odds.Text = line;
-            this.value.Text = odds?.home.HasValue == true ? odds?.home.Value.ToString() : "";
+            this.value.Text = price.HasValue ? price.Value.ToString() : "";
         }
         public void SetBestMoneylineOdds(List<SAOBookObject> books, SAOGame game, string favorite)
         {
             var bestOddsPair = DataManager.Manager.getBestOddsList(game?.odds?.current?.moneyline, books, "moneyline");
             SAOBookObject? book = null;
             SAOOdds? odds = null;
+            long? price = null;
             if (game != null && game.odds?.current?.moneyline?.favorite != null && game.odds.current.moneyline.favorite.ToLower().Equals("away"))
             {
                 book = bestOddsPair.topBook;
                 odds = bestOddsPair.top;
+                price = odds?.away;
             }
             else
             {
                 book = bestOddsPair.bottomBook;
                 odds = bestOddsPair.bottom;
+                price = odds?.home;
             }
 
             Glide.With(Context).Load(book.icon).Into(logo);
             logo.SetBackgroundColor(Color.ParseColor(book.color));
-            this.odds.Text= game.home.mascot;
-            value.Text = odds?.home != null ? odds?.home.ToString() : "";
+            this.odds.Text= getFavorite(game).mascot;
+            value.Text = price != null ? price.ToString() : "";
         }
         public void SetBestTotalOdds(List<SAOBookObject> books, SAOGame game, string favorite)
         {

@@ -220,7 +220,7 @@ namespace VelriDor.Android.Classes.UI.Home.Widgets
             {
                case "live":
                    SetLiveOdds();
-                   this.SetCurrentScore();
+                   this.SetCurrentScore(game);
                    this.SetClosingLines(game);
                    break;
 
@@ -309,16 +309,20 @@ namespace VelriDor.Android.Classes.UI.Home.Widgets
             }
         }
 
-        private void SetCurrentScore()
+        private void SetCurrentScore(SAOGame game)
         {
             homeScore.Visibility= ViewStates.Visible;
             awayScore.Visibility = ViewStates.Visible;
+            homeScore.Text = $"{game.home.score}";
+            awayScore.Text = $"{game.away.score}";
         }
 
         private void SetFinalScore(SAOGame game)
         {
             homeScore.Visibility= ViewStates.Visible;
             awayScore.Visibility=ViewStates.Visible;
+            homeScore.Text = $"{game.home.score}";
+            awayScore.Text = $"{game.away.score}";
             liveLabel.Visibility= ViewStates.Gone;
 
             gameInfo.Text = game.status.state;
