@@ -125,6 +125,9 @@ namespace VelriDor.Tests.App
             Assert.Contains("purchaseButton LinearLayout", device.Screen());
             Assert.False(DataManager.Manager.hasProductWithId(DataManager.PREMIUM_PRODUCT_ID));
             device.Back();
+            device.Menu("premiumFragment");
+            Assert.Contains("purchaseButton LinearLayout", device.Screen());
+            device.Back();
             Assert.Contains("top_game_fragment_container_view", device.Screen());
             device.Back();
             Assert.Contains("(no activity)", device.Screen());

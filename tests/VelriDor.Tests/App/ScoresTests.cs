@@ -9,7 +9,7 @@ namespace VelriDor.Tests.App
     public class ScoresTests
     {
         // NFL's season began 30 days ago, so days -1..1 are one week and day 7 the next; the NBA has no game tomorrow and NYK @ BOS no odds;
-        // TEN @ HOU is postponed; two college games, one between ranked teams; a golf tournament.
+        // TEN @ HOU is postponed; two college games, one between ranked teams; a golf tournament; the scores banner's creative.
         static readonly Dictionary<string, string> Data = new Dictionary<string, string>
         {
             ["sports"] = @"[{""id"":1,""name"":""Football"",""hashtag"":""NFL"",""season_day"":-30},{""id"":3,""name"":""Basketball"",""hashtag"":""NBA""},{""id"":7,""name"":""College Football"",""hashtag"":""NCAAF"",""season_day"":-30}]",
@@ -32,6 +32,9 @@ namespace VelriDor.Tests.App
             ["props"] = @"[{""game"":10,""player"":1,""stat"":""to win"",""current"":{""rank"":1,""score"":-9,""status"":""14"",""rounds"":[{""number"":1,""score"":67},{""number"":2,""score"":68}]},""books"":{""fanduel"":{""over"":150},""draftkings"":{""over"":175}}},
                 {""game"":10,""player"":2,""stat"":""to win"",""current"":{""rank"":2,""score"":0,""rounds"":[{""number"":1,""score"":72}]},""books"":{""fanduel"":{""over"":450}}},
                 {""game"":10,""player"":1,""stat"":""top 5"",""books"":{""fanduel"":{""over"":-300}}}]",
+            ["mobile-gib"] = @"{""XX"":{""active"":true,""id"":""gib1"",""content"":""c1""}}",
+            ["creatives"] = @"[{""id"":""c1"",""cntbkgcolor"":""#0B1F3A"",""lgtext"":""#FFFFFF"",""lgtextval"":""Odds at five books"",""smtext"":""#9FB3C8"",""smtextval"":""Lines side by side"",
+                ""btntext"":""#FFFFFF"",""btntextval"":""Compare"",""btncolor"":""#1493FF"",""urls"":{""sao-app"":""browser:https://www.velridor.example/odds/nfl""}}]",
         };
 
         static string Teams(string sport, params string[] keys) =>
@@ -61,6 +64,10 @@ namespace VelriDor.Tests.App
             Assert.Contains("game_home_score TextView \"27\"", screen);
             Assert.Contains("game_away_spread_prop TextView \"-6.5\"", screen);
             Assert.Contains("game_free_picks_label TextView \"FREE PICK\"", screen);
+            Assert.Contains("gibAdLargeText TextView \"Odds at five books\"", screen);
+            Assert.Contains("gibAdButton TextView \"Compare\"", screen);
+            device.Tap("gibAdButton");
+            Assert.Contains("would open: android.intent.action.VIEW https://www.velridor.example/odds/nfl", device.Screen());
         }
 
         [Fact]
@@ -81,10 +88,10 @@ namespace VelriDor.Tests.App
             Assert.Contains("game_away_city TextView \"DEN\"", screen);
             Assert.Contains("game_away_score TextView \"112\"", screen);
             device.Tap("iv_dates_right");
-            device.Tap("iv_dates_right"); // tomorrow has no NBA game: the list keeps the last one
+            device.Tap("iv_dates_right"); // tomorrow has no NBA game: the list is empty
             screen = device.Screen();
             Assert.Contains(System.DateTime.UtcNow.AddHours(-10).AddDays(1).ToString("MMM dd").ToUpper() + "\" (selected)", screen);
-            Assert.Contains("game_away_city TextView \"NYK\"", screen);
+            Assert.DoesNotContain("game_away_city", screen);
             Assert.Empty(device.Crashes);
         }
 
