@@ -1,4 +1,4 @@
-// Stand-in for AndroidX.RecyclerView, ViewPager and ViewPager2: a RecyclerView binds a holder for every item (no recycling); pagers show only the current page.
+// Stand-in for AndroidX.RecyclerView, ViewPager and ViewPager2: a RecyclerView binds a holder for every item (no recycling); pagers show only the current page; a ViewPager2 reports the scroll to a page after setting it.
 using Android.Graphics;
 using AndroidX.Fragment.App;
 namespace AndroidX.RecyclerView.Widget {
@@ -203,6 +203,7 @@ namespace AndroidX.ViewPager2.Widget {
 			if (adapter == null || i < 0 || i >= adapter.ItemCount || i == current) return;
 			current = i; Refresh();
 			foreach (var c in callbacks.ToArray()) { c.OnPageSelected(i); c.OnPageScrollStateChanged(0); }
+			Dev.Current?.Loop?.Post(() => { foreach (var c in callbacks.ToArray()) c.OnPageScrolled(current, 0, 0); }); // the scroll reaches the page after the call, as a frame does
 		}
 		internal override IEnumerable<View> ShownChildren => pages.TryGetValue(current, out var p) ? new View[] { p } : new View[0];
 		void OnData() { foreach (var k in pages.Keys.Where(k => k >= adapter.ItemCount).ToList()) { RemoveView(pages[k]); pages.Remove(k); } if (adapter is global::AndroidX.ViewPager2.Adapter.FragmentStateAdapter f) f.Trim(adapter.ItemCount); Refresh(); AdapterChanged?.Invoke(); }

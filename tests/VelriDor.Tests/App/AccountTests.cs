@@ -29,7 +29,7 @@ namespace VelriDor.Tests.App
         }
 
         // Whether the check box on the line after the row named name is checked.
-        static bool Checked(Device device, string name)
+        internal static bool Checked(Device device, string name)
         {
             var lines = device.Screen().Split('\n');
             return lines[Array.FindIndex(lines, l => l.EndsWith("\"" + name + "\"")) + 1].Contains("[x]");

@@ -35,10 +35,10 @@ namespace VelriDor.Tests.App
             return device;
         }
 
-        // A first launch: past the onboarding to MainActivity.
+        // A first launch: the back key leaves the onboarding's pages for MainActivity (StartTests walks the pages).
         public static void Onboard(Device device)
         {
-            device.Tap("Get Started");
+            device.Back();
         }
 
         public void Dispose()
