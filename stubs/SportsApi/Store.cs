@@ -197,6 +197,7 @@ sealed class Store
             ["comparison"] = new JObject(books.Select(b => new JProperty(b.Name.ToLowerInvariant(), b.Value.DeepClone()))),
         };
         if (books.Count > 0) foreach (var f in ((JObject)books[0].Value).Properties()) o[f.Name] = f.Value.DeepClone();
+        if (p["player"] != null) o["side"] = Eq(g["home"], (string)player["team"]) ? "home" : "away"; // the player's team's side of the game
         foreach (var extra in ((JObject)p).Properties().Where(x => o[x.Name] == null && x.Name is not ("game" or "books" or "player"))) o[extra.Name] = extra.Value.DeepClone();
         return o;
     }
@@ -259,27 +260,29 @@ sealed class Store
     static double Implied(long american) => american < 0 ? -american / (double)(-american + 100) : 100.0 / (american + 100);
 
     // picks: the experts' picks of the sport; upcoming = games not over yet, graded = picks with a result
+    // a futures pick names no "game" but its "sport", and is served with no event (the app lists it under futures)
     public IEnumerable<JObject> Picks(string sport, bool graded, bool upcoming) =>
-        this["picks"].Select(p => (p, g: GameRecord((long)p["game"])))
-            .Where(x => x.g != null && Eq(x.g["sport"], SportTag(sport)) && (graded || x.p["result"] == null || x.p["result"].Type == JTokenType.Null)
-                        && (!upcoming || (string)x.g["state"] != "postgame"))
-            .OrderBy(x => (long)x.g["date"]).Select(x => Pick(x.p, x.g));
+        this["picks"].Select(p => (p, g: p["game"] == null ? null : GameRecord((long)p["game"])))
+            .Where(x => (x.g != null || x.p["game"] == null) && Eq(x.g?["sport"] ?? x.p["sport"], SportTag(sport)) && (graded || x.p["result"] == null || x.p["result"].Type == JTokenType.Null)
+                        && (!upcoming || (string)x.g?["state"] != "postgame"))
+            .OrderBy(x => (long?)x.g?["date"] ?? 0).Select(x => Pick(x.p, x.g));
 
     JObject Pick(JToken p, JObject g)
     {
         var stat = (string)p["stat"];
-        var market = new JObject { ["id"] = $"{g["sport"]}.{g["id"]}.{(p["player"] != null ? p["player"] + "." : "")}{Slug(stat)}", ["sport"] = g["sport"], ["event_id"] = g["id"], ["stat"] = stat };
-        var meta = new JObject { ["event"] = Game(g, false) };
-        JToken quote = Lines.Contains(stat) ? LineOf(g, stat) : null;
+        var sport = (string)(g?["sport"] ?? p["sport"]);
+        var market = new JObject { ["id"] = $"{sport}.{g?["id"] ?? "futures"}.{(p["player"] != null ? p["player"] + "." : "")}{Slug(stat)}", ["sport"] = sport, ["event_id"] = g?["id"], ["stat"] = stat };
+        var meta = new JObject { ["event"] = g == null ? null : Game(g, false) };
+        JToken quote = g != null && Lines.Contains(stat) ? LineOf(g, stat) : null;
         if (p["player"] != null)
         {
             market["player_id"] = p["player"].ToString();
-            meta["player"] = PlayerObject(Player(p["player"]) ?? new JObject(), (string)g["sport"]);
-            quote = PropOf(g, p["player"], stat);
+            meta["player"] = PlayerObject(Player(p["player"]) ?? new JObject(), sport);
+            quote = g == null ? null : PropOf(g, p["player"], stat);
         }
         market["meta"] = meta;
         market["comparison"] = quote?["comparison"];
-        var date = DateTimeOffset.FromUnixTimeSeconds((long)g["date"]).UtcDateTime.AddDays(-1);
+        var date = g == null ? Today : DateTimeOffset.FromUnixTimeSeconds((long)g["date"]).UtcDateTime.AddDays(-1);
         var o = Copy(p, "game", "player", "stat", "expert", "book");
         o["user"] = p["expert"]; o["market"] = market; o["sportsbook"] = p["book"];
         o["date"] = date.ToString("yyyy-MM-dd HH:mm:ss"); o["updated"] = o["date"]; o["published"] = Unix(date);

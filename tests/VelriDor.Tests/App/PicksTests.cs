@@ -12,7 +12,7 @@ namespace VelriDor.Tests.App
     {
         const string Monthly = DataManager.PREMIUM_MONTHLY_SKU;
 
-        // Two NFL picks (one free) and an NBA pick on today's games; MLB is a picks sport with no picks.
+        // Two NFL picks (one free) and an NBA pick on today's games, an NFL futures pick (no game); MLB is a picks sport with no picks.
         internal static readonly Dictionary<string, string> Data = new Dictionary<string, string>
         {
             ["sports"] = @"[{""id"":1,""name"":""Football"",""hashtag"":""NFL"",""season_day"":-95},{""id"":3,""name"":""Basketball"",""hashtag"":""NBA"",""season_day"":-50}]",
@@ -30,7 +30,8 @@ namespace VelriDor.Tests.App
                 {""game"":2001,""player"":201,""stat"":""points"",""projection"":28.3,""books"":{""fanduel"":{""value"":27.5,""over"":-120,""under"":100}}}]",
             ["picks"] = @"[{""id"":501,""game"":1002,""stat"":""spread"",""side"":""home"",""value"":""6.5"",""odds"":""-110"",""book"":""fanduel"",""title"":""Cowboys cover at home"",""analysis"":""Dallas keeps it close."",""free"":true,""type"":""none"",""bettype"":""spread"",""expert"":{""guid"":""e1"",""name"":""Dana Reyes"",""slug"":""dana-reyes""}},
                 {""id"":503,""game"":1002,""player"":101,""stat"":""passing yards"",""side"":""over"",""value"":""224.5"",""odds"":""-115"",""book"":""fanduel"",""title"":""Hurts over 224.5"",""analysis"":""Dallas allows the most yards per attempt."",""free"":false,""type"":""none"",""bettype"":""prop"",""expert"":{""guid"":""e1"",""name"":""Dana Reyes"",""slug"":""dana-reyes""}},
-                {""id"":502,""game"":2001,""stat"":""total"",""side"":""over"",""value"":""221.5"",""odds"":""-110"",""book"":""fanduel"",""title"":""Knicks-Celtics goes over"",""analysis"":""Both offences rank top five."",""free"":false,""type"":""Lock"",""bettype"":""total"",""expert"":{""guid"":""e2"",""name"":""Sam Okafor"",""slug"":""sam-okafor""}}]",
+                {""id"":502,""game"":2001,""stat"":""total"",""side"":""over"",""value"":""221.5"",""odds"":""-110"",""book"":""fanduel"",""title"":""Knicks-Celtics goes over"",""analysis"":""Both offences rank top five."",""free"":false,""type"":""Lock"",""bettype"":""total"",""expert"":{""guid"":""e2"",""name"":""Sam Okafor"",""slug"":""sam-okafor""}},
+                {""id"":504,""sport"":""nfl"",""stat"":""Super Bowl Winner"",""side"":""PHI"",""value"":"""",""odds"":""+450"",""book"":""fanduel"",""title"":""Eagles win it all"",""analysis"":""Best roster in the league."",""free"":false,""type"":""none"",""bettype"":""futures"",""expert"":{""guid"":""e2"",""name"":""Sam Okafor"",""slug"":""sam-okafor""}}]",
         };
 
         [Fact]
@@ -47,6 +48,8 @@ namespace VelriDor.Tests.App
             Assert.Contains("pickTitle TextView \"Hurts over 224.5\"", screen);
             Assert.Contains("txt_away_top TextView \"-7\"", screen);
             Assert.Contains("upsell_image ImageView", screen);
+            Assert.DoesNotContain("afterTrialText", screen);
+            Assert.DoesNotContain("trialLengthImage", screen);
 
             device.Tap("upsell_image");
             Assert.Contains("\"Picks\" (selected)", device.Screen());
@@ -81,6 +84,14 @@ namespace VelriDor.Tests.App
             Assert.Contains("txt_away_top TextView \"-7\"", screen);
             device.Back();
 
+            device.Tap("Show Odds", 1);
+            screen = device.Screen();
+            Assert.Contains("bet_summary TextView \"PHI @ DAL\"", screen);
+            Assert.Contains("txt_away_top TextView \"o222.5\"", screen);
+            device.Back();
+
+            device.Tab("Futures");
+            Assert.Contains("pickTitle TextView \"Eagles win it all\"", device.Screen());
             device.Tab("NBA");
             Assert.Contains("pickIconLabel TextView \"Lock\"", device.Screen());
             device.Tab("MLB");

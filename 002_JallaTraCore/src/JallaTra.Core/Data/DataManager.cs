@@ -428,10 +428,10 @@ namespace JallaTra.Core.Data
             return props?.Values.Where(arg => arg != null).SelectMany(arg => arg).Where(arg => arg != null).ToList() ?? new List<SAOOdds>();
         }
 
-        /// <summary>The expert picks of a picks answer that have a market to show.</summary>
+        /// <summary>The expert picks of a picks answer that have a game's market to show (a futures pick has no game).</summary>
         public List<SAOPremiumPick> getPremiumPicksList(SAOEventPicksRootObject picks)
         {
-            return picks?.data?.Where(arg => arg?.market != null).ToList() ?? new List<SAOPremiumPick>();
+            return picks?.data?.Where(arg => arg?.market?.meta?.@event != null).ToList() ?? new List<SAOPremiumPick>();
         }
 
         /// <summary>Whether a game's expert picks may be sold one game at a time: it has paid picks and the user is not premium.</summary>

@@ -167,10 +167,10 @@ namespace VelriDor.Android
 				
 				leftBet.BindData(odds, "game_line", "away", p1Checked);
 				rightBet.BindData(odds, "game_line", "home", p2Checked);
-				
-				this.leftBet.SetOnClickListener(this);
-				this.rightBet.SetOnClickListener(this);
 			}
+			
+			this.leftBet.SetOnClickListener(this);
+			this.rightBet.SetOnClickListener(this);
 		}
 		
 		public bool checkBet(SAOOdds prop, string side)

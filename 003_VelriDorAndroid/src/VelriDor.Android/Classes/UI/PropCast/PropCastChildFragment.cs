@@ -117,6 +117,13 @@ namespace VelriDor.Android.Classes.UI.PropCast
         public override async void OnResume()
         {
             base.OnResume();
+            if (propTypePagerAdapter == null)
+            {
+                viewPager = View.FindViewById<ViewPager2>(Resource.Id.pager);
+                propTypePagerAdapter = new PropTypePagerAdapter(this);
+                SetupPropsViewPager();
+                viewModel?.playerPropsDictionary.Observe(this, this);
+            }
         }
         public override void OnPause()
         {
