@@ -86,13 +86,19 @@ namespace VelriDor.Tests.App
             Assert.Contains("away_team TextView \"PHI\"", screen);
             Assert.Contains("home_team TextView \"UNDER\"", screen);
             Assert.Contains("odds TextView \"u44.5\"", screen);
+            device.Tap("left_bet");        // PHI spread
+            device.Tap("right_bet", 1);    // total under
+            screen = device.Screen();
+            Assert.Contains("prop_count TextView \"2\"", screen);
+            Assert.Contains("bet_type TextView \"spread\"", screen);
+            Assert.Contains("bet_type TextView \"total\"", screen);
 
             device.Tab("Player Props");
             screen = device.Screen();
             Assert.Contains("bet_title TextView \"J. Hurts\"", screen);
             Assert.Contains("odds TextView \"o224.5\"", screen);
             device.Tap("left_bet");
-            Assert.Contains("prop_count TextView \"1\"", device.Screen());
+            Assert.Contains("prop_count TextView \"3\"", device.Screen());
             Assert.Empty(device.Crashes);
         }
 

@@ -30,6 +30,8 @@ namespace VelriDor.Tests.App
 
             device.Tab("NBA");
             Assert.Contains("projectionTextView TextView \"28.3\"", device.Screen());
+            device.Tab("NFL");
+            Assert.Contains("TabView \"receiving yards\"", device.Screen());
             device.Tab("MLB");
             Assert.DoesNotContain("playerPropsRecyclerView", device.Screen());
             Assert.Empty(device.Crashes);
