@@ -16,7 +16,7 @@ namespace VelriDor.Tests.App
         {
             ["sports"] = @"[{""id"":1,""name"":""Football"",""hashtag"":""NFL"",""season_day"":-30},{""id"":2,""name"":""Baseball"",""hashtag"":""MLB"",""season_day"":-30},
                 {""id"":3,""name"":""Basketball"",""hashtag"":""NBA"",""season_day"":-30},{""id"":4,""name"":""Hockey"",""hashtag"":""NHL"",""season_day"":-30}]",
-            ["books"] = @"[{""id"":1,""order"":1,""name"":""FanDuel"",""slug"":""fanduel""},{""id"":20,""order"":2,""name"":""DraftKings"",""slug"":""draftkings""}]",
+            ["books"] = @"[{""id"":1,""order"":1,""name"":""FanDuel"",""slug"":""fanduel"",""icon"":""https://books.example/fanduel.png""},{""id"":20,""order"":2,""name"":""DraftKings"",""slug"":""draftkings"",""icon"":""https://books.example/draftkings.png""}]",
             ["teams"] = @"[{""sport"":""nfl"",""key"":""GB"",""hashtag"":""GB"",""mascot"":""Packers""},{""sport"":""nfl"",""key"":""SF"",""hashtag"":""SF"",""mascot"":""49ers""},
                 {""sport"":""nfl"",""key"":""PHI"",""hashtag"":""PHI"",""mascot"":""Eagles"",""colors"":{""primary"":""#004C54""}},{""sport"":""nfl"",""key"":""DAL"",""hashtag"":""DAL"",""mascot"":""Cowboys"",""colors"":{""primary"":""#003594""}},
                 {""sport"":""nba"",""key"":""DEN"",""hashtag"":""DEN"",""mascot"":""Nuggets""},{""sport"":""nba"",""key"":""LAL"",""hashtag"":""LAL"",""mascot"":""Lakers""},
@@ -138,6 +138,7 @@ namespace VelriDor.Tests.App
             Assert.Contains("awayValue TextView \"-270\"", screen); // no splits yet: the moneyline bar stops at its lines
             Assert.Contains("homeBestValue TextView \"+7\"", screen);
             Assert.Contains("homeBestTitle TextView \"BEST OVER\"", screen);
+            Assert.Contains("homeBestLogo ImageView [https://books.example/fanduel.png]", screen); // the best over's book
             Assert.Contains("homeBar ImageView [trend_bar]", screen);
             Assert.Empty(device.Crashes);
         }

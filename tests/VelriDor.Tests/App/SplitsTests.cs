@@ -13,7 +13,7 @@ namespace VelriDor.Tests.App
         static readonly Dictionary<string, string> Data = new Dictionary<string, string>
         {
             ["sports"] = @"[{""id"":1,""name"":""Football"",""hashtag"":""NFL"",""season_day"":-95}]",
-            ["books"] = @"[{""id"":1,""order"":1,""name"":""FanDuel"",""slug"":""fanduel"",""color"":""#1493FF""},{""id"":20,""order"":2,""name"":""DraftKings"",""slug"":""draftkings"",""color"":""#53D337""}]",
+            ["books"] = @"[{""id"":1,""order"":1,""name"":""FanDuel"",""slug"":""fanduel"",""icon"":""https://books.example/fanduel.png"",""color"":""#1493FF""},{""id"":20,""order"":2,""name"":""DraftKings"",""slug"":""draftkings"",""icon"":""https://books.example/draftkings.png"",""color"":""#53D337""}]",
             ["teams"] = @"[{""sport"":""nfl"",""id"":21,""key"":""PHI"",""hashtag"":""PHI"",""city"":""Philadelphia"",""mascot"":""Eagles"",""colors"":{""primary"":""#004C54"",""secondary"":""#A5ACAF""},""scoring"":{""ppg"":26.8,""oppg"":17.9}},
                 {""sport"":""nfl"",""id"":6,""key"":""DAL"",""hashtag"":""DAL"",""city"":""Dallas"",""mascot"":""Cowboys"",""colors"":{""primary"":""#041E42"",""secondary"":""#869397""},""scoring"":{""ppg"":20.2,""oppg"":27.7}},
                 {""sport"":""nfl"",""id"":9,""key"":""GB"",""hashtag"":""GB"",""city"":""Green Bay"",""mascot"":""Packers"",""colors"":{""primary"":""#041E42"",""secondary"":""#869397""}},{""sport"":""nfl"",""id"":25,""key"":""SF"",""hashtag"":""SF"",""city"":""San Francisco"",""mascot"":""49ers"",""colors"":{""primary"":""#041E42"",""secondary"":""#869397""}}]",
@@ -72,6 +72,8 @@ namespace VelriDor.Tests.App
             Assert.Contains("homeBetPercentage TextView \"58%\"", screen);
             Assert.Contains("awayMoneyPercentage TextView \"51%\"", screen);
             Assert.Contains("bestHomeLabel TextView \"BEST OVER\"", screen);
+            Assert.Contains("bestAwayBookLogo ImageView [https://books.example/draftkings.png]", screen);
+            Assert.DoesNotContain("bestHomeBookLogo ImageView [https://books.example/draftkings.png]", screen);
             Assert.Contains("awayValue TextView \"48\"", screen);
             Assert.Contains("awayBetPercentage TextView \"0%\"", screen);
 
@@ -118,6 +120,12 @@ namespace VelriDor.Tests.App
             Assert.Contains("home_value TextView \"27.7\"", screen);
             Assert.Contains("away_lock ImageView", screen);
             Assert.DoesNotContain("4.5\"", screen.Replace("o44.5\"", ""));
+
+            device.Tab("Trends");
+            device.Tab("Powerline");
+            screen = device.Screen();
+            foreach (var header in new[] { "Powerline Rating", "Betting", "Scoring" })
+                Assert.Single(screen.Split('\n'), line => line.Contains("headerlabel TextView \"" + header + "\""));
             Assert.Empty(device.Crashes);
         }
 
@@ -125,13 +133,19 @@ namespace VelriDor.Tests.App
         public void UnlockingEndsUnpaidAndKeepsTheTrendsLocked()
         {
             using var phone = new Phone(Data);
-            Phone.Onboard(phone.Start());
-            // A second launch: the first one's onboarding stops MainActivity, whose OnStop drops its billing manager.
-            var device = Matchup(phone.Start(), "Trends");
+            var device = phone.Start();
+            Phone.Onboard(device);
+            Matchup(device, "Trends");
             device.Tap("Unlock Trends");
             string screen = device.Screen();
             Assert.Contains("would open: Google Play purchase " + DataManager.PREMIUM_MONTHLY_SKU, screen);
             Assert.Contains("lockedTrend ImageView", screen);
+
+            device.Tab("Powerline");
+            device.Tap("Unlock Powerline");
+            screen = device.Screen();
+            Assert.Contains("would open: Google Play purchase " + DataManager.PREMIUM_MONTHLY_SKU, screen);
+            Assert.Contains("away_lock ImageView", screen);
             Assert.False(DataManager.Manager.hasProductWithId(DataManager.PREMIUM_PRODUCT_ID, "nfl/1002"));
             Assert.Empty(device.Crashes);
         }

@@ -30,7 +30,7 @@ namespace VelriDor.Android.Classes.UI.Powerline
             var activity = context as MainActivity;
             if (activity != null)
             {
-                this.billingManager = activity.billingManager;
+                this.billingManager = activity.billingManager ?? new BillingManager(activity);
             }
         }
 
@@ -212,6 +212,7 @@ namespace VelriDor.Android.Classes.UI.Powerline
                     ratingCell.HideValues();
                 }
 
+                holder.RemoveAllViews();
                 holder.AddView(powerlineHeader);
                 holder.AddView(moneylineCell);
                 holder.AddView(spreadCell);

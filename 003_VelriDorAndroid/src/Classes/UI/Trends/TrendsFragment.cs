@@ -25,7 +25,7 @@ public class TrendsFragment : Fragment, View.IOnClickListener
         base.OnAttach(context);
         if (context is MainActivity mainActivity)
         {
-            billingManager = mainActivity.billingManager;
+            billingManager = mainActivity.billingManager ?? new BillingManager(mainActivity);
         }
     }
 

@@ -790,14 +790,14 @@ namespace VelriDor.Android.Classes.UI.Splits
                 {
                     Glide.With(activity)
                     .Load(topBook.icon)
-                    .Into(bestAwayBookLogo);
+                    .Into(bestHomeBookLogo);
                 }
                 if (topBook.color is not null)
                 {
                     Drawable bg = ContextCompat.GetDrawable(activity, Resource.Drawable.bg_logo_rounded);
                     DrawableCompat.SetTint(bg, Color.ParseColor(topBook.color));
 
-                    bestAwayBookLogo.SetBackgroundDrawable(bg);  // Set the background with tint applied
+                    bestHomeBookLogo.SetBackgroundDrawable(bg);  // Set the background with tint applied
                 }
             }
 
@@ -808,14 +808,14 @@ namespace VelriDor.Android.Classes.UI.Splits
                 {
                     Glide.With(activity)
                     .Load(botBook.icon)
-                    .Into(bestHomeBookLogo);
+                    .Into(bestAwayBookLogo);
                 }
                 if (botBook.color is not null)
                 {
                     Drawable bg = ContextCompat.GetDrawable(activity, Resource.Drawable.bg_logo_rounded);
                     DrawableCompat.SetTint(bg, Color.ParseColor(botBook.color));
 
-                    bestHomeBookLogo.SetBackgroundDrawable(bg);  // Set the background with tint applied
+                    bestAwayBookLogo.SetBackgroundDrawable(bg);  // Set the background with tint applied
                 }
             }
 

@@ -736,20 +736,20 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Trends.TrendBar
             if (topBookObj != null)
             {
                 if (topBookObj.icon != null)
-                    Glide.With(context).Load(topBookObj.icon).Into(bestAwayBookLogo);
+                    Glide.With(context).Load(topBookObj.icon).Into(bestHomeBookLogo);
 
                 if (topBookObj.color != null)
-                    bestAwayBookLogo.SetBackgroundColor(
+                    bestHomeBookLogo.SetBackgroundColor(
                         global::Android.Graphics.Color.ParseColor(topBookObj.color));
             }
 
             if (bottomBookObj != null)
             {
                 if (bottomBookObj.icon != null)
-                    Glide.With(context).Load(bottomBookObj.icon).Into(bestHomeBookLogo);
+                    Glide.With(context).Load(bottomBookObj.icon).Into(bestAwayBookLogo);
 
                 if (bottomBookObj.color != null)
-                    bestHomeBookLogo.SetBackgroundColor(
+                    bestAwayBookLogo.SetBackgroundColor(
                         global::Android.Graphics.Color.ParseColor(bottomBookObj.color));
             }
 
