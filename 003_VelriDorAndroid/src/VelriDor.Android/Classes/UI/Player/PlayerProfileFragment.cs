@@ -116,7 +116,7 @@ namespace VelriDor.Android.Classes.UI.Player
 
             var prop = viewModel.prop;
 
-            var url = PlayerUtils.GetPlayerImageURL(DataManager.Manager.PreferredSport.Hashtag.ToLower(), prop.player?.xml_id);
+            var url = PlayerUtils.GetPlayerImageURL(Utils.GetSportFromOddsId(prop.id).ToLower(), prop.player?.xml_id);
 
             Glide.With(playerHeadshot.Context).Load(url).CircleCrop().Into(playerHeadshot);
             playerName.Text = (prop.player?.first_name + "\n" + prop.player?.last_name).ToUpper();

@@ -81,7 +81,7 @@ namespace VelriDor.Android.Classes.UI.Player
                 var propTask1 = DateTime.Now;
                 Task<SAOPropsRootObject> propsTask = Task.Run(() =>
                 {
-                    return DataManager.Manager.getSAOProps($"sports/{DataManager.Manager.PreferredSport.Hashtag.ToLower()}/props");
+                    return DataManager.Manager.getSAOProps($"sports/{Utils.GetSportFromOddsId(prop.id).ToLower()}/props");
                 });
                 var playerDataRoot = playerDataTask.Result;
                 var propTask2 = DateTime.Now;
@@ -113,18 +113,19 @@ namespace VelriDor.Android.Classes.UI.Player
         {
             var task1 = DateTime.Now;
             System.Threading.Tasks.Task<SAOTeamRootObject> teamTask;
-            if (DataManager.Manager.PreferredSport.Id == 7 || DataManager.Manager.PreferredSport.Id == 8)
+            var sport = DataManager.Manager.GetSport(Utils.GetSportFromOddsId(prop.id));
+            if (sport.Id == 7 || sport.Id == 8)
             {
                 teamTask = System.Threading.Tasks.Task.Run(() =>
                 {
-                    return DataManager.Manager.getSAOTeam($"teams/{DataManager.Manager.PreferredSport.Hashtag.ToLower()}/{DataManager.Manager.FormatTeamPath(playerRootObject.data.results.team.City)}");
+                    return DataManager.Manager.getSAOTeam($"teams/{sport.Hashtag.ToLower()}/{DataManager.Manager.FormatTeamPath(playerRootObject.data.results.team.City)}");
                 });
             }
             else
             {
                 teamTask = System.Threading.Tasks.Task.Run(() =>
                 {
-                    return DataManager.Manager.getSAOTeam($"teams/{DataManager.Manager.PreferredSport.Hashtag.ToLower()}/{DataManager.Manager.FormatTeamPath(playerRootObject.data.results.team.Mascot)}");
+                    return DataManager.Manager.getSAOTeam($"teams/{sport.Hashtag.ToLower()}/{DataManager.Manager.FormatTeamPath(playerRootObject.data.results.team.Mascot)}");
                 });
             }
             var teamRootObject = teamTask.Result;
@@ -137,7 +138,7 @@ namespace VelriDor.Android.Classes.UI.Player
         {
             var gameLogs = System.Threading.Tasks.Task.Run(() =>
             {
-                return DataManager.Manager.getGameLogs(DataManager.Manager.PreferredSport.Hashtag.ToLower(), player.data.results.xml_id);
+                return DataManager.Manager.getGameLogs(Utils.GetSportFromOddsId(prop.id).ToLower(), player.data.results.xml_id);
             }).Result;
 
             if (gameLogs != null)

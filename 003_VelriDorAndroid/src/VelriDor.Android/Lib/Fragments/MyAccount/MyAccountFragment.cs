@@ -67,6 +67,7 @@ namespace VelriDor.Android.Classes.UI.MyAccount
             try
             {
                 fullNameField.Text = (DataManager.Manager?.thisUser?.data?.results?.name)?.ToString() ?? "";
+                emailField.Text = (DataManager.Manager?.thisUser?.data?.results?.email)?.ToString() ?? "";
 
                 if (DataManager.Manager?.thisUser?.data?.results?.metadata != null)
                 {
@@ -181,7 +182,7 @@ namespace VelriDor.Android.Classes.UI.MyAccount
             {
                 using(var streamReader = new System.IO.StreamReader(((HttpWebResponse)httpWebRequest.GetResponse()).GetResponseStream()))
                 {
-                    streamReader.ReadToEnd();
+                    DataManager.Manager.thisUser = JsonConvert.DeserializeObject<UserObject>(streamReader.ReadToEnd(), Utils.DefaultSerializerSettings);
                 }
             }
             catch (System.Exception)

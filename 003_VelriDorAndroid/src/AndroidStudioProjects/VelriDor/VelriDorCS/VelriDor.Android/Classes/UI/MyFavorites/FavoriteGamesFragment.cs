@@ -171,7 +171,7 @@ namespace VelriDor.Android.Classes.UI.MyFavorites {
             }
 
             var serializedGame = JsonConvert.SerializeObject(saoGame);
-            var serializedSport = JsonConvert.SerializeObject(DataManager.Manager.PreferredSport);
+            var serializedSport = JsonConvert.SerializeObject(DataManager.Manager.GetSport(saoGame.sport));
 
             Bundle args = new Bundle();
             args.PutString("SPORT_DETAIL", serializedSport);
