@@ -41,6 +41,12 @@ namespace VelriDor.Tests.App
             return http.PostAsync(Environment.GetEnvironmentVariable("VELRIDOR_API_URL") + path, new StringContent(json, Encoding.UTF8, "application/json")).Result.Content.ReadAsStringAsync().Result;
         }
 
+        static string Get(string path)
+        {
+            using var http = new HttpClient();
+            return http.GetStringAsync(Environment.GetEnvironmentVariable("VELRIDOR_API_URL") + path).Result;
+        }
+
         static void LogIn(Device device, string name, string password)
         {
             device.Type("username", name);
@@ -113,7 +119,24 @@ namespace VelriDor.Tests.App
             Assert.Contains("SAO_NewsLetter CheckBox [x]", screen);
             Assert.Contains("CheckBox [x] \"NBA\"", screen);
             Assert.Contains("CheckBox [ ] \"NFL\"", screen);
+            Assert.Contains("email_account_field EditText \"dave@example.com\"", screen);
+            device.Type("full_name_field", "Cara Finch");
+            device.Tap("SAO_NewsLetter");
+            device.Back();
+            device.Tap("My Account");
+            device.Back();
+
+            var restarted = OpenMore(phone, first: false);
+            restarted.Tap("My Account");
+            screen = restarted.Screen();
+            Assert.Contains("full_name_field EditText \"Cara Finch\"", screen);
+            Assert.Contains("SAO_NewsLetter CheckBox [ ]", screen);
+            restarted.Back();
+            var saved = Get("/users/" + id);
+            Assert.Contains("\"name\":\"Cara Finch\"", saved);
+            Assert.Contains("\"email_subs\\\":[]", saved);
             Assert.Empty(device.Crashes);
+            Assert.Empty(restarted.Crashes);
         }
 
         [Fact]

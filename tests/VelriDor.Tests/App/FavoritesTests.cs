@@ -7,7 +7,8 @@ namespace VelriDor.Tests.App
     [Collection("data folder")]
     public class FavoritesTests
     {
-        // PHI @ DAL today with a prop of CeeDee Lamb, DAL's final at GB last week (his game log), an NBA game today. PHI has no results yet.
+        // PHI @ DAL today with a prop of CeeDee Lamb, DAL's final at GB last week (his game log), NYK @ BOS today with a prop of Jalen Brunson
+        // and their final three days ago (his game log). PHI has no results yet.
         static readonly Dictionary<string, string> Data = new Dictionary<string, string>
         {
             ["sports"] = @"[{""id"":1,""name"":""Football"",""hashtag"":""NFL"",""season_day"":-30},{""id"":3,""name"":""Basketball"",""hashtag"":""NBA"",""season_day"":-30}]",
@@ -16,12 +17,15 @@ namespace VelriDor.Tests.App
                 {""sport"":""nfl"",""id"":4,""key"":""DAL"",""hashtag"":""DAL"",""city"":""Dallas"",""mascot"":""Cowboys"",""records"":{""moneyline"":{""wins"":5,""losses"":8,""ties"":0}}},
                 {""sport"":""nfl"",""id"":6,""key"":""GB"",""hashtag"":""GB"",""city"":""Green Bay"",""mascot"":""Packers""},
                 {""sport"":""nba"",""id"":21,""key"":""BOS"",""hashtag"":""BOS"",""mascot"":""Celtics""},{""sport"":""nba"",""id"":22,""key"":""NYK"",""hashtag"":""NYK"",""mascot"":""Knicks""}]",
-            ["players"] = @"[{""id"":102,""xml_id"":""ceedee-lamb"",""sport"":""nfl"",""team"":""DAL"",""first_name"":""CeeDee"",""last_name"":""Lamb""}]",
+            ["players"] = @"[{""id"":102,""xml_id"":""ceedee-lamb"",""sport"":""nfl"",""team"":""DAL"",""first_name"":""CeeDee"",""last_name"":""Lamb""},
+                {""id"":202,""xml_id"":""jalen-brunson"",""sport"":""nba"",""team"":""NYK"",""first_name"":""Jalen"",""last_name"":""Brunson""}]",
             ["games"] = @"[{""id"":1,""sport"":""nfl"",""day"":0,""time"":""18:00"",""away"":""PHI"",""home"":""DAL"",""state"":""pregame""},
                 {""id"":2,""sport"":""nfl"",""day"":-6,""time"":""16:25"",""away"":""DAL"",""home"":""GB"",""state"":""postgame"",""status"":{""state"":""postgame"",""period"":""4""},""score"":{""away"":31,""home"":20}},
-                {""id"":3,""sport"":""nba"",""day"":0,""time"":""19:30"",""away"":""NYK"",""home"":""BOS"",""state"":""pregame""}]",
-            ["props"] = @"[{""game"":1,""player"":102,""stat"":""receiving yards"",""books"":{""fanduel"":{""value"":74.5,""over"":-110,""under"":-110}}}]",
-            ["gamelogs"] = @"[{""player"":102,""game"":2,""stats"":{""receptions"":9,""receiving yards"":134}}]",
+                {""id"":3,""sport"":""nba"",""day"":0,""time"":""19:30"",""away"":""NYK"",""home"":""BOS"",""state"":""pregame""},
+                {""id"":4,""sport"":""nba"",""day"":-3,""time"":""19:30"",""away"":""NYK"",""home"":""BOS"",""state"":""postgame"",""status"":{""state"":""postgame"",""period"":""4""},""score"":{""away"":112,""home"":108}}]",
+            ["props"] = @"[{""game"":1,""player"":102,""stat"":""receiving yards"",""books"":{""fanduel"":{""value"":74.5,""over"":-110,""under"":-110}}},
+                {""game"":3,""player"":202,""stat"":""points"",""projection"":28.1,""books"":{""fanduel"":{""value"":26.5,""over"":-115,""under"":-105}}}]",
+            ["gamelogs"] = @"[{""player"":102,""game"":2,""stats"":{""receptions"":9,""receiving yards"":134}},{""player"":202,""game"":4,""stats"":{""points"":31,""assists"":8}}]",
         };
 
         static Device OpenGame(Phone phone)
@@ -89,7 +93,7 @@ namespace VelriDor.Tests.App
         }
 
         [Fact]
-        public void EachSportTabListsOnlyThatSportsStarredGames()
+        public void EachSportTabListsOnlyThatSportsStarredGamesAndEachOpensInItsOwnLeague()
         {
             using var phone = new Phone(Data);
             var device = phone.Start();
@@ -98,6 +102,9 @@ namespace VelriDor.Tests.App
             device.Tap("game_favorite_star");
             device.Tab("NBA");
             device.Tap("game_favorite_star");
+            device.Tap("Knicks");
+            device.Tap("favoriteStar");
+            device.Back();
             device.Menu("favoritesFragment");
             LogIn(device);
             Assert.Contains("\"Eagles\"", device.Screen());
@@ -108,6 +115,25 @@ namespace VelriDor.Tests.App
             device.Tab("NFL");
             Assert.Contains("\"Eagles\"", device.Screen());
             Assert.DoesNotContain("\"Knicks\"", device.Screen());
+
+            // each opens in its own league, whichever was chosen last
+            device.Tap("Eagles");
+            Assert.Contains("TabView \"PROPS\"", device.Screen());
+            device.Back();
+            device.Tab("NBA");
+            device.Tab("PROPS");
+            device.Tap("playerImage");
+            Assert.Contains("player_headshot ImageView [https://player-images.example/headshots/nba/jalen-brunson.png]", device.Screen());
+            device.Tab("GAME LOGS");
+            Assert.Contains("@ BOS W 112-108 · POINTS 31 · ASSISTS 8", device.Screen());
+            device.Back();
+            device.Tab("GAMES");
+            device.Tap("Knicks");
+            Assert.DoesNotContain("TabView \"PROPS\"", device.Screen());
+            device.Tap("awayLogo");
+            device.Tab("SCHEDULED");
+            Assert.Contains("game_home_team TextView \"Celtics\"", device.Screen());
+            Assert.Empty(device.Crashes);
         }
 
         [Fact]

@@ -41,9 +41,22 @@ namespace VelriDor.Tests.App
             device.Back();
             device.Tap("Notification Settings");
             Assert.Contains("notification_sport_checkbox CheckBox [x]", device.Screen());
-            device.Tap("notification_sport_checkbox");
-            Assert.Contains(device.Records, r => r.StartsWith("onesignal: delete tag "));
-            Assert.Contains("notification_sport_checkbox CheckBox [ ]", device.Screen());
+
+            var restarted = phone.Start();
+            restarted.Tap("account");
+            restarted.Tap("Notification Settings");
+            Assert.Contains("notification_sport_checkbox CheckBox [x]", restarted.Screen());
+            restarted.Tap("notification_sport_checkbox");
+            Assert.Contains(restarted.Records, r => r.StartsWith("onesignal: delete tag "));
+            Assert.DoesNotContain("notification_sport_checkbox CheckBox [x]", restarted.Screen());
+            restarted.Tap("notification_sport_checkbox");
+
+            // the tags are the phone's: another phone has none of them
+            using var other = new Phone(Data);
+            var fresh = Started(other);
+            fresh.Tap("account");
+            fresh.Tap("Notification Settings");
+            Assert.DoesNotContain("notification_sport_checkbox CheckBox [x]", fresh.Screen());
         }
 
         [Fact]
