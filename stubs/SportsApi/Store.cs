@@ -190,7 +190,7 @@ sealed class Store
         var books = ((JObject)p["books"] ?? new JObject()).Properties().OrderBy(b => BookRank(b.Name)).ToList();
         var o = new JObject
         {
-            ["id"] = PropId(p, g), ["stat"] = stat, ["description"] = p["player"] == null ? p["description"] : $"{player["first_name"]} {player["last_name"]} {stat}",
+            ["id"] = PropId(p, g), ["stat"] = stat, ["description"] = p["player"] == null ? p["description"] : stat,
             ["player"] = p["player"] == null ? null : PlayerObject(player, sport), ["team"] = Team(sport, (string)player["team"]), ["game"] = Label(g),
             ["date"] = g["date"], ["start"] = g["date"], ["state"] = g["state"], ["status"] = g["state"],
             ["projection"] = p["projection"], ["current"] = p["current"], ["parity"] = p["parity"],

@@ -61,6 +61,9 @@ namespace VelriDor.Tests.App
             device.Tap("Packers");
             string screen = device.Screen();
             Assert.Contains("play_summary TextView \"2nd and 7 @ GB 35\"", screen);
+            Assert.Contains("poss_label TextView \"POSS: SF\"", screen);
+            Assert.Contains("down_label TextView \"DOWN: 2nd and 7\"", screen);
+            Assert.Contains("field_pos_label TextView \"BALL ON: GB 35\"", screen);
             Assert.Contains("possession_result TextView \"Touchdown\"", screen);
 
             device.Tab("BOXSCORE");
@@ -73,8 +76,11 @@ namespace VelriDor.Tests.App
 
             device.Tab("PLAY BY PLAY");
             Assert.Contains("possession_summary TextView \"7 PLAYS, 52 YARDS, 3:40\"", device.Screen());
-            device.Tap("possession_expand_arrow", 1); // the latest drive first
+            device.Tap("possession_expand_arrow", 0);
+            device.Tap("possession_expand_arrow", 1);
             Assert.Contains("play_details TextView \"(2nd & 6) J.Love pass to J.Reed for 18 yards\"", device.Screen());
+            device.Tab("GAME"); // the current drive is still the latest
+            Assert.Contains("possession_result TextView \"Touchdown\"", device.Screen());
             Assert.Empty(device.Crashes);
         }
 
@@ -82,7 +88,10 @@ namespace VelriDor.Tests.App
         public void ABasketballGamesPlaysArePagedByQuarter()
         {
             using var phone = new Phone(Data);
-            var device = OpenScores(phone, "NBA");
+            var device = OpenScores(phone);
+            device.Tap("Packers"); // a football game first: the game screens' view model is the activity's
+            device.Back();
+            device.Tab("NBA");
             device.Tap("Nuggets");
             device.Tab("PLAY BY PLAY");
             string screen = device.Screen();
@@ -102,13 +111,16 @@ namespace VelriDor.Tests.App
             string screen = device.Screen();
             Assert.Contains("play_details TextView \"A.Matthews wrist shot goal\"", screen);
             Assert.DoesNotContain("N.Suzuki", screen);
+            device.Tab("PLAY BY PLAY");
+            device.Tab("2nd");
+            Assert.Contains("play_details TextView \"N.Suzuki shot saved\"", device.Screen());
 
             device.Back();
             device.Tap("Bruins");
             device.Tab("PLAY BY PLAY");
             screen = device.Screen();
-            Assert.Contains("chartAwayTeamTv TextView \"BOS\"", screen);
-            Assert.DoesNotContain("possession_result", screen);
+            Assert.Contains("plays_fragment_away_team TextView \"BOS\"", screen);
+            Assert.DoesNotContain("play_details", screen);
             Assert.Empty(device.Crashes);
         }
 

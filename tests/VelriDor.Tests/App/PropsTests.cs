@@ -8,7 +8,7 @@ namespace VelriDor.Tests.App
     [Collection("data folder")]
     public class PropsTests
     {
-        // PHI @ DAL today: two player props at three books, team props in two categories (and one with no description, which the
+        // PHI @ DAL today: three player props (two of one stat) at three books, team props in two categories (and one with no description, which the
         // screen skips), game props for the LINES tab.
         static readonly Dictionary<string, string> Data = new Dictionary<string, string>
         {
@@ -16,11 +16,13 @@ namespace VelriDor.Tests.App
             ["books"] = @"[{""id"":1,""order"":1,""name"":""FanDuel"",""color"":""#1493FF""},{""id"":20,""order"":2,""name"":""DraftKings"",""color"":""#53D337""},{""id"":2,""order"":3,""name"":""BetMGM"",""color"":""#BFA36D""}]",
             ["teams"] = @"[{""sport"":""nfl"",""key"":""PHI"",""hashtag"":""PHI"",""mascot"":""Eagles""},{""sport"":""nfl"",""key"":""DAL"",""hashtag"":""DAL"",""mascot"":""Cowboys""}]",
             ["players"] = @"[{""id"":101,""xml_id"":""jalen-hurts"",""sport"":""nfl"",""team"":""PHI"",""first_name"":""Jalen"",""last_name"":""Hurts""},
-                {""id"":102,""xml_id"":""ceedee-lamb"",""sport"":""nfl"",""team"":""DAL"",""first_name"":""CeeDee"",""last_name"":""Lamb""}]",
+                {""id"":102,""xml_id"":""ceedee-lamb"",""sport"":""nfl"",""team"":""DAL"",""first_name"":""CeeDee"",""last_name"":""Lamb""},
+                {""id"":103,""xml_id"":""dak-prescott"",""sport"":""nfl"",""team"":""DAL"",""first_name"":""Dak"",""last_name"":""Prescott""}]",
             ["games"] = @"[{""id"":1,""sport"":""nfl"",""day"":0,""time"":""18:00"",""away"":""PHI"",""home"":""DAL"",""state"":""pregame""}]",
             ["odds"] = @"[{""game"":1,""book"":""fanduel"",""moneyline"":{""away"":-270,""home"":220},""spread"":{""favorite"":""away"",""value"":6.5,""away"":-110,""home"":-110},""total"":{""value"":44.5,""over"":-110,""under"":-110}}]",
             ["props"] = @"[{""game"":1,""player"":101,""stat"":""passing yards"",""projection"":236.4,""books"":{""fanduel"":{""value"":224.5,""over"":-115,""under"":-105},""draftkings"":{""value"":222.5,""over"":-110,""under"":-110},""betmgm"":{""value"":225.5,""over"":-105,""under"":-115}}},
-                {""game"":1,""player"":102,""stat"":""receiving yards"",""books"":{""fanduel"":{""value"":74.5,""over"":-110,""under"":-110}}}]",
+                {""game"":1,""player"":102,""stat"":""receiving yards"",""books"":{""fanduel"":{""value"":74.5,""over"":-110,""under"":-110}}},
+                {""game"":1,""player"":103,""stat"":""passing yards"",""books"":{""fanduel"":{""value"":251.5,""over"":-110,""under"":-110}}}]",
             ["gameprops"] = @"[{""game"":1,""team"":""PHI"",""stat"":""team total"",""description"":""Team Total Points"",""books"":{""fanduel"":{""value"":24.5,""over"":-110,""under"":-110}}},
                 {""game"":1,""team"":""DAL"",""stat"":""team total"",""description"":""Team Total Points"",""books"":{""fanduel"":{""value"":19.5,""over"":-115,""under"":-105}}},
                 {""game"":1,""team"":""PHI"",""stat"":""touchdowns"",""description"":""Team Touchdowns"",""books"":{""fanduel"":{""value"":2.5,""over"":-120,""under"":100}}},
@@ -52,9 +54,10 @@ namespace VelriDor.Tests.App
 
             device.Tab("Player Props");
             screen = device.Screen();
-            Assert.Contains("TabView \"Jalen Hurts passing yards\" (selected)", screen);
-            Assert.Contains("TabView \"CeeDee Lamb receiving yards\"", screen);
+            Assert.Contains("TabView \"passing yards\" (selected)", screen);
+            Assert.Contains("TabView \"receiving yards\"", screen);
             Assert.Contains("textViewTeamHashTag TextView \"PHI · PASSING YARDS\"", screen);
+            Assert.Contains("textViewTeamHashTag TextView \"DAL · PASSING YARDS\"", screen);
             Assert.Contains("button_under_prop TextView \"u224.5\"", screen);
             Assert.Contains("button_under_text TextView \"-105\"", screen);
 
@@ -75,7 +78,7 @@ namespace VelriDor.Tests.App
             device.Tap("playerImage");
             string screen = device.Screen();
             Assert.Contains("TabView \"PROP COMPARE\" (selected)", screen);
-            Assert.Contains("row_prop_compare_prop_line TextView \"Jalen Hurts passing yards\"", screen);
+            Assert.Contains("row_prop_compare_prop_line TextView \"passing yards\"", screen);
             // the lowest over line and the highest under line are the best
             Assert.Contains("oddsTabLayout LinearLayout {darkPrimaryColor}\n          upperOdds TextView \"o224.5\"", screen.Replace("\r", ""));
             Assert.Contains("oddsTabLayout LinearLayout {greenTabColor}\n          upperOdds TextView \"o222.5\"", screen.Replace("\r", ""));

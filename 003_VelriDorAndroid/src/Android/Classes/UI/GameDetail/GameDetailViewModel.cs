@@ -37,7 +37,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail
         public MutableLiveData hasAccessToPicks = new MutableLiveData(new Java.Lang.Boolean(false));
         private System.Timers.Timer timer = new System.Timers.Timer(20000);
         private bool havePitchersBeenAdded;
-        private ISport sport = DataManager.Manager.PreferredSport;
+        private ISport sport => DataManager.Manager.PreferredSport;
         private List<KeyValuePair<string, ScoreSummaryItem>> scoreSummaryList = new List<KeyValuePair<string, ScoreSummaryItem>>();
         public bool shouldCategorize = false;
         private Game mGame;
@@ -58,7 +58,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail
         public void SetPlays()
         {
             var playsList = new List<List<SAOPlay>>();
-            var updatedGame = GetSaoGame();
+            var updatedGame = game?.saoGame;
             switch (sport.Id)
             {
                 case 3:

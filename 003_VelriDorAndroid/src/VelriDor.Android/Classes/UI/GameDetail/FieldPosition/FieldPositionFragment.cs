@@ -232,6 +232,7 @@ public class FieldPositionFragment : Fragment, IObserver
         }
 
         SetFootballPosition(status, isHomeTeamPossession, isHomeTeamTerritory);
+        SetCurrentStatusLabels(status);
 
         SAOTeam team = game.away;
         if (isHomeTeamPossession)

@@ -133,7 +133,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Preview
             }else if (tag == "SHIFT")
             {
                 int position = 3;
-                if (DataManager.Manager.PreferredSport.Id == 7 || DataManager.Manager.PreferredSport.Id == 8)
+                if (DataManager.Manager.PreferredSport.Id == 2 || DataManager.Manager.PreferredSport.Id == 3 || DataManager.Manager.PreferredSport.Id == 4)
                 {
                     position = 4;
                 }

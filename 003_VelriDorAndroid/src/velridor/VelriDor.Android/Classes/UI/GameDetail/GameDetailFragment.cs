@@ -856,20 +856,10 @@ namespace VelriDor.Android.Classes.UI.GameDetail
 
         void SetPicksTabCustomView()
         {
-            int index = 3;
-            switch (DataManager.Manager.PreferredSport.Id)
-            {
-                case 3:
-                case 4:
-                    index = tabLayout.TabCount - 1;
-                    break;
-                case 7:
-                case 8:
-                    index = tabLayout.TabCount - 1;
-                    break;
-                default:
-                    break;
-            }
+            var saoGame = GetSaoGameFromViewModel();
+            if (fragmentPagerAdapter == null || saoGame == null) return;
+            var isPreGame = saoGame.state != null && (saoGame.state.ToLower().Equals("pregame"));
+            int index = (isPreGame ? fragmentPagerAdapter.pregameTabs : fragmentPagerAdapter.ingameTabs).IndexOf("$ PICKS");
 
             if (viewModel.eventHasPicks)
             {

@@ -119,13 +119,13 @@ public class GameDetailPagerAdapter : FragmentStateAdapter
                     {
                         case (long)SAOCategory.NFL:
                         case (long)SAOCategory.NCAAF:
-                        case (long)SAOCategory.NHL:
                             List<Possessions> possessions = new();
                             if (game?.possessions != null) possessions.AddRange(game.possessions.Select(possession => new Possessions { possessions = possession }));
                             return PossessionFragment.NewInstance(new JavaList<Possessions>(possessions), new SingleGameOdds{ oddsGame = game });
                         case (long)SAOCategory.NCAAB:
                         case (long)SAOCategory.MLB:
                         case (long)SAOCategory.NBA:
+                        case (long)SAOCategory.NHL:
                             return PlayByPlayFragment.NewInstance();
                     }
                     return new Fragment();

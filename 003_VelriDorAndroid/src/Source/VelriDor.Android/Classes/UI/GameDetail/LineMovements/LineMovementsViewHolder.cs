@@ -187,7 +187,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.LineMovements
         private string SetUnderMovement(SAOOdds movementSpread)
         {
             string over = movementSpread?.value == null?"": "u" + movementSpread?.value;
-            string underDetails = movementSpread?.over == null?"" : (movementSpread?.over > 0 ? "+" + movementSpread?.over : "" + movementSpread?.over);
+            string underDetails = movementSpread?.under == null?"" : (movementSpread?.under > 0 ? "+" + movementSpread?.under : "" + movementSpread?.under);
             return over + "\n" + underDetails;
         }
 

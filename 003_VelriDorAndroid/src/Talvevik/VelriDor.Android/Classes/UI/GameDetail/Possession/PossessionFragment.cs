@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using AndroidX.Fragment.App;
 using Android.OS;
 using Android.Widget;
@@ -106,7 +107,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Possession
                 return;
 
             this.viewModel?.SetOddsGame(this.viewModel?.game?.saoGame);
-            var possessions = this.viewModel.game.saoGame.possessions;
+            var possessions = this.viewModel.game.saoGame.possessions.ToList();
             possessions.Reverse();
             this.adapter?.SetPossessions(possessions);
         }

@@ -10,6 +10,7 @@ using Bumptech.Glide;
 using Google.Android.Material.Tabs;
 using Java.Lang;
 using OxyPlot;
+using OxyPlot.Xamarin.Android;
 using JallaTra.Core.Data;
 using JallaTra.Core.Models;
 using AndroidX.Fragment.App;
@@ -139,6 +140,11 @@ namespace VelriDor.Android.Classes.UI.GameDetail.LineMovements.Moneyline
         public void OnChanged(Object plotModel)
         {
             EventLogger.Logger.logEvent("moneyline_plotline_updated", null, null);
+            if (plotModel is not LineMovementPlotModel lineMovementPlotModel) return;
+            openValue.Text = lineMovementPlotModel.openingMovementValue;
+            currentValue.Text = lineMovementPlotModel.currentMovementValue;
+            plotview.RemoveAllViews();
+            plotview.AddView(new PlotView(Context) { Model = lineMovementPlotModel.plotModel });
         }
     }
 }

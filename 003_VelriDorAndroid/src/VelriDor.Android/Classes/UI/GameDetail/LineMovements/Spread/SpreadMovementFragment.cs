@@ -12,6 +12,7 @@ using Bumptech.Glide;
 using Google.Android.Material.Tabs;
 using Java.Lang;
 using OxyPlot;
+using OxyPlot.Xamarin.Android;
 using JallaTra.Core.Data;
 using JallaTra.Core.Models;
 using AndroidX.Fragment.App;
@@ -152,6 +153,11 @@ namespace VelriDor.Android.Classes.UI.GameDetail.LineMovements.Spread
         public void OnChanged(Object plotModel)
         {
             EventLogger.Logger.logEvent("spread_plotline_updated", null, null);
+            if (plotModel is not LineMovementPlotModel lineMovementPlotModel) return;
+            openValue.Text = lineMovementPlotModel.openingMovementValue;
+            currentValue.Text = lineMovementPlotModel.currentMovementValue;
+            plotview.RemoveAllViews();
+            plotview.AddView(new PlotView(Context) { Model = lineMovementPlotModel.plotModel });
         }
     }
 }

@@ -7,6 +7,7 @@ using Android.Widget;
 using AndroidX.Lifecycle;
 using Java.Lang;
 using OxyPlot;
+using OxyPlot.Xamarin.Android;
 using JallaTra.Core.Models;
 using AndroidX.Fragment.App;
 
@@ -62,6 +63,11 @@ namespace VelriDor.Android.Classes.UI.GameDetail.LineMovements.Total
         public void OnChanged(Object plotModel)
         {
             EventLogger.Logger.logEvent("total_plotline_updated", null, null);
+            if (plotModel is not LineMovementPlotModel lineMovementPlotModel) return;
+            openValue.Text = lineMovementPlotModel.openingMovementValue;
+            currentValue.Text = lineMovementPlotModel.currentMovementValue;
+            plotview.RemoveAllViews();
+            plotview.AddView(new PlotView(Context) { Model = lineMovementPlotModel.plotModel });
         }
     }
 }
