@@ -135,7 +135,7 @@ namespace VelriDor.Tests.App
             Assert.Contains("best_odds TextView \"-300\"", screen);
             Assert.DoesNotContain("McIlroy", screen);
             device.Tap("name");
-            Assert.Contains("betType TextView \"Scottie Scheffler top 5\"", device.Screen());
+            Assert.Contains("betType TextView \"top 5\"", device.Screen());
         }
 
         [Fact]
