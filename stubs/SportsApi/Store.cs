@@ -444,7 +444,7 @@ sealed class Store
         if (ev == null || !long.TryParse(ev.Split('/').Last(), out var id) || GameRecord(id) is not JObject g) return null;
         var game = Game(g);
         var markets = Lines.Contains(market) ? new[] { game["odds"]["current"]?[market] }.Where(m => m != null)
-            : game["odds"]["player props"].Where(p => Eq(p["stat"], market) && (filter == null || ((string)p["description"]).Contains(filter, StringComparison.OrdinalIgnoreCase)));
+            : game["odds"]["player props"].Where(p => Eq(p["stat"], market) && (filter == null || $"{p["player"]?["first_name"]} {p["player"]?["last_name"]}".Contains(filter, StringComparison.OrdinalIgnoreCase)));
         return new JObject { ["books"] = BookDict(), ["event"] = game, ["markets"] = new JArray(markets) };
     }
 }
