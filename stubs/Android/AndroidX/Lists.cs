@@ -209,7 +209,7 @@ namespace AndroidX.ViewPager2.Widget {
 		internal void Refresh() {
 			if (adapter == null || adapter.ItemCount == 0) return;
 			current = Math.Min(current, adapter.ItemCount - 1);
-			if (adapter is global::AndroidX.ViewPager2.Adapter.FragmentStateAdapter fa) { fa.Show(current, Page(current)); return; }
+			if (adapter is global::AndroidX.ViewPager2.Adapter.FragmentStateAdapter) { Page(current); if (!layoutPending) { layoutPending = true; Post(Layout); } return; }
 			var page = Page(current);
 			page.RemoveAllViews();
 			var type = adapter.GetItemViewType(current);
@@ -217,6 +217,15 @@ namespace AndroidX.ViewPager2.Widget {
 			h.Position = current; h.ItemViewType = type;
 			adapter.OnBindViewHolder(h, current, new List<JObject>());
 			if (h.ItemView.Parent == null) page.AddView(h.ItemView);
+		}
+		// As on Android, a FragmentStateAdapter's page fragment is placed at the next layout pass, and only while the pager's host still has its view.
+		bool layoutPending;
+		static void Post(Action a) { if (Dev.Current == null) a(); else Dev.Current.Layout(a); }
+		void Layout() {
+			layoutPending = false;
+			if (!(adapter is global::AndroidX.ViewPager2.Adapter.FragmentStateAdapter fa) || adapter.ItemCount == 0 || !fa.HostHasView) return;
+			current = Math.Min(current, adapter.ItemCount - 1);
+			fa.Show(current, Page(current));
 		}
 		FrameLayout Page(int i) { if (!pages.TryGetValue(i, out var p)) { pages[i] = p = new FrameLayout(Context); AddView(p); } return p; }
 		public abstract class OnPageChangeCallback : JObject {
@@ -242,6 +251,7 @@ namespace AndroidX.ViewPager2.Adapter {
 			f.MaxState = 6;
 			f.MoveTo(fm.Target(f));
 		}
+		internal bool HostHasView => fm.State > 2;
 		internal void DropAll() => Trim(0);
 		internal void Trim(int count) { foreach (var k in made.Keys.Where(k => k >= count).ToList()) { fm.Remove(made[k], false); made.Remove(k); } }
 	}

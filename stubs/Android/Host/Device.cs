@@ -127,6 +127,7 @@ namespace Android.Host {
 			prev?.PerformPause();
 			stack.Add(a);
 			Record("activity", "start " + t.Name);
+			launching = true;
 			try {
 				a.PerformCreate(null);
 				if (!a.IsFinishing) { a.PerformStart(); a.PerformResume(); BuildOptionsMenu(a); }
@@ -134,8 +135,15 @@ namespace Android.Host {
 			finally {
 				prev?.PerformStop();
 				foreach (var c in close) { c.IsFinishing = true; FinishNow(c); }
+				launching = false;
+				foreach (var l in layouts) Loop.Post(l);
+				layouts.Clear();
 			}
 		}
+		// A layout pass: as on Android, an activity being launched lays out its window once it is resumed and shown.
+		bool launching;
+		readonly List<Action> layouts = new();
+		internal void Layout(Action a) { if (launching) layouts.Add(a); else Loop.Post(a); }
 		internal void Finish(Activity a) { if (a.IsFinishing && !stack.Contains(a)) return; a.IsFinishing = true; Loop.Post(() => FinishNow(a)); }
 		internal void FinishAll() { foreach (var a in stack.ToList()) Finish(a); }
 		void FinishNow(Activity a) {

@@ -13,11 +13,14 @@ namespace VelriDor.Tests.App
     {
         static readonly Dictionary<string, string> Data = new Dictionary<string, string>
         {
-            ["sports"] = @"[{""id"":1,""name"":""Football"",""hashtag"":""NFL"",""season_day"":-30}]",
+            ["sports"] = @"[{""id"":1,""name"":""Football"",""hashtag"":""NFL"",""season_day"":-30},{""id"":3,""name"":""Basketball"",""hashtag"":""NBA"",""season_day"":-50}]",
             ["books"] = @"[{""id"":1,""order"":1,""name"":""FanDuel"",""slug"":""fanduel""}]",
             ["teams"] = @"[{""sport"":""nfl"",""id"":21,""key"":""PHI"",""hashtag"":""PHI"",""city"":""Philadelphia"",""mascot"":""Eagles""},
-                           {""sport"":""nfl"",""id"":8,""key"":""DAL"",""hashtag"":""DAL"",""city"":""Dallas"",""mascot"":""Cowboys""}]",
-            ["games"] = @"[{""id"":1002,""sport"":""nfl"",""day"":2,""time"":""18:00"",""away"":""PHI"",""home"":""DAL"",""state"":""pregame""}]",
+                           {""sport"":""nfl"",""id"":8,""key"":""DAL"",""hashtag"":""DAL"",""city"":""Dallas"",""mascot"":""Cowboys""},
+                           {""sport"":""nba"",""id"":2,""key"":""BOS"",""hashtag"":""BOS"",""city"":""Boston"",""mascot"":""Celtics""},
+                           {""sport"":""nba"",""id"":20,""key"":""NYK"",""hashtag"":""NYK"",""city"":""New York"",""mascot"":""Knicks""}]",
+            ["games"] = @"[{""id"":1002,""sport"":""nfl"",""day"":2,""time"":""18:00"",""away"":""PHI"",""home"":""DAL"",""state"":""pregame""},
+                           {""id"":2001,""sport"":""nba"",""day"":0,""time"":""23:30"",""away"":""NYK"",""home"":""BOS"",""state"":""pregame""}]",
             ["posts"] = @"[{""id"":1,""slug"":""privacy-policy"",""title"":""Privacy Policy"",""content"":""<p>We never sell your data.</p>""}]",
         };
 
@@ -78,6 +81,23 @@ namespace VelriDor.Tests.App
             Assert.Contains("\"Home\" (selected)", Pushed(null));
             var link = new Intent(Intent.ActionView, global::Android.Net.Uri.Parse("app://matchup?sport=nfl&matchup=1002"));
             Assert.Contains("toolbarTitle TextView \"PHI @ DAL\"", Opened(link));
+
+            // With NFL saved a link to NBA (and then back) opens and keeps the link's sport, not the one the home screen loads first.
+            string Linked(string uri, string sport)
+            {
+                string screen = Opened(new Intent(Intent.ActionView, global::Android.Net.Uri.Parse(uri)));
+                Assert.Equal(sport, JallaTra.Core.Data.DataManager.Manager.PreferredSport.Hashtag);
+                return screen;
+            }
+            foreach (var destination in new[] { "oddscompare", "propcast" })
+            {
+                foreach (var sport in new[] { "NBA", "NFL" })
+                {
+                    Assert.Contains("TabView \"" + sport + "\" (selected)", Linked("app://" + destination + "?sport=" + sport.ToLower(), sport));
+                }
+            }
+            Assert.Contains("toolbarTitle TextView \"NYK @ BOS\"", Linked("app://matchup?sport=nba&matchup=2001", "NBA"));
+            Assert.Contains("toolbarTitle TextView \"PHI @ DAL\"", Linked("app://matchup?sport=nfl&matchup=1002", "NFL"));
         }
 
         [Fact]

@@ -124,7 +124,7 @@ namespace VelriDor.Android.Classes.UI.Home
             }
 
             // When we get our first data, thats the time to save the sport so we don't show the wrong screen on app open
-            if (sport != null)
+            if (sport != null && Navigation.FindNavController(View).CurrentDestination.Id == Resource.Id.odds_comparison_parent_fragment)
                 DataManager.Manager.PreferredSport = sport;
 
             if (p0 is Models.HomeViewItems.TopGames topGames)

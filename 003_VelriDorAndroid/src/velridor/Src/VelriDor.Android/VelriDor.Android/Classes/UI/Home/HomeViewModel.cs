@@ -181,7 +181,6 @@
 
                         if (currentSport != null)
                         {
-                            DataManager.Manager.PreferredSport = DataManager.Manager.GetSport(currentSport.Id);
                             currentDate = DateTime.UtcNow;
                             pstDate = currentDate.AddHours(-10);
                             
