@@ -7,6 +7,7 @@ using AndroidX.ConstraintLayout.Widget;
 using AndroidX.Fragment.App;
 using AndroidX.Lifecycle;
 using AndroidX.Navigation;
+using AndroidX.Navigation.Fragment;
 using JallaTra.Core.Data;
 using JallaTra.Core.Models;
 using VelriDor.Android.Classes.UI.Home.Models;
@@ -124,7 +125,7 @@ namespace VelriDor.Android.Classes.UI.Home
             }
 
             // When we get our first data, thats the time to save the sport so we don't show the wrong screen on app open
-            if (sport != null && Navigation.FindNavController(View).CurrentDestination.Id == Resource.Id.odds_comparison_parent_fragment)
+            if (sport != null && NavHostFragment.FindNavController(this).CurrentDestination.Id == Resource.Id.odds_comparison_parent_fragment)
                 DataManager.Manager.PreferredSport = sport;
 
             if (p0 is Models.HomeViewItems.TopGames topGames)
