@@ -39,12 +39,16 @@ namespace VelriDor.Android
         public static ParlayIQHomeChildFragment NewInstance(String header)
         {
             var f = new ParlayIQHomeChildFragment { header = header };
+            var args = new Bundle();
+            args.PutString("header", header);
+            f.Arguments = args;
             return f;
         }
 
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            header = Arguments?.GetString("header") ?? header;
             viewModel = new ViewModelProvider(RequireActivity()).Get(Java.Lang.Class.FromType(typeof(ParlayViewModel))) as ParlayViewModel;
             sortMode = "SORT_PERCENT";
         }
