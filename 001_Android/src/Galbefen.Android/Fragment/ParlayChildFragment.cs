@@ -216,8 +216,8 @@ namespace VelriDor.Android
 
             var smallest = Math.Min(homeHashTag.TextSize, awayHashTag.TextSize);
 
-            homeHashTag.TextSize = smallest;
-            awayHashTag.TextSize = smallest;
+            homeHashTag.SetTextSize(global::Android.Util.ComplexUnitType.Px, smallest);
+            awayHashTag.SetTextSize(global::Android.Util.ComplexUnitType.Px, smallest);
         }
 
         private void SetRecords()
