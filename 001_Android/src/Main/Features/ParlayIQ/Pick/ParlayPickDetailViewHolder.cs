@@ -143,6 +143,10 @@ namespace VelriDor.Android
 			if (string.IsNullOrEmpty(pick.analysis))
 			{
 				analysis.Visibility = ViewStates.Gone;
+				webView.Visibility = ViewStates.Gone;
+				exportBetButton.Visibility = ViewStates.Gone;
+				exportBetButton.SetOnClickListener(null);
+				pick_url = null;
 				global::Android.Util.Log.Debug(Class.SimpleName, game?.sport +" analysis gone");
 			}
 			else
@@ -263,6 +267,8 @@ namespace VelriDor.Android
 			if (pick.free != null && pick.free.Value)
 			{
 				pickIconLabel.Text = "Free";
+				pickIcon.Visibility = ViewStates.Visible;
+				pickIconLabel.Visibility = ViewStates.Visible;
 				pickIcon.SetImageResource(global::SharedParlayIQ.Resource.Drawable.icon_free);
 				global::Android.Util.Log.Debug(Class.SimpleName, game?.sport +" pick icon visible");
 				if (pick.type != null && pick.type.ToLower().Equals("none"))
@@ -278,6 +284,8 @@ namespace VelriDor.Android
 				if (pickTypeMatches.Count > 0)
 				{
 					pickIconLabel.Text = pickTypeMatches[0].name;
+					pickIcon.Visibility = ViewStates.Visible;
+					pickIconLabel.Visibility = ViewStates.Visible;
 					if (ItemView.Resources == null)
 					{
 						return;
