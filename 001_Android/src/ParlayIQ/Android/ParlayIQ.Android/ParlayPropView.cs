@@ -65,7 +65,7 @@ namespace VelriDor.Android
 
             if (isSelected)
             {
-                RootView.Selected = true;
+                parent.Selected = true;
                 percent.Visibility = ViewStates.Gone;
                 percentLabel.Visibility = ViewStates.Gone;
                 odds.SetTextColor(Color.White);
@@ -74,7 +74,7 @@ namespace VelriDor.Android
             }
             else
             {
-                RootView.Selected = false;
+                parent.Selected = false;
                 percent.Visibility = ViewStates.Visible;
                 percentLabel.Visibility = ViewStates.Visible;
                 var color = Color.ParseColor("#333333");
@@ -231,7 +231,7 @@ namespace VelriDor.Android
                     odds.Text = oddsValue;
                     value.Text = valueValue;
 
-                    percent.Text = $"{(long)(prop?.parity?.over * 100)}" ?? "";
+                    percent.Text = $"{(long?)(prop?.parity?.over * 100)}" ?? "";
                 }
                 else
                 {
@@ -241,7 +241,7 @@ namespace VelriDor.Android
                     odds.Text = oddsValue;
                     value.Text = valueValue;
 
-                    percent.Text = $"{(long)(prop?.parity?.under * 100)}" ?? "";
+                    percent.Text = $"{(long?)(prop?.parity?.under * 100)}" ?? "";
                 }
             }
             else if (type.Equals(TEAM_PROP_KEY))
@@ -254,7 +254,7 @@ namespace VelriDor.Android
                     odds.Text = oddsValue;
                     value.Text = valueValue;
 
-                    percent.Text = $"{(long)(prop?.parity?.over * 100)}" ?? "";
+                    percent.Text = $"{(long?)(prop?.parity?.over * 100)}" ?? "";
                 }
                 else
                 {
@@ -264,7 +264,7 @@ namespace VelriDor.Android
                     odds.Text = oddsValue;
                     value.Text = valueValue;
 
-                    percent.Text = $"{(long)(prop?.parity?.under * 100)}" ?? "";
+                    percent.Text = $"{(long?)(prop?.parity?.under * 100)}" ?? "";
                 }
             }
             else if (type.Equals(GAME_LINE_KEY))
@@ -273,7 +273,7 @@ namespace VelriDor.Android
                 {
                     if (side.Equals(OVER_KEY))
                     {
-                        percent.Text = $"{(long)(prop?.parity?.over * 100)}" ?? "";
+                        percent.Text = $"{(long?)(prop?.parity?.over * 100)}" ?? "";
                         var oddsValue = $"o{prop?.value}";
                         var valueValue = prop?.over > 0 ? $"+{prop?.over}" : prop?.over.ToString();
 
@@ -282,7 +282,7 @@ namespace VelriDor.Android
                     }
                     else
                     {
-                        percent.Text = $"{(long)(prop?.parity?.under * 100)}" ?? "";
+                        percent.Text = $"{(long?)(prop?.parity?.under * 100)}" ?? "";
                         var oddsValue = $"u{prop?.value}";
                         var valueValue = prop?.under > 0 ? $"+{prop?.under}" : prop?.under.ToString();
 
@@ -300,7 +300,7 @@ namespace VelriDor.Android
                         odds.Text = oddsValue;
                         value.Text = valueValue;
 
-                        percent.Text = $"{(long)(prop?.parity?.home * 100)}" ?? "";
+                        percent.Text = $"{(long?)(prop?.parity?.home * 100)}" ?? "";
                     }
                     else
                     {
@@ -310,7 +310,7 @@ namespace VelriDor.Android
                         odds.Text = oddsValue;
                         value.Text = valueValue;
 
-                        percent.Text = $"{(long)(prop?.parity?.away * 100)}" ?? "";
+                        percent.Text = $"{(long?)(prop?.parity?.away * 100)}" ?? "";
                     }
                 }
                 else if (prop.stat.Equals("moneyline"))
@@ -322,13 +322,13 @@ namespace VelriDor.Android
                     {
                         odds.Text = prop?.home > 0 ? $"+{prop?.home}" : prop?.home.ToString();
 
-                        percent.Text = $"{(long)(prop?.parity?.home * 100)}" ?? "";
+                        percent.Text = $"{(long?)(prop?.parity?.home * 100)}" ?? "";
                     }
                     else
                     {
                         odds.Text = prop?.away > 0 ? $"+{prop?.away}" : prop?.away.ToString();
 
-                        percent.Text = $"{(long)(prop?.parity?.away * 100)}" ?? "";
+                        percent.Text = $"{(long?)(prop?.parity?.away * 100)}" ?? "";
                     }
                 }
             }
