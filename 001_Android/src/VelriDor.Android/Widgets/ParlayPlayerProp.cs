@@ -50,7 +50,7 @@ namespace VelriDor.Android {
     public override void BindView(SAOOdds odds, SAOGame game) {
       prop = odds;
       this.game = game;
-      betTitle.Text = odds?.player?.first_name?.Substring(0,1).ToUpper() + ". " + odds.player.last_name;
+      betTitle.Text = (string.IsNullOrEmpty(odds?.player?.first_name) ? "" : odds.player.first_name.Substring(0,1).ToUpper()) + ". " + odds?.player?.last_name;
       betType.Text = prop.stat;
       string overSide = "over";
       if (thisType.Equals("game_line")) {
@@ -117,7 +117,7 @@ namespace VelriDor.Android {
               percentLeft = (long) (prop?.parity?.away * 100).Value;
             }
           }
-          else percentLeft = (long) (prop?.parity?.over * 100).Value;
+          else percentLeft = (long) (prop?.parity?.over * 100 ?? 0);
           var selectedLeftProp = new SAOParlayMarket();
           selectedLeftProp.odds = prop;
           selectedLeftProp.type = thisType;
@@ -135,7 +135,7 @@ namespace VelriDor.Android {
               percentRight = (long) (prop?.parity?.home * 100).Value;
             }
           }
-          else percentRight = (long) (prop?.parity?.under * 100).Value;
+          else percentRight = (long) (prop?.parity?.under * 100 ?? 0);
           var selectedRightProp = new SAOParlayMarket();
           selectedRightProp.odds = prop;
           selectedRightProp.type = thisType;
