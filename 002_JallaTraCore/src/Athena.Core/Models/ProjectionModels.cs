@@ -431,7 +431,7 @@ namespace JallaTra.Core.Models
 
         public float? getDeviationFloat(long site_id)
         {
-            if (this.deviation != null && !this.deviation.Contains("0.0"))
+            if (this.deviation != null && !this.deviation.Equals("0.0"))
             {
                 return (float)(this.fpts * float.Parse(this.deviation));
             }
@@ -658,17 +658,17 @@ namespace JallaTra.Core.Models
             {
                 string finalSalary = "";
                 IProjectionSalary psal = GetSalary(site_id);
-                if (psal.import_id != null)
+                if (psal?.import_id != null)
                 {
                     psal.import_id.GetType();
                     if (psal.import_id != null)
                     {
                         var jcast = psal.import_id.GetType();
 
-                        if (typeof(JArray) == jcast)
+                        if (typeof(JArray) == jcast || typeof(List<ImportId>) == jcast)
                         {
 
-                            var importIds = Newtonsoft.Json.JsonConvert.DeserializeObject<List<ImportId>>(psal.import_id.ToString(), DefaultSerializerSettings);
+                            var importIds = typeof(JArray) == jcast ? Newtonsoft.Json.JsonConvert.DeserializeObject<List<ImportId>>(psal.import_id.ToString(), DefaultSerializerSettings) : (List<ImportId>)psal.import_id;
                             var importId = importIds.FirstOrDefault(arg => arg.slate_id == int.Parse(slate_id));
                             if (importId != null)
                             {
@@ -701,7 +701,7 @@ namespace JallaTra.Core.Models
         {
             string finalPlayerId = "";
             IProjectionSalary psal = GetSalary(site);
-            if (psal.import_id != null)
+            if (psal?.import_id != null)
             {
                 psal.import_id.GetType();
                 if (psal.import_id != null)
@@ -734,7 +734,7 @@ namespace JallaTra.Core.Models
         {
             string finalPlayerId = "";
             IProjectionSalary psal = GetSalary((long)Site.FanDuel);
-            if (psal.import_id != null)
+            if (psal?.import_id != null)
             {
                 psal.import_id.GetType();
                 if (psal.import_id != null)
@@ -881,7 +881,11 @@ namespace JallaTra.Core.Models
 
         public List<string> GetPositionArray(long site_id)
         {
-            var pos = this.GetSalary(site_id).position;
+            var pos = this.GetSalary(site_id)?.position;
+            if (pos == null)
+            {
+                return new List<string>();
+            }
             if (pos.Contains(','))
             {
                 return pos.Split(',').ToList();
@@ -991,7 +995,7 @@ namespace JallaTra.Core.Models
                 this.last_two_seasons.Add(stat);
             }
 
-            if (this.so != null)
+            if (this.so != null && this.ab != null)
             {
                 IStat stat = new Stat();
                 stat.name = "K%";
@@ -1005,7 +1009,7 @@ namespace JallaTra.Core.Models
                 stat.value = "0.000";
                 this.last_two_seasons.Add(stat);
             }
-            if (this.bb != null)
+            if (this.bb != null && this.ab != null)
             {
                 IStat stat = new Stat();
                 stat.name = "BB%";
