@@ -54,7 +54,7 @@ namespace JallaTra.Core.Models
             {
                 string sal = "";
                 var player = GetSalary(site_id);
-                if (player.import_id != null)
+                if (player?.import_id != null)
                 {
                     player.import_id.GetType();
 
@@ -92,7 +92,7 @@ namespace JallaTra.Core.Models
         {
             string ret = "";
             var player = GetSalary(site);
-            if (player.import_id != null)
+            if (player?.import_id != null)
             {
                 player.import_id.GetType();
 
@@ -130,7 +130,7 @@ namespace JallaTra.Core.Models
         {
             string ret = "";
             var player = GetSalary(2);
-            if (player.import_id != null)
+            if (player?.import_id != null)
             {
                 player.import_id.GetType();
 
