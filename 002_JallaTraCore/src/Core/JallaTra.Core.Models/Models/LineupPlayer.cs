@@ -63,7 +63,7 @@ namespace JallaTra.Core.Models
                     }
                     else
                     {
-                        fullName = this.Text;
+                        fullName = this.Text ?? string.Empty;
                     }
 
                     this._DisplayName = fullName.Trim();
