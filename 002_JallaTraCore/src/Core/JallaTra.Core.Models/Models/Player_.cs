@@ -52,7 +52,7 @@ namespace JallaTra.Core.Models
                 }
             }
 
-            return float.Parse(pown);
+            return float.Parse(pown, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public ISalary GetSalary(long siteId)
