@@ -293,7 +293,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail
                             result.books = new JavaDictionary<string, SAOBookObject>(dataString.books);
                         }
 
-                        if (result.oddsGame != null)
+                        if (dataString.@event != null)
                         {
                             result.spread = new JavaDictionary<string, SAOOdds>();
 
@@ -358,6 +358,11 @@ namespace VelriDor.Android.Classes.UI.GameDetail
 
                     }
 
+                    if (shouldShowLoading)
+                    {
+                        isLoading.PostValue(new Java.Lang.Boolean(false));
+                    }
+
                     return false;
 
         }
@@ -381,10 +386,10 @@ namespace VelriDor.Android.Classes.UI.GameDetail
             FirebaseCrashlytics.Instance.Log(game?.saoGame?.home?.mascot ?? "home mascot is null");
             FirebaseCrashlytics.Instance.Log("game ID: " + game?.saoGame?.id);
 
-            var matchup = Task.Run(() => DataManager.Manager.getSAOMatchup(
+            var matchup = await Task.Run(() => DataManager.Manager.getSAOMatchup(
                 $"events/" +
                 $"{DataManager.Manager.PreferredSport.Hashtag.ToLower()}/" +
-                $"{DataManager.Manager.getAlphabeticalTeams(game.saoGame.away.mascot, game.saoGame.home.mascot)}")).Result;
+                $"{DataManager.Manager.getAlphabeticalTeams(game.saoGame.away.mascot, game.saoGame.home.mascot)}"));
 
             return matchup;
         }
@@ -845,7 +850,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail
                     items.Add("T", scoreSummaryItem);
                 }
             }
-            scoreSummaryList = items.OrderBy(arg => arg.Key).ToList();
+            scoreSummaryList = items.OrderBy(arg => int.TryParse(arg.Key, out var periodNumber) ? periodNumber : int.MaxValue).ToList();
             scoreSummaryData.PostValue(new JavaList<KeyValuePair<string, ScoreSummaryItem>>(scoreSummaryList));
         }
 
