@@ -218,7 +218,7 @@ public class PlayerPropsViewHolder : AndroidX.RecyclerView.Widget.RecyclerView.V
         {
             dateTime = Utils.UnixTimeStampToDateTime((double)item?.game?.date);
         }
-        else if (prop?.start != null)
+        else if (prop?.date != null)
         {
             dateTime = Utils.UnixTimeStampToDateTime((double)prop.date);
         }
@@ -591,10 +591,10 @@ public class PlayerPropsViewHolder : AndroidX.RecyclerView.Widget.RecyclerView.V
             var mProp = prop;
 
             var resultProp = new SAOSavedProp();
+            resultProp.propid = mProp.id;
             if (mProp.date != null)
             {
                 resultProp.date = (long)mProp.date;
-                resultProp.propid = mProp.id;
             }
 
             List<SAOSavedProp> props = new List<SAOSavedProp>();
@@ -658,7 +658,7 @@ public class PlayerPropsViewHolder : AndroidX.RecyclerView.Widget.RecyclerView.V
             parameters.Add("TEAM");
             values.Add(prop.side);
             parameters.Add("PLAYER_NAME");
-            values.Add(prop.player.last_name);
+            values.Add(prop.player?.last_name);
 
             EventLogger.Logger.logEvent("PROP_FAVORITED", parameters, values);
         }
