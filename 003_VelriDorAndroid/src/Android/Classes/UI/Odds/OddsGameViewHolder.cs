@@ -66,8 +66,8 @@ namespace VelriDor.Android.Classes.UI.Odds
 
             this.game = game;
 
-            Glide.With(ItemView.Context).Load(game.away.logo).Into(awayTeamLogo);
-            Glide.With(ItemView.Context).Load(game.home.logo).Listener(this).Into(this.homeTeamLogo);
+            Glide.With(ItemView.Context).Load(game.away?.logo).Into(awayTeamLogo);
+            Glide.With(ItemView.Context).Load(game.home?.logo).Listener(this).Into(this.homeTeamLogo);
 
             awayTeamCity.SetText(game.away?.hashtag, TextView.BufferType.Normal);
             awayTeamMascot.SetText(game.away?.mascot, TextView.BufferType.Normal);
