@@ -19,6 +19,7 @@ namespace Bumptech.Glide {
 		public RequestBuilder Load(JObject o) => new RequestBuilder(o?.ToString());
 		public RequestBuilder Load(Drawable d) => new RequestBuilder(d?.ToString());
 		public RequestBuilder Load(Android.Graphics.Bitmap b) => new RequestBuilder("bitmap");
+		public void Clear(View v) { if (v is ImageView i) i.Image = null; }
 	}
 	public class RequestBuilder : JObject {
 		string model; IRequestListener listener;

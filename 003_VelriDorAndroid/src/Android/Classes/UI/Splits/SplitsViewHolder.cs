@@ -252,6 +252,9 @@ namespace VelriDor.Android.Classes.UI.Splits
 
             if (game.odds?.current == null)
             {
+                SetSpreadBetBar(game);
+                SetSpreadMoneyBar(game);
+                ClearBestOdds();
                 return;
             };
 
@@ -348,7 +351,7 @@ namespace VelriDor.Android.Classes.UI.Splits
             {
                 SAOOdds topOdds = bestSpreadOdds.top;
 
-                if (DataManager.Manager.getFavorite(topOdds).Equals("away"))
+                if ("away".Equals(DataManager.Manager.getFavorite(topOdds)))
                 {
                     bestAwayValue.Text = "-" + topOdds.value.ToString();
                     bestAwayBet.Text = topOdds.away > 0 ? "+" + topOdds.away : topOdds.away.ToString();
@@ -364,7 +367,7 @@ namespace VelriDor.Android.Classes.UI.Splits
             {
                 SAOOdds botOdds = bestSpreadOdds.bottom;
 
-                if (DataManager.Manager.getFavorite(botOdds).Equals("home"))
+                if ("home".Equals(DataManager.Manager.getFavorite(botOdds)))
                 {
                     bestHomeValue.Text = "-" + botOdds.value.ToString();
                     bestHomeBet.Text = botOdds.home > 0 ? "+" + botOdds.home : botOdds.home.ToString();
@@ -554,12 +557,25 @@ namespace VelriDor.Android.Classes.UI.Splits
 
             if (game?.odds?.current?.moneyline?.parity?.home == null || game?.odds?.current?.moneyline?.parity?.away == null)
             {
+                ClearBestOdds();
                 return;
             }
 
             SetMoneyLineBetBar(game);
             SetMoneyLineMoneyBar(game);
             SetBestMoneyLine(game, myBooks);
+        }
+
+        private void ClearBestOdds()
+        {
+            bestAwayValue.Text = "";
+            bestAwayBet.Text = "";
+            bestHomeValue.Text = "";
+            bestHomeBet.Text = "";
+            Glide.With(activity).Clear(bestAwayBookLogo);
+            Glide.With(activity).Clear(bestHomeBookLogo);
+            bestAwayBookLogo.SetBackgroundDrawable(null);
+            bestHomeBookLogo.SetBackgroundDrawable(null);
         }
 
         private void SetBestMoneyLine(SAOGame game, List<SAOBookObject?> myBooks)
