@@ -183,7 +183,7 @@ namespace VelriDor.Android.Classes.UI.ExpertPicks
             DateTime startTime = Utils.UnixTimeStampToDateTime(game.date);
             time.Text = startTime.ToString("MM/dd h:mm tt");
 
-            SetupOddsRecyclerData(odds, oddsCompareData.type);
+            SetupOddsRecyclerData(odds, oddsCompareData.type.ToLower());
             setupBestOdds(odds, oddsCompareData.type.ToLower());
 
         }
