@@ -52,9 +52,9 @@ public class TopPicksHomeViewHolder : RecyclerView.ViewHolder, View.IOnClickList
                 Glide.With(activity).Load(url).CircleCrop().Into(expertProfile);
             }
         }
-        expertName.Text = pick.user.name;
-        pickTitle.Text = HtmlCompat.FromHtml(pick.title, HtmlCompat.FromHtmlModeLegacy)?.ToString();
-        gameInfo.Text = pick.market.meta.@event.away.mascot + " @ " + pick.market.meta.@event.home.mascot;
+        expertName.Text = pick?.user?.name;
+        pickTitle.Text = HtmlCompat.FromHtml(pick?.title ?? "", HtmlCompat.FromHtmlModeLegacy)?.ToString();
+        gameInfo.Text = pick?.market?.meta?.@event?.away?.mascot + " @ " + pick?.market?.meta?.@event?.home?.mascot;
         if (DataManager.Manager.hasProductWithId(1000, null)
             || Utils.CheckLocalSubscriptions("com.velridor.premium.core.monthly")
             || Utils.CheckLocalSubscriptions("velridor.premium.6monthrecurring"))
