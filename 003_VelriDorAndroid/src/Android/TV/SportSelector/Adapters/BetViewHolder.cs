@@ -60,13 +60,13 @@ public class BetViewHolder : RecyclerView.ViewHolder
         
         if (DataManager.Manager.PreferredSport.Id == 7 || DataManager.Manager.PreferredSport.Id == 8)
         {
-            mHomeCity.SetText(game.home?.city.ToUpper() ?? "", TextView.BufferType.Normal);
-            mAwayCity.SetText(game.away?.city.ToUpper() ?? "", TextView.BufferType.Normal);
+            mHomeCity.SetText(game.home?.city?.ToUpper() ?? "", TextView.BufferType.Normal);
+            mAwayCity.SetText(game.away?.city?.ToUpper() ?? "", TextView.BufferType.Normal);
         }
         else
         {
-            mHomeCity.SetText(game.home?.mascot.ToUpper() ?? "", TextView.BufferType.Normal);
-            mAwayCity.SetText(game.away?.mascot.ToUpper() ?? "", TextView.BufferType.Normal);
+            mHomeCity.SetText(game.home?.mascot?.ToUpper() ?? "", TextView.BufferType.Normal);
+            mAwayCity.SetText(game.away?.mascot?.ToUpper() ?? "", TextView.BufferType.Normal);
         }
 
         mHomeScore.Text = game.home?.score?.ToString();
@@ -76,6 +76,8 @@ public class BetViewHolder : RecyclerView.ViewHolder
         homeBetNumber.Text = game.home?.rotation != null ? GetRotationNumber(game.home?.rotation.ToString()) : "";
         
         var gameStatus = game.state.ToLower();
+
+        mHomeSpread.Text = mAwaySpread.Text = mHomeTotal.Text = mAwayTotal.Text = mHomeMoneyLine.Text = mAwayMoneyLine.Text = "";
 
         switch (gameStatus)
         {
