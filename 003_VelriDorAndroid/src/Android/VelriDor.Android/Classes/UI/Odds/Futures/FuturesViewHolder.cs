@@ -116,11 +116,11 @@ namespace VelriDor.Android.Classes.UI.Odds.Futures {
         }
 
         private void SetBestMoneyline(VIOddsPair? bestOddsPair) {
-            if (bestOddsPair.top.over > 0) {
+            if (bestOddsPair?.top?.over > 0) {
                 this.bestOdds.Text = "+" + bestOddsPair?.top.over;
             }
             else {
-                this.bestOdds.Text = bestOddsPair?.top.over.ToString() ?? "";
+                this.bestOdds.Text = bestOddsPair?.top?.over.ToString() ?? "";
             }
         }
 
