@@ -23,9 +23,9 @@ namespace VelriDor.Android.Classes.UI.Odds.Futures {
                 return;
             }
             var booksTask = Task.Run(() => DataManager.Manager.getSAOBooks());
-            Log.Debug(Class.SimpleName, $"myBooksData status: {booksTask.Result.status}");
             var saoFuturesTask = Task.Run(() => DataManager.Manager.getSAOFuturesOdds("sports/" + this.sport?.Hashtag?.ToLower() + "/futures" ));
             try {
+                Log.Debug(Class.SimpleName, $"myBooksData status: {booksTask.Result?.status}");
                 if (saoFuturesTask.Result != null) {
                     Log.Debug(Class.SimpleName, $"saoFuturesTask count: {saoFuturesTask.Result.data.futures.Count}");
 
