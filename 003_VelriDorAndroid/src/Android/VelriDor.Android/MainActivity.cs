@@ -233,14 +233,14 @@ namespace VelriDor.Android
 					}
 					else if (destination.Equals("propcast"))
 					{
-						Sport sport = DataManager.Manager.SAOPremiumSports.Where(arg => arg.Hashtag.ToLower().Equals(sportHashTag?.ToLower())).ToList()[0];
-						DataManager.Manager.PreferredSport = sport;
+						Sport sport = DataManager.Manager.SAOPremiumSports.Where(arg => arg.Hashtag.ToLower().Equals(sportHashTag?.ToLower())).FirstOrDefault();
+						DataManager.Manager.PreferredSport = sport ?? DataManager.Manager.PreferredSport;
 						navController.Navigate(Resource.Id.newFavPropsTab);
 					}
 					else if (destination.Equals("oddscompare"))
 					{
-						Sport sport = DataManager.Manager.SAOPremiumSports.Where(arg => arg.Hashtag.ToLower().Equals(sportHashTag?.ToLower())).ToList()[0];
-						DataManager.Manager.PreferredSport = sport;
+						Sport sport = DataManager.Manager.SAOPremiumSports.Where(arg => arg.Hashtag.ToLower().Equals(sportHashTag?.ToLower())).FirstOrDefault();
+						DataManager.Manager.PreferredSport = sport ?? DataManager.Manager.PreferredSport;
 						navController.Navigate(Resource.Id.oddsCompareOnboardingFragment);
 					}
 				}
