@@ -32,6 +32,7 @@ namespace AndroidX.Fragment.App {
 		public FragmentManager ChildFragmentManager => child ??= new FragmentManager(this);
 		public Fragment ParentFragment => Fm?.Parent;
 		public bool IsAdded => Fm != null && Fm.Has(this);
+		public bool IsResumed => State == 6;
 		public bool HasOptionsMenu { get; set; }
 		public LayoutInflater LayoutInflater => new LayoutInflater(Activity, ChildFragmentManager);
 		public FragmentActivity RequireActivity() => Activity ?? throw new Java.Lang.IllegalStateException(this + " not attached to an activity");

@@ -51,6 +51,9 @@ namespace VelriDor.Android.Classes.UI.MyFavorites {
             var vm = provider.Get(Java.Lang.Class.FromType(typeof(FavoritesViewModel)));
             viewModel = vm as FavoritesViewModel;
             if (viewModel != null) {
+                if (sport == null) {
+                    sport = viewModel.sport;
+                }
                 viewModel.sport = sport;
             }
         }
@@ -70,6 +73,9 @@ namespace VelriDor.Android.Classes.UI.MyFavorites {
             progressBar.Visibility = ViewStates.Visible;
             await Task.Run(() => { this.viewModel.GetData(sport, this.sport == null); });
             progressBar.Visibility = ViewStates.Gone;
+            if (!IsResumed) {
+                return;
+            }
             SetupTabs();
             this.viewModel?.InitSocketManager();
         }
