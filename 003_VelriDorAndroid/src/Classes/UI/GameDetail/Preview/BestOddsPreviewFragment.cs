@@ -138,7 +138,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Preview
         public void OnClick(View v)
         {
             EventLogger.Logger.logEvent("best_odds_shortcut_clicked", null, null);
-            shortcutListener.ShiftToTab(1);
+            (shortcutListener ?? (ParentFragment as IShortcutClickListener) ?? (ParentFragment?.ParentFragment as IShortcutClickListener))?.ShiftToTab(1);
         }
     }
 }
