@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using Android.Content;
+using Android.Content.Res;
 using Android.Graphics;
 using Android.Runtime;
 using Android.Views;
@@ -25,6 +26,14 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Props.GameProps
         private SAOOdds prop;
         private SAOGame game;
 
+        private ColorStateList defaultAwayValueColors;
+        private ColorStateList defaultHomeValueColors;
+        private ColorStateList defaultAwayOddsColors;
+        private ColorStateList defaultHomeOddsColors;
+        private ViewStates defaultAwayValueVisibility;
+        private ViewStates defaultHomeValueVisibility;
+        private ViewStates defaultTotalVisibility;
+
         public GamePropsViewHolder(View itemView) : base(itemView) {
             description = itemView.FindViewById<TextView>(Resource.Id.game_props_description);
             awayTeam = itemView.FindViewById<TextView>(Resource.Id.game_props_away_team);
@@ -34,6 +43,14 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Props.GameProps
             awayOdds = itemView.FindViewById<TextView>(Resource.Id.game_details_v2_preview_v2_away_odds);
             homeOdds = itemView.FindViewById<TextView>(Resource.Id.game_details_v2_preview_v2_home_odds);
             total = itemView.FindViewById<TextView>(Resource.Id.game_props_total);
+
+            defaultAwayValueColors = awayValue.TextColors;
+            defaultHomeValueColors = homeValue.TextColors;
+            defaultAwayOddsColors = awayOdds.TextColors;
+            defaultHomeOddsColors = homeOdds.TextColors;
+            defaultAwayValueVisibility = awayValue.Visibility;
+            defaultHomeValueVisibility = homeValue.Visibility;
+            defaultTotalVisibility = total.Visibility;
         }
 
         public void BindView(SAOOdds prop, SAOGame game)
@@ -47,6 +64,14 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Props.GameProps
             this.game = game;
           
             description.Text = ToTitleCase(prop.description.ToLower().Replace(prop.stat, ""));
+
+            awayValue.Visibility = defaultAwayValueVisibility;
+            homeValue.Visibility = defaultHomeValueVisibility;
+            total.Visibility = defaultTotalVisibility;
+            awayValue.SetTextColor(defaultAwayValueColors);
+            homeValue.SetTextColor(defaultHomeValueColors);
+            awayOdds.SetTextColor(defaultAwayOddsColors);
+            homeOdds.SetTextColor(defaultHomeOddsColors);
 
             switch (prop.stat)
             {
