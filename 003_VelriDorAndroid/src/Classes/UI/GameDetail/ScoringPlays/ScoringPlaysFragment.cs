@@ -48,7 +48,11 @@ namespace VelriDor.Android.Classes.UI.GameDetail.ScoringPlays
             awayTeam.Text = viewModel?.game?.saoGame?.away?.hashtag ?? "";
             homeTeam.Text = viewModel?.game?.saoGame?.home?.hashtag ?? "";
             if (playsAdapter != null)
+            {
+                if (playsRecycler.GetAdapter() == null)
+                    SetupPlayRecycler();
                 return;
+            }
 
             playsAdapter = new PlaysAdapter((global::Android.App.Activity)Activity);
             SetupPlayRecycler();
