@@ -20,7 +20,7 @@ namespace VelriDor.Android.Classes.UI.Games
             favoriteStar.Visibility = ViewStates.Visible;
 
             var time = UnixTimeStampToDateTime(game.date);
-            if (game.status.state.ToLower().Equals("postponed"))
+            if (game.status?.state?.ToLower().Equals("postponed") ?? false)
             {
                 mGameTime.SetText(time.ToString("ddd M/dd h:mm tt") + " · " +
                                   game.status.state, (TextView.BufferType?)null);
