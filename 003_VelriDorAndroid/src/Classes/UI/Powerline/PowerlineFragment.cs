@@ -54,12 +54,12 @@ namespace VelriDor.Android.Classes.UI.Powerline
             this.buyButton = view.FindViewById<TextView>(Resource.Id.fragment_powerline_buybutton);
         }
 
-        public override void OnResume()
+        public override async void OnResume()
         {
             base.OnResume();
 
-            var powerlineState = this.viewModel.GetMatchupsRootObject().Result;
-            if (powerlineState != null)
+            var powerlineState = await this.viewModel.GetMatchupsRootObject();
+            if (powerlineState != null && this.IsAdded)
             {
                 this.setupPowerline(powerlineState);
             }
