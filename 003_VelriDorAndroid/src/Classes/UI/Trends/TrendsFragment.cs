@@ -51,10 +51,10 @@ public class TrendsFragment : Fragment, View.IOnClickListener
         recycler.AddItemDecoration(new DividerItemDecoration(Activity, DividerItemDecoration.Vertical));
     }
 
-    public override void OnResume()
+    public override async void OnResume()
     {
         base.OnResume();
-        var rootObject = viewModel.GetMatchupsRootObject().Result;
+        var rootObject = await viewModel.GetMatchupsRootObject();
         if (rootObject?.data?.featured?.trends != null)
         {
             adapter.SetData(rootObject.data.featured.trends);
