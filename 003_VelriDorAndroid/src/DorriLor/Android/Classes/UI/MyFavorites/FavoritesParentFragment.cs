@@ -108,6 +108,7 @@ namespace VelriDor.Android.Classes.UI.MyFavorites
 
             account?.SetOnClickListener(this);
             alerts.SetOnClickListener(this);
+            notificationInfoDismissButton.SetOnClickListener(this);
         }
         public override void OnPause()
         {
