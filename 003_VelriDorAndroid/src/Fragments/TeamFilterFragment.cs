@@ -101,6 +101,8 @@ namespace VelriDor.Android.Classes.UI.Account.TeamPreferences
             teamSearch.SetOnQueryTextListener(this);
             teamsPagerAdapter = new TeamsPagerAdapter(this, this);
             viewPager.Adapter = teamsPagerAdapter;
+            callback = new pageChangeListener { parent = this };
+            viewPager.RegisterOnPageChangeCallback(callback);
             tabLayoutMediator = new TabLayoutMediator(tabLayout, viewPager, true, true, this);
             tabLayoutMediator.Attach();
 
@@ -191,6 +193,8 @@ namespace VelriDor.Android.Classes.UI.Account.TeamPreferences
 
         public class pageChangeListener : ViewPager2.OnPageChangeCallback
         {
+            internal TeamPreferenceParentFragment parent;
+
             public override void OnPageScrolled(int position, float positionOffset, int positionOffsetPixels)
             {
                 base.OnPageScrolled(position, positionOffset, positionOffsetPixels);
@@ -199,6 +203,7 @@ namespace VelriDor.Android.Classes.UI.Account.TeamPreferences
             public override void OnPageSelected(int position)
             {
                 base.OnPageSelected(position);
+                parent?.OnPageSelected(position);
             }
         }
     }
