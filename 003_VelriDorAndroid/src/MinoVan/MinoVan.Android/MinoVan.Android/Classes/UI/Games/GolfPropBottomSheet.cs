@@ -108,6 +108,11 @@ namespace VelriDor.Android.Classes.UI.Games
         public override void OnResume()
         {
             base.OnResume();
+            if (saoGolfOdds == null)
+            {
+                Dismiss();
+                return;
+            }
             SetUpPlayerProp();
             golfOddsCompareView.BindData(Activity, saoGolfOdds, golfBooks);
             oddsCompareView.Visibility = ViewStates.Gone;
