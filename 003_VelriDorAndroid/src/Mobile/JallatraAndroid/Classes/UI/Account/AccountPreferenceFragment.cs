@@ -53,7 +53,7 @@ namespace VelriDor.Android.Classes.UI.Account
         {
             base.OnResume();
             continueButton.SetOnClickListener(this);
-            if(viewPager.CurrentItem == 0)
+            if(adapter.GetFragment(viewPager.CurrentItem) is LoginRegistrationParentFragment)
                 continueButton.Visibility = ViewStates.Gone;
             else
                 continueButton.Visibility = ViewStates.Visible;
