@@ -63,6 +63,17 @@ public class GameBookComparisonViewHolder : RecyclerView.ViewHolder, IRequestLis
     {
         try
         {
+            homeSpreadTop.Text = "";
+            homeSpreadBottom.Text = "";
+            awaySpreadTop.Text = "";
+            awaySpreadBottom.Text = "";
+            homeTotalTop.Text = "";
+            homeTotalBottom.Text = "";
+            awayTotalTop.Text = "";
+            awayTotalBottom.Text = "";
+            homeMoneyLine.Text = "";
+            awayMoneyLine.Text = "";
+
             if (singleGameOdds == null)
             {
                 return;
