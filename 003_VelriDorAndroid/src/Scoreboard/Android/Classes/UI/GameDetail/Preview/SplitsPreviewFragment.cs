@@ -264,7 +264,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Preview
                 string awayVal = odds.value.ToString();
                 string awayOdds = odds.away + "";
 
-                if (DataManager.Manager.getFavorite(odds).Equals("away"))
+                if ("away".Equals(DataManager.Manager.getFavorite(odds)))
                 {
                     awayVal = "-" + awayVal;
                     awayOdds = odds.away > 0 ? "+" + odds.away : odds.away.ToString();
@@ -285,7 +285,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Preview
                 string homeVal = odds.value.ToString();
                 string homeOdds = odds.home + "";
 
-                if (DataManager.Manager.getFavorite(odds).Equals("home"))
+                if ("home".Equals(DataManager.Manager.getFavorite(odds)))
                 {
                     homeVal = "-" + homeVal;
                     homeOdds = odds.home > 0 ? "+" + odds.home : odds.home.ToString();
@@ -336,7 +336,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Preview
 
             try
             {
-                float[] weights = { 0.10f, Java.Lang.Float.ParseFloat(away + ""), Java.Lang.Float.ParseFloat(home + ""), 0.10f };
+                float[] weights = { 0.10f, Java.Lang.Float.ParseFloat(away.ToString(System.Globalization.CultureInfo.InvariantCulture)), Java.Lang.Float.ParseFloat(home.ToString(System.Globalization.CultureInfo.InvariantCulture)), 0.10f };
 
                 awayConstraints.CreateHorizontalChain(ConstraintLayout.LayoutParams.ParentId, ConstraintSet.Left, ConstraintLayout.LayoutParams.ParentId, ConstraintSet.Right, ids, weights, ConstraintSet.ChainSpread);
                 awayConstraints.ApplyTo(constraintParent);
@@ -382,7 +382,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Preview
                     away = 0.96f;
                 }
 
-                float[] weights = { 0.10f, Java.Lang.Float.ParseFloat(away + ""), Java.Lang.Float.ParseFloat(home + ""), 0.10f };
+                float[] weights = { 0.10f, Java.Lang.Float.ParseFloat(away.ToString(System.Globalization.CultureInfo.InvariantCulture)), Java.Lang.Float.ParseFloat(home.ToString(System.Globalization.CultureInfo.InvariantCulture)), 0.10f };
 
                 awayConstraints.CreateHorizontalChain(ConstraintLayout.LayoutParams.ParentId, ConstraintSet.Left, ConstraintLayout.LayoutParams.ParentId, ConstraintSet.Right, ids, weights, ConstraintSet.ChainSpread);
                 awayConstraints.ApplyTo(constraintParent);
@@ -675,26 +675,26 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Preview
             if (topBook != null)
             {
                 if (topBook.icon != null)
-                    Glide.With(Activity).Load(topBook.icon).Into(bestAwayBookLogo);
+                    Glide.With(Activity).Load(topBook.icon).Into(bestHomeBookLogo);
 
                 if (topBook.color != null)
                 {
                     Drawable drawable = ContextCompat.GetDrawable(Activity, Resource.Drawable.oval_bg);
                     DrawableCompat.SetTint(drawable, Color.ParseColor(topBook.color));
-                    bestAwayBookLogo.SetBackgroundDrawable(drawable);
+                    bestHomeBookLogo.SetBackgroundDrawable(drawable);
                 }
             }
 
             if (bottomBook != null)
             {
                 if (bottomBook.icon != null)
-                    Glide.With(Activity).Load(bottomBook.icon).Into(bestHomeBookLogo);
+                    Glide.With(Activity).Load(bottomBook.icon).Into(bestAwayBookLogo);
 
                 if (bottomBook.color != null)
                 {
                     Drawable drawable = ContextCompat.GetDrawable(Activity, Resource.Drawable.oval_bg);
                     DrawableCompat.SetTint(drawable, Color.ParseColor(bottomBook.color));
-                    bestHomeBookLogo.SetBackgroundDrawable(drawable);
+                    bestAwayBookLogo.SetBackgroundDrawable(drawable);
                 }
             }
 
@@ -814,7 +814,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Preview
         public void OnClick(View v)
         {
             EventLogger.Logger.logEvent("splits_shortcut_clicked", null, null);
-            shortcutClickListener.ShiftToTab(2);
+            (shortcutClickListener ?? ParentFragment as IShortcutClickListener ?? ParentFragment?.ParentFragment as IShortcutClickListener)?.ShiftToTab(2);
         }
     }
 }
