@@ -104,7 +104,8 @@ namespace VelriDor.Android.Classes.UI.GameDetail.LineMovements
             }
             recycler.SetAdapter(adapter);
             recycler.SetLayoutManager(new LinearLayoutManager(Activity));
-            recycler.AddItemDecoration(new DividerItemDecoration(Activity, DividerItemDecoration.Vertical));
+            if (recycler.ItemDecorationCount == 0)
+                recycler.AddItemDecoration(new DividerItemDecoration(Activity, DividerItemDecoration.Vertical));
         }
         #region Actions
 
