@@ -18,12 +18,19 @@ namespace VelriDor.Android.Classes.UI.GameDetail.PlayByPlay
         private PlaysAdapter playsAdapter;
         private int period;
        
-        public static PlayByPlayChildFragment NewInstance(int period) =>
-            new PlayByPlayChildFragment { period = period };
+        public static PlayByPlayChildFragment NewInstance(int period)
+        {
+            var fragment = new PlayByPlayChildFragment { period = period };
+            var args = new Bundle();
+            args.PutInt("period", period);
+            fragment.Arguments = args;
+            return fragment;
+        }
         
         public override void OnCreate(Bundle? savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            period = Arguments?.GetInt("period", period) ?? period;
             viewModel = new ViewModelProvider(RequireActivity()).Get(Java.Lang.Class.FromType(typeof(GameDetailViewModel))) as GameDetailViewModel;
         }
 
@@ -36,6 +43,8 @@ namespace VelriDor.Android.Classes.UI.GameDetail.PlayByPlay
         {
             base.OnViewCreated(view, savedInstanceState);
             playsRecycler = view.FindViewById<RecyclerView>(Resource.Id.play_by_play_recycler_view);
+            if (this.playsAdapter != null)
+                SetupPlayRecycler();
         }
 
         public override void OnResume()
@@ -57,7 +66,8 @@ namespace VelriDor.Android.Classes.UI.GameDetail.PlayByPlay
         {
             if (p0 is SingleGameOdds odds) {
                 EventLogger.Logger.logEvent("play_by_play_odds_game_updated", null, null);
-                this.playsAdapter.oddsGame = odds.oddsGame;
+                if (this.playsAdapter != null)
+                    this.playsAdapter.oddsGame = odds.oddsGame;
                 return;
             }
 
@@ -66,7 +76,8 @@ namespace VelriDor.Android.Classes.UI.GameDetail.PlayByPlay
 
             EventLogger.Logger.logEvent("play_by_play_game_dictionary_updated", null, null);
             var go = new List<SAOPlay>();
-            dictionary.TryGetValue(period, out go);
+            if (!dictionary.TryGetValue(period, out go) || go == null)
+                go = new List<SAOPlay>();
             go.Reverse();
             if (this.playsAdapter == null)
             {
