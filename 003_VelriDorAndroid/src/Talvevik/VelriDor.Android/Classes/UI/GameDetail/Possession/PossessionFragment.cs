@@ -82,7 +82,9 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Possession
             if (this.viewModel?.game?.saoGame?.possessions != null)
             {
                 this.viewModel?.SetOddsGame(this.viewModel?.game?.saoGame);
-                this.adapter?.SetPossessions(this.viewModel.game.saoGame.possessions);
+                var possessions = this.viewModel.game.saoGame.possessions.ToList();
+                possessions.Reverse();
+                this.adapter?.SetPossessions(possessions);
             }
         }
 
