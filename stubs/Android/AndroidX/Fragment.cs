@@ -277,6 +277,7 @@ namespace AndroidX.Fragment.App {
 			Dialog?.Dismiss();
 			if (Fm != null) { if (OnDismissRequested != null) OnDismissRequested(); else Fm.BeginTransaction().Remove(this).Commit(); }
 		}
+		public void DismissAllowingStateLoss() => Dismiss();
 		internal Action OnDismissRequested;
 		public virtual void OnCancel(IDialogInterface d) { }
 		public virtual void OnDismiss(IDialogInterface d) => Dismiss();

@@ -134,6 +134,12 @@ public class TopPickHomeBottomSheet : BottomSheetDialogFragment
         analysisBottomBorder = itemView.FindViewById<View>(Resource.Id.analysisBottomBorder);
         webView = itemView.FindViewById<global::Android.Webkit.WebView>(Resource.Id.webView);
 
+        if (pick == null)
+        {
+            DismissAllowingStateLoss();
+            return;
+        }
+
         BindView(pick);
     }
 
