@@ -16,6 +16,8 @@ public class Dpad
 
     public int getDirectionPressed(InputEvent inputEvent)
     {
+        directionPressed = -1;
+
         if (!IsDpadDevice(inputEvent))
         {
             return -1;
@@ -23,8 +25,8 @@ public class Dpad
 
         if (inputEvent is MotionEvent motionEvent)
         {
-            float xAxis = motionEvent.GetAxisValue(Axis.X);
-            float yAxis = motionEvent.GetAxisValue(Axis.Y);
+            float xAxis = motionEvent.GetAxisValue(Axis.HatX);
+            float yAxis = motionEvent.GetAxisValue(Axis.HatY);
 
             if (Java.Lang.Float.Compare(xAxis, -1f) == 0)
             {
@@ -70,7 +72,7 @@ public class Dpad
 
     public static bool IsDpadDevice(InputEvent inputEvent)
     {
-        return inputEvent.Source != InputSourceType.Dpad
+        return (inputEvent.Source & InputSourceType.Dpad) == InputSourceType.Dpad
             ? true
             : false;
     }
