@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Android.Content;
 using Android.Views;
 using AndroidX.Leanback.Widget;
@@ -9,6 +10,7 @@ namespace VelriDor.Android.TV.SportSelector;
 
 public class SportsPresenter : Presenter
 {
+    private readonly Dictionary<SportGridItem, EventHandler> _clickHandlers = new Dictionary<SportGridItem, EventHandler>();
     public override void OnBindViewHolder(Presenter.ViewHolder viewHolder, Java.Lang.Object item)
     {
         var sport = DataManager.Manager.GetSport((long)item);
@@ -33,11 +35,15 @@ public class SportsPresenter : Presenter
             }
         }
         
-        sportGridView.Click += (sender, args) =>
+        if (_clickHandlers.TryGetValue(sportGridView, out var previousHandler))
+            sportGridView.Click -= previousHandler;
+        EventHandler clickHandler = (sender, args) =>
         {
             DataManager.Manager.PreferredSport = sport; 
             sportGridView.Context?.StartActivity(new Intent(sportGridView.Context, typeof(TVActivity)));
         };
+        sportGridView.Click += clickHandler;
+        _clickHandlers[sportGridView] = clickHandler;
     }
     
     public override Presenter.ViewHolder OnCreateViewHolder(ViewGroup parent)
