@@ -42,7 +42,7 @@ namespace VelriDor.Android.Classes.UI.ExpertPicks
 			base.OnCreate(savedInstanceState);
 
 			viewModel = new ViewModelProvider(this).Get(Class.FromType(typeof(SportPicksViewModel))) as SportPicksViewModel;
-			if (viewModel != null)
+			if (viewModel != null && sport != null)
 			{
 				viewModel.sport = sport;
 			}
