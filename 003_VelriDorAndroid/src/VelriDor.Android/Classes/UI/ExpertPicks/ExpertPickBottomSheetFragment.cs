@@ -81,6 +81,12 @@ namespace VelriDor.Android.Classes.UI.ExpertPicks
         {
             base.OnResume();
 
+            if (saoMarketOddsData == null && saoOddsCompareExpertPick == null)
+            {
+                Dismiss();
+                return;
+            }
+
             if (saoOddsCompareExpertPick != null && saoOddsCompareExpertPick.player_prop)
             {
                 EventLogger.Logger.setCurrentScreen(Activity, $"premium/{saoOddsCompareExpertPick?.sport}/odds_compare/player_prop");
