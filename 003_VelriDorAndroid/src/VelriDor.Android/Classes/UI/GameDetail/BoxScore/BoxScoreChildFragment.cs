@@ -28,12 +28,19 @@ public class BoxScoreChildFragment : Fragment, IObserver
         {
             isAway = isAway
         };
+        var args = new Bundle();
+        args.PutBoolean("isAway", isAway);
+        view.Arguments = args;
         return view;
     }
 
     public override void OnCreate(Bundle savedInstanceState)
     {
         base.OnCreate(savedInstanceState);
+        if (Arguments != null)
+        {
+            isAway = Arguments.GetBoolean("isAway", isAway);
+        }
         viewModel = new ViewModelProvider(RequireActivity()).Get(Java.Lang.Class.FromType(typeof(GameDetailViewModel))) as GameDetailViewModel;
     }
 
@@ -95,6 +102,8 @@ public class BoxScoreChildFragment : Fragment, IObserver
             for (int i = 1; i < values.Count; i++)
             {
                 Log.Debug(Class.SimpleName, $"key: {values[i]}");
+                if (values[i] == "xid" || values[i] == "pos")
+                    continue;
                 columns.Add(values[i]);
             }
 
