@@ -148,6 +148,7 @@ public class FieldPositionFragment : Fragment, IObserver
     {
         var lineOfScrimmageLayout = (ConstraintLayout.LayoutParams)lineOfScrimmage.LayoutParameters;
         float newBias = (float)status.yardline, firstDownBias = 0;
+        firstDown.Visibility = ViewStates.Visible;
         if ((isHomeTeamTerritory && isHomeTeamPossession))
         {
             newBias = 100 - (float)status.yardline;
