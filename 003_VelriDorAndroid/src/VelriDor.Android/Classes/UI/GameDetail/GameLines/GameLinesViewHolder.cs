@@ -217,7 +217,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.GameLines
                 var homePoints = openOddsView.FindViewById<TextView>(Resource.Id.openHomeCenter);
                 var homeLine = openOddsView.FindViewById<TextView>(Resource.Id.openHomeBottom);
 
-                if (game.state.ToLower().Equals("live"))
+                if (game.state != null && game.state.ToLower().Equals("live"))
                 {
                     if (awayPoints != null)
                     {
@@ -305,7 +305,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.GameLines
                 TextView homePoints = openOddsView.FindViewById<TextView>(Resource.Id.openHomeCenter);
                 TextView homeLine = openOddsView.FindViewById<TextView>(Resource.Id.openHomeBottom);
 
-                if (game.state.ToLower().Equals("live"))
+                if (game.state != null && game.state.ToLower().Equals("live"))
                 {
                     if (awayPoints != null)
                     {
@@ -379,7 +379,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.GameLines
             {
                 var awayMoneyline = openOddsView.FindViewById<TextView>(Resource.Id.openAwayBottom);
                 var homeMoneyline = openOddsView.FindViewById<TextView>(Resource.Id.openHomeBottom);
-                if (game.state.ToLower().Equals("live"))
+                if (game.state != null && game.state.ToLower().Equals("live"))
                 {
                     if (homeMoneyline != null)
                     {
