@@ -38,8 +38,10 @@ namespace VelriDor.Android.Classes.UI.GameDetail.LineMovements.Moneyline
             base.OnCreate(savedInstanceState);
             viewModel = new ViewModelProvider(this).Get(Class.FromType(typeof(LineMovementsViewModel))) as LineMovementsViewModel;
             ((LiveData)viewModel?.lineMovementPlotModel)?.Observe(this, this);
-            if (viewModel != null)
+            if (viewModel != null && game != null)
                 viewModel.game = game;
+            else if (viewModel != null)
+                game = viewModel.game;
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) =>
@@ -87,7 +89,10 @@ namespace VelriDor.Android.Classes.UI.GameDetail.LineMovements.Moneyline
         public override void OnResume()
         {
             base.OnResume();
-            AwayClicked();
+            if (teamsTabs?.SelectedTabPosition == 1)
+                HomeClicked();
+            else
+                AwayClicked();
         }
 
         public View GetAwayTabView()
