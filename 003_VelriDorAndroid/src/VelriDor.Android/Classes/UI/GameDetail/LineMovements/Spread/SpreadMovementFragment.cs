@@ -41,7 +41,12 @@ namespace VelriDor.Android.Classes.UI.GameDetail.LineMovements.Spread
             viewModel = new ViewModelProvider(this).Get(Class.FromType(typeof(LineMovementsViewModel))) as LineMovementsViewModel;
             ((LiveData)viewModel?.lineMovementPlotModel)?.Observe(this, this);
             if (viewModel != null)
-                viewModel.game = game;
+            {
+                if (game != null)
+                    viewModel.game = game;
+                else
+                    game = viewModel.game;
+            }
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) =>
@@ -84,7 +89,10 @@ namespace VelriDor.Android.Classes.UI.GameDetail.LineMovements.Spread
                 };
             }
 
-            AwayClicked();
+            if (teamsTabs?.SelectedTabPosition == 1)
+                HomeClicked();
+            else
+                AwayClicked();
         }
 
         public override void OnSaveInstanceState(Bundle outState)
