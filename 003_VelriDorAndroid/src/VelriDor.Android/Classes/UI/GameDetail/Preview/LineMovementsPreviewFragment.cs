@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;
@@ -96,7 +97,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Preview
 
         private void SetOdds(SAOGame game)
         {
-            if (game.odds.open.spread != null)
+            if (game.odds?.open?.spread != null)
             {
                 if (getFavorite(game.odds?.open) != null && getFavorite(game.odds?.open).Equals("away"))
                 {
@@ -114,7 +115,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Preview
                 }
             }
 
-            if (game.odds?.movements?[0]?.spread != null)
+            if (game.odds?.movements?.FirstOrDefault()?.spread != null)
             {
                 if (getFavorite(game.odds?.movements[0]) != null && getFavorite(game.odds?.movements[0]).Equals("away"))
                 {
@@ -132,7 +133,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Preview
                 }
             }
 
-            if (game.odds?.movements?[0]?.total != null)
+            if (game.odds?.movements?.FirstOrDefault()?.total != null)
             {
                 underProp.Text = "u"+ game.odds.movements[0].total.value;
                 underValue.Text = game.odds.movements[0].total.under+ "";
@@ -141,7 +142,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Preview
             }
             
 
-            if (game.odds?.movements?[0]?.moneyline != null)
+            if (game.odds?.movements?.FirstOrDefault()?.moneyline != null)
             {
                 if (game.odds.movements[0].moneyline.home > 0)
                 {
