@@ -34,6 +34,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Preview
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            shortcutListener ??= ParentFragment as IShortcutClickListener ?? Activity as IShortcutClickListener;
             
             viewModel = (GameDetailViewModel)
                 new ViewModelProvider(RequireActivity()).Get(Java.Lang.Class.FromType(typeof(GameDetailViewModel)))!;
