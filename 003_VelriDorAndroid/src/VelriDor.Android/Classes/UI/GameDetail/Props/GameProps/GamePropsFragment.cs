@@ -25,6 +25,8 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Props.GameProps
         {
             GamePropsFragment fragment = new GamePropsFragment();
             fragment.propKey = propType;
+            fragment.Arguments = new Bundle();
+            fragment.Arguments.PutString(PROP_KEY, propType);
             return fragment;
         }
 
