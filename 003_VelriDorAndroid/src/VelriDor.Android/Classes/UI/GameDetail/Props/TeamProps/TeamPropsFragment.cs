@@ -29,15 +29,21 @@ public class TeamPropsFragment : AndroidX.Fragment.App.Fragment, IObserver, Expe
 
     public static TeamPropsFragment NewInstance(string propCategory)
     {
+        var args = new Bundle();
+        args.PutString("propKey", propCategory);
+
         return new TeamPropsFragment()
         {
-            propKey = propCategory
+            propKey = propCategory,
+            Arguments = args
         };
     }
 
     public override void OnCreate(Bundle savedInstanceState)
     {
         base.OnCreate(savedInstanceState);
+
+        propKey = Arguments?.GetString("propKey") ?? propKey;
 
         viewModel = (new ViewModelProvider(RequireActivity())).Get(Java.Lang.Class.FromType(typeof(GameDetailViewModel))) as GameDetailViewModel;
     }
