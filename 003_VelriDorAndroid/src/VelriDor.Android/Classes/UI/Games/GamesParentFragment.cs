@@ -222,7 +222,7 @@ namespace VelriDor.Android.Classes.UI.Games
         void SetupTabSelection()
         {
             var lastPosition = Preferences.Get("LAST_TAB_POSITION", 0);
-            if (mTabLayout.SelectedTabPosition != lastPosition)
+            if (mTabLayout.SelectedTabPosition != lastPosition && lastPosition < mTabLayout.TabCount)
             {
                 mTabLayout.GetTabAt(lastPosition).Select();
                 mViewPager.SetCurrentItem(lastPosition, false);
@@ -353,20 +353,34 @@ namespace VelriDor.Android.Classes.UI.Games
             request.ContentType = "application/json";
             request.Method = "GET";
 
-            try
+            Task.Run(() =>
             {
-                using (var streamReader = new StreamReader(request.GetResponse().GetResponseStream()))
+                try
                 {
-                    json = streamReader.ReadToEnd();
-                    saoBanner = JsonConvert.DeserializeObject<SAOBannerObject>(json, DefaultSerializerSettings);
-                    setupGib(saoBanner);
+                    using (var streamReader = new StreamReader(request.GetResponse().GetResponseStream()))
+                    {
+                        json = streamReader.ReadToEnd();
+                        var tmpSaoBanner = JsonConvert.DeserializeObject<SAOBannerObject>(json, DefaultSerializerSettings);
+                        Activity?.RunOnUiThread(() =>
+                        {
+                            try
+                            {
+                                saoBanner = tmpSaoBanner;
+                                setupGib(saoBanner);
+                            }
+                            catch (Exception)
+                            {
+
+                            }
+                        });
+
+                    }
+                }
+                catch (Exception e)
+                {
 
                 }
-            }
-            catch (Exception e)
-            {
-
-            }
+            });
         }
 
         private void setupGib(SAOBannerObject saoBanner)
@@ -542,19 +556,32 @@ namespace VelriDor.Android.Classes.UI.Games
             request.ContentType = "application/json";
             request.Method = "GET";
 
-            try
+            Task.Run(() =>
             {
-                using (var streamReader = new StreamReader(request.GetResponse().GetResponseStream()))
+                try
                 {
-                    json = streamReader.ReadToEnd();
-                    if (!json.Contains("error"))
-                        homePageGib = JsonConvert.DeserializeObject<Dictionary<String, SAOGibObject>>(json, DefaultSerializerSettings);
+                    using (var streamReader = new StreamReader(request.GetResponse().GetResponseStream()))
+                    {
+                        json = streamReader.ReadToEnd();
+                        if (!json.Contains("error"))
+                        {
+                            var tmpHomePageGib = JsonConvert.DeserializeObject<Dictionary<String, SAOGibObject>>(json, DefaultSerializerSettings);
+                            Activity?.RunOnUiThread(() =>
+                            {
+                                homePageGib = tmpHomePageGib;
+                                if (View != null)
+                                {
+                                    getGib();
+                                }
+                            });
+                        }
+                    }
                 }
-            }
-            catch (Exception e)
-            {
+                catch (Exception e)
+                {
 
-            }
+                }
+            });
         }
 
         public void OnConfigureTab(TabLayout.Tab tab, int position)
