@@ -95,10 +95,10 @@ namespace VelriDor.Android.Classes.UI.Games
                 BuildConferenceList(games);
             }
 
-            if (!shouldCheckPicks || GetExpertPicks() == null || !(GetExpertPicks().Count > 0))
+            if (!shouldCheckPicks || picks == null || !(picks.Count > 0))
                 return gameList;
 
-            var expertPicks = GetExpertPicks();
+            var expertPicks = picks;
             foreach (var game in gameList)
             {
                 if (game is PastGame || game is GameHeader)
@@ -162,10 +162,17 @@ namespace VelriDor.Android.Classes.UI.Games
             timer?.Stop();
             timer?.Dispose();
             timer = new Timer(20000);
-            timer.Elapsed += (async (object sender, ElapsedEventArgs args) =>
+            timer.Elapsed += ((object sender, ElapsedEventArgs args) =>
                 {
-                    var games = await LoadGames();
-                    liveDataGames.PostValue(games);
+                    try
+                    {
+                        var games = LoadGames().Result;
+                        liveDataGames.PostValue(games);
+                    }
+                    catch (Exception ex)
+                    {
+                        Log.Debug(Class.SimpleName, ex.ToString());
+                    }
                 });
             timer.AutoReset = true;
             timer.Enabled = true;
@@ -664,7 +671,7 @@ namespace VelriDor.Android.Classes.UI.Games
 
         public void FilterGames()
         {
-            var filteredGameList = allGames;
+            var filteredGameList = allGames ?? new List<SAOGame>();
 
             if (showRankedGames)
             {
