@@ -73,6 +73,8 @@ namespace VelriDor.Android.Classes.UI.Games
 
             Glide.With(activity).Load(golfBook.icon).Into(bookImage);
             bookImage.SetBackgroundColor(golfBook.color != null ? Color.ParseColor(golfBook.color) : Color.White);
+            betValue.Text = string.Empty;
+            betHolder?.SetBackgroundResource(Resource.Drawable.sao_best_bet_bg);
 
             if (golfOdds == null)
             {
