@@ -43,7 +43,14 @@ namespace VelriDor.Android.Classes.UI.Games
             {
                 return;
             }
-            viewModel.sport = mSport;
+            if (mSport != null)
+            {
+                viewModel.sport = mSport;
+            }
+            else
+            {
+                mSport = viewModel.sport;
+            }
             viewModel.SetSortType();
         }
 
@@ -121,6 +128,10 @@ namespace VelriDor.Android.Classes.UI.Games
             var propsHolder = fragBottomDialog.FindViewById<LinearLayout>(Resource.Id.propsHolder);
 
 
+            if (viewModel.allGolfProps == null)
+            {
+                return;
+            }
             var golfProps = viewModel.allGolfProps.ToList();
 
             foreach (var property in golfProps)
