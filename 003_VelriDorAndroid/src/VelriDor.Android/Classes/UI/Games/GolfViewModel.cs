@@ -33,8 +33,8 @@ namespace VelriDor.Android.Classes.UI.Games
             allGolfProps = rootObject?.data?.props;
             golfBooks = rootObject?.data?.books;
 
-            List<SAOGolfOddsObject> sampleProps = allGolfProps?.ToList()[0].Value;
-            tournamentName = sampleProps?[0]?.game;
+            List<SAOGolfOddsObject> sampleProps = allGolfProps?.FirstOrDefault().Value;
+            tournamentName = sampleProps?.FirstOrDefault()?.game;
             if (sampleProps != null)
             {
                 golfProps.PostValue(new JavaList<SAOGolfOddsObject>(sampleProps));
