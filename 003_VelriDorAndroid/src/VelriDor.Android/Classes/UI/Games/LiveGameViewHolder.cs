@@ -173,8 +173,8 @@ namespace VelriDor.Android.Classes.UI.Games
             
 
             // moneyline
-            if (game.odds?.live?.moneyline?.home is null)
-                return;
+            if (game.odds?.live?.moneyline?.home is not null)
+            {
             awayMlValue.Text = "";
             if (game.odds.live.moneyline.away > 0)
             {
@@ -201,6 +201,7 @@ namespace VelriDor.Android.Classes.UI.Games
                 homeMlValue.Visibility = ViewStates.Visible;
                 homeMlProp.Text = (game.odds.live.moneyline.home).ToString() ?? "";
                 homeMlValue.Text = "ML";
+            }
             }
 
             // progress bars
