@@ -192,7 +192,7 @@ namespace VelriDor.Android.Classes.UI.Games
                 else
                 {
                     overWinner.Visibility = ViewStates.Gone;
-                    underWinner.Visibility = ViewStates.Visible;
+                    underWinner.Visibility = pastTotal < game.odds.current.total.value ? ViewStates.Visible : ViewStates.Gone;
                 }
             }
             
