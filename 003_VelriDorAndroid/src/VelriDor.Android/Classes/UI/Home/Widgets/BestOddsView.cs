@@ -139,8 +139,8 @@ namespace VelriDor.Android.Classes.UI.Home.Widgets
                 price = odds?.home;
             }
 
-            Glide.With(Context).Load(book.icon).Into(logo);
-            logo.SetBackgroundColor(Color.ParseColor(book.color));
+            Glide.With(Context).Load(book?.icon ?? "").Into(logo);
+            logo.SetBackgroundColor(Color.ParseColor(book?.color ?? "#00000000"));
             this.odds.Text= getFavorite(game).mascot;
             value.Text = price != null ? price.ToString() : "";
         }
@@ -154,13 +154,13 @@ namespace VelriDor.Android.Classes.UI.Home.Widgets
             {
                 odds = "Over " +  bestOddsPair?.top?.value;
                 book = bestOddsPair?.topBook;
-                val = (long) (bestOddsPair?.top?.over);
+                val = (long) (bestOddsPair?.top?.over ?? 0);
             }
             else
             {
                 odds = "Under " +  bestOddsPair?.bottom?.value;
                 book =  bestOddsPair?.bottomBook;
-                val = (long)(bestOddsPair?.bottom.under);
+                val = (long)(bestOddsPair?.bottom?.under ?? 0);
             }
 
             Glide.With(Context).Load(book?.icon ?? "").Into(logo);
