@@ -322,7 +322,7 @@ namespace VelriDor.Android.Classes.UI.Home.Widgets
                 var topOddsObject = pair.top;
                 var favorite = DataManager.Manager.getFavorite(topOddsObject);
                 
-                if (favorite.Equals("away"))
+                if ("away".Equals(favorite))
                 {
                     this.bestAwayValue.Text = "-" + topOddsObject.value;
                     this.bestAwayBet.Text = topOddsObject.away > 0 ? "+" + topOddsObject.away : topOddsObject.away.ToString();
@@ -339,7 +339,7 @@ namespace VelriDor.Android.Classes.UI.Home.Widgets
                 var bottomOddsObject = pair.bottom;
                 var favorite = DataManager.Manager.getFavorite(bottomOddsObject);
 
-                if (favorite.Equals("home"))
+                if ("home".Equals(favorite))
                 {
                     this.bestHomeValue.Text = "-" + bottomOddsObject.value;
                     this.bestHomeBet.Text = bottomOddsObject.home > 0 ? "+" + bottomOddsObject.home : bottomOddsObject.home.ToString();
@@ -726,14 +726,14 @@ namespace VelriDor.Android.Classes.UI.Home.Widgets
             {
                 if (topBook.icon != null)
                 {
-                    Glide.With(this.Activity).Load(topBook.icon).Into(this.bestAwayBookLogo);
+                    Glide.With(this.Activity).Load(topBook.icon).Into(this.bestHomeBookLogo);
                 }
     
                 if (topBook.color != null)
                 {
                     Drawable background = ContextCompat.GetDrawable(this.Activity, VelriDor.Android.Resource.Drawable.oval_shape);
                     DrawableCompat.SetTint(background, Color.ParseColor(topBook.color));
-                    this.bestAwayBookLogo.SetBackgroundDrawable(background);
+                    this.bestHomeBookLogo.SetBackgroundDrawable(background);
                 }
             }
     
@@ -741,14 +741,14 @@ namespace VelriDor.Android.Classes.UI.Home.Widgets
             {
                 if (bottomBook.icon != null)
                 {
-                    Glide.With(this.Activity).Load(bottomBook.icon).Into(this.bestHomeBookLogo);
+                    Glide.With(this.Activity).Load(bottomBook.icon).Into(this.bestAwayBookLogo);
                 }
     
                 if (bottomBook.color != null)
                 {
                     Drawable background = ContextCompat.GetDrawable(this.Activity, VelriDor.Android.Resource.Drawable.oval_shape);
                     DrawableCompat.SetTint(background, Color.ParseColor(bottomBook.color));
-                    this.bestHomeBookLogo.SetBackgroundDrawable(background);
+                    this.bestAwayBookLogo.SetBackgroundDrawable(background);
                 }
             }
     
