@@ -167,6 +167,8 @@ namespace VelriDor.Android.Classes.UI.Login
             req.ContentType = "application/json";
             req.Method = "POST";
 
+            try
+            {
             using (var streamWriter = new StreamWriter(req.GetRequestStream()))
             {
                 var json = JsonConvert.SerializeObject(new { username = username, password = password }, Utils.DefaultSerializerSettings);
@@ -178,8 +180,6 @@ namespace VelriDor.Android.Classes.UI.Login
 
             global::Android.Util.Log.Debug(this.Class.SimpleName, "req = " + req.RequestUri?.GetLeftPart(UriPartial.Path));
 
-            try
-            {
                 var httpResponse = (HttpWebResponse)req.GetResponse();
                 using (var streamReader = new StreamReader(httpResponse.GetResponseStream()))
                 {
@@ -220,6 +220,10 @@ namespace VelriDor.Android.Classes.UI.Login
             catch (WebException ex)
             {
                 var errorResponse = ex.Response;
+                return false;
+            }
+            catch (JsonException)
+            {
                 return false;
             }
             catch (Java.Lang.Exception e)
