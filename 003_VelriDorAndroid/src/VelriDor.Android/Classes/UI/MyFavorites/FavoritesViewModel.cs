@@ -283,6 +283,11 @@ namespace VelriDor.Android.Classes.UI.MyFavorites {
                     this.favoritePropsData.PostValue(new JavaList<SAOOdds>(playerProps));
                     return;
                 }
+                if (propsData.data != null) {
+                    this.favoriteProps = new List<SAOOdds>();
+                    this.allProps = new List<SAOOdds>();
+                    this.favoritePropsData.PostValue(new JavaList<SAOOdds>(this.favoriteProps));
+                }
             }
         }
     }
