@@ -137,7 +137,10 @@ public class CompareOddsChildFragment : Fragment, IObserver, View.IOnClickListen
         oddsRecycler.SetAdapter(oddsRecyclerViewAdapter);
         LinearLayoutManager layoutManager = new LinearLayoutManager(Activity);
         oddsRecycler.SetLayoutManager(layoutManager);
-        oddsRecycler.AddItemDecoration(new DividerItemDecoration(Activity, 1));
+        if (oddsRecycler.ItemDecorationCount == 0)
+        {
+            oddsRecycler.AddItemDecoration(new DividerItemDecoration(Activity, 1));
+        }
     }
 
     private void SetupGamesRecycler(List<SAOGame> games)
@@ -152,7 +155,10 @@ public class CompareOddsChildFragment : Fragment, IObserver, View.IOnClickListen
         };
         gameRecycler.SetAdapter(gameRecyclerAdapter);
         gameRecycler.SetLayoutManager(new LinearLayoutManager(Activity));
-        gameRecycler.AddItemDecoration(new DividerItemDecoration(Activity, 1));
+        if (gameRecycler.ItemDecorationCount == 0)
+        {
+            gameRecycler.AddItemDecoration(new DividerItemDecoration(Activity, 1));
+        }
     }
 
     private void SetupHousesRecycler(List<SAOBookObject> houses)
