@@ -110,6 +110,12 @@ namespace VelriDor.Android.Classes.UI.Odds.Futures
         {
             base.OnResume();
 
+            if (futureOdds == null)
+            {
+                Dismiss();
+                return;
+            }
+
             if (futureOdds != null && futureOdds.player != null)
             {
                 SetUpPlayerProp();
@@ -190,7 +196,7 @@ namespace VelriDor.Android.Classes.UI.Odds.Futures
 
             primary = futureOdds.player.team?.colors?.primary ?? "#1a155c";
             secondary = futureOdds.player.team?.colors?.secondary ?? "#d66835";
-            logo = futureOdds.player.team.logo;
+            logo = futureOdds.player.team?.logo;
 
             Glide.With(Activity)
                 .Load(logo)
