@@ -38,6 +38,7 @@ public class GameRecyclerViewAdapter : RecyclerView.Adapter
 
     public void UpdateBetType(string betType)
     {
+        this.betType = betType;
         BetTypeChangedEventArgs eventArgs = new BetTypeChangedEventArgs
         {
             betType = betType
