@@ -29,6 +29,7 @@ public class OddsComparisonViewModel : ViewModel
         SAOScoresData scoresData = await scoresTask;
         if (scoresData?.data == null && booksData == null)
         {
+            isLoading.PostValue(new Java.Lang.Boolean(value: false));
             return;
         }
         oddsGames = scoresData?.data;
