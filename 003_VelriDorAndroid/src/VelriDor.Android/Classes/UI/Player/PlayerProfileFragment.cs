@@ -130,6 +130,8 @@ namespace VelriDor.Android.Classes.UI.Player
 
             viewModel.teamData.Observe(this, this);
             SetViewPager();
+            viewPager.Visibility = ViewStates.Visible;
+            tabLayout.Visibility = ViewStates.Visible;
             bottomNavigationView.Visibility = ViewStates.Gone;
             progressBar.Visibility = ViewStates.Visible;
         }
