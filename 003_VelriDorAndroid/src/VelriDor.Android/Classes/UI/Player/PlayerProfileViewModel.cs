@@ -107,6 +107,10 @@ namespace VelriDor.Android.Classes.UI.Player
             {
                 FirebaseCrashlytics.Instance.RecordException(new Throwable("playerProfile GetData: " + ex.Message));
             }
+            catch (System.AggregateException ex)
+            {
+                FirebaseCrashlytics.Instance.RecordException(new Throwable("playerProfile GetData: " + (ex.InnerException?.Message ?? ex.Message)));
+            }
         }
 
         public void GetTeamData(ProfilePlayerObject playerRootObject)
