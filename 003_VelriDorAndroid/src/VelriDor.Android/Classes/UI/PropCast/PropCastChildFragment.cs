@@ -177,7 +177,7 @@ namespace VelriDor.Android.Classes.UI.PropCast
                     Log.Debug(this.Class.SimpleName, $"sport: {sport?.Hashtag ?? "null"}");
                     Log.Debug(this.Class.SimpleName, $"viewModel sport: {viewModel?.sport?.Hashtag ?? "null"}");
                     var props = result.props;
-                    var key = props?.Values?.ToList()?[0]?[0]?.id?.Split(".")?[0];
+                    var key = props?.Values?.FirstOrDefault()?.FirstOrDefault()?.id?.Split(".")?[0];
                     if(result != null)
                         propTypePagerAdapter.SetData(props, viewModel?.sport?.Hashtag ?? key);
                 } catch (NullReferenceException e) {
