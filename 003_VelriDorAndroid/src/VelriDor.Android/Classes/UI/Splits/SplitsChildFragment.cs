@@ -69,14 +69,7 @@ namespace VelriDor.Android.Classes.UI.Splits
             if(ParentFragment is SplitsFragment splitsFragment)
             {
                 betType = splitsFragment.betType;
-                splitsFragment.tabClicked += (string type) =>
-                {
-                    betType = type;
-                    Activity?.RunOnUiThread(() =>
-                    {
-                        adapter.SetSplits(betType, viewModel.oddsGames, viewModel.houses);
-                    });
-                };
+                splitsFragment.tabClicked += OnTabClicked;
             }
 
             if(viewModel != null)
@@ -89,7 +82,20 @@ namespace VelriDor.Android.Classes.UI.Splits
         public override void OnPause()
         {
             base.OnPause();
+            if(ParentFragment is SplitsFragment splitsFragment)
+            {
+                splitsFragment.tabClicked -= OnTabClicked;
+            }
             viewModel.isLoading.RemoveObserver(this);
+        }
+
+        private void OnTabClicked(string type)
+        {
+            betType = type;
+            Activity?.RunOnUiThread(() =>
+            {
+                adapter.SetSplits(betType, viewModel.oddsGames, viewModel.houses);
+            });
         }
 
         public void OnChanged(Java.Lang.Object value)
