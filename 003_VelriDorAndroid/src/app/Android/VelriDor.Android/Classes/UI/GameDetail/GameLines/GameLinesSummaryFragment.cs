@@ -208,9 +208,9 @@ namespace VelriDor.Android.Classes.UI.GameDetail.GameLines
                 if ((int) Build.VERSION.SdkInt >= 21)
                 {
                     awayFlagMain.ImageTintList =
-                        global::Android.Content.Res.ColorStateList.ValueOf(Color.ParseColor(awayColors?.primary));
+                        global::Android.Content.Res.ColorStateList.ValueOf(Color.ParseColor(awayColors?.primary ?? "#1a155c"));
                     awayFlagStripe.ImageTintList =
-                        global::Android.Content.Res.ColorStateList.ValueOf(Color.ParseColor(awayColors?.secondary));
+                        global::Android.Content.Res.ColorStateList.ValueOf(Color.ParseColor(awayColors?.secondary ?? "#d66835"));
                 }
             }
         }
@@ -237,9 +237,9 @@ namespace VelriDor.Android.Classes.UI.GameDetail.GameLines
                 if ((int) Build.VERSION.SdkInt >= 21)
                 {
                     homeFlagMain.ImageTintList =
-                        global::Android.Content.Res.ColorStateList.ValueOf(Color.ParseColor(homeColors.primary));
+                        global::Android.Content.Res.ColorStateList.ValueOf(Color.ParseColor(homeColors.primary ?? "#cf4845"));
                     homeFlagStripe.ImageTintList =
-                        global::Android.Content.Res.ColorStateList.ValueOf(Color.ParseColor(homeColors.secondary));
+                        global::Android.Content.Res.ColorStateList.ValueOf(Color.ParseColor(homeColors.secondary ?? "#c5d151"));
                 }
             }
         }
@@ -406,7 +406,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.GameLines
             var openTotalOpHome = openTotalOp.FindViewById<TextView>(Resource.Id.openHome);
             var openTotalOpHomePrice = openTotalOp.FindViewById<TextView>(Resource.Id.openHomePrice);
 
-            if (viewModel.game.saoGame.state.ToLower().Equals("live"))
+            if (viewModel.game.saoGame.state != null && viewModel.game.saoGame.state.ToLower().Equals("live"))
             {
                 openTotalOpAway.Text = odds?.live?.total?.over != null ? $"o{odds?.live?.total?.value}" : "";
                 openTotalOpAwayPrice.Text = odds?.live?.total?.over != null
@@ -461,7 +461,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.GameLines
             var openMoneylineOpAwayPrice = openMoneylineOp.FindViewById<TextView>(Resource.Id.awayPrice);
             var openMoneylineOpHomePrice = openMoneylineOp.FindViewById<TextView>(Resource.Id.homePrice);
 
-            if (game.state.ToLower().Equals("live"))
+            if (game.state != null && game.state.ToLower().Equals("live"))
             {
                 openMoneylineOpHomePrice.Text = odds?.live?.moneyline?.home != null
                     ? odds?.live?.moneyline?.home > 0 ? $"+{odds?.live?.moneyline?.home}" : $"{odds?.live?.moneyline?.home}"
