@@ -90,7 +90,7 @@ namespace VelriDor.Android
 
             if(ShouldShowAd())
             {
-                checkHomePageBanner();
+                _ = Task.Run(checkHomePageBanner);
             } else
             {
                 if(adImage != null)
@@ -197,13 +197,16 @@ namespace VelriDor.Android
 
                 Log.Debug(Class.SimpleName, "Scroll To Position: " + scrollToPosition);
 
-                if (scrollToPosition >= scoresAdapter.ItemCount)
+                RunOnUiThread(() =>
                 {
-                    scrollToPosition = 0;
-                    Log.Debug(Class.SimpleName, "Scroll To Position reset");
-                }
+                    if (scrollToPosition >= scoresAdapter.ItemCount)
+                    {
+                        scrollToPosition = 0;
+                        Log.Debug(Class.SimpleName, "Scroll To Position reset");
+                    }
 
-                ForwardScroll();
+                    ForwardScroll();
+                });
             };
             timer.Disposed += (sender, args) =>
             {
@@ -229,7 +232,7 @@ namespace VelriDor.Android
             }
 
             var gameCategories = await gamesViewModel?.LoadGames(true);
-            Log.Debug(this.Class.SimpleName, $"game count: {gameCategories.Count}");
+            Log.Debug(this.Class.SimpleName, $"game count: {gameCategories?.Count}");
 
             if (gameCategories != null)
             {
@@ -325,7 +328,7 @@ namespace VelriDor.Android
                 if (homePageBanner.ads.Count > 0)
                 {
                     AdBanner ad = homePageBanner.ads[index];
-                    SetupAddImage(ad);
+                    RunOnUiThread(() => SetupAddImage(ad));
                 }
             }
         }
