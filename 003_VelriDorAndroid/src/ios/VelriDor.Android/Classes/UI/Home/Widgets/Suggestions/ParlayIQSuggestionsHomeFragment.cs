@@ -86,7 +86,8 @@ namespace VelriDor.Android.Classes.UI.Home.Widgets
             recyclerView.SetLayoutManager(new LinearLayoutManager(Activity));
             adapter = new ParlaySuggestionsAdapter(Activity, this, null, true, false);
             recyclerView.SetAdapter(adapter);
-            recyclerView.AddItemDecoration(new DividerItemDecoration(Activity, (int)Orientation.Vertical));
+            if (recyclerView.ItemDecorationCount == 0)
+                recyclerView.AddItemDecoration(new DividerItemDecoration(Activity, (int)Orientation.Vertical));
 
             saoParlayMarkets = saoParlayMarkets.OrderByDescending(arg => DataManager.Manager.getEVFloat(getOdds(arg), arg.percent)).ToList();
             if (saoParlayMarkets.Count > 3)
