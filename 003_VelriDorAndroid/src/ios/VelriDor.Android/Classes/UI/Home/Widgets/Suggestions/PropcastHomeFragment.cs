@@ -107,7 +107,8 @@ namespace VelriDor.Android.Classes.UI.Home.Widgets
         {
             if (props.Count > 4)
             {
-                var propGroups = viewModel.GetCategorizedPlayerProps(props).GetRange(0, 4);
+                var categorizedProps = viewModel.GetCategorizedPlayerProps(props);
+                var propGroups = categorizedProps.GetRange(0, global::System.Math.Min(4, categorizedProps.Count));
                 adapter.SetProps(propGroups);
             }
             else
