@@ -89,7 +89,7 @@
                         this.games = scores.data;
                     }
 
-                    this.books = books.data;
+                    if (books?.data != null) { this.books = books.data; }
                     var topGames = new TopGames();
                     topGames.games = this.games;
                     var allBdData = new BookOdds();
@@ -115,7 +115,7 @@
                     var futuresData = await saoFuturesTask;
                     var futures = new FuturesWrapper
                     {
-                        books = books.data,
+                        books = this.books,
                         futures = futuresData.data.futures
                     };
                     futuresLiveData.PostValue(futures);
