@@ -265,7 +265,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Props.PlayerProps
             var under = header.FindViewById<TextView>(Resource.Id.under);
             var pregame = header.FindViewById<TextView>(Resource.Id.state);
             var categoryHeader = props[headerPosition];
-            PlayerPropItem stat = props[headerPosition+1] as PlayerPropItem;
+            PlayerPropItem stat = props.Count > headerPosition+1 ? props[headerPosition+1] as PlayerPropItem : null;
             var gameState = game != null ? game.state.ToLower() : stat?.saoOdds?.state?.ToLower();
             if (gameState != null && gameState.Equals("pregame"))
             {
