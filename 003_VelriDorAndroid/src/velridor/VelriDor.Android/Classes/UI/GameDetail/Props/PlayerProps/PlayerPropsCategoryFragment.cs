@@ -75,6 +75,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Props.PlayerProps
             base.OnPause();
             tabMediator?.Detach();
             propViewPager.Adapter = null;
+            viewModel.playerPropsDictionary.RemoveObserver(this);
         }
 
         private void SetupViewPager()
