@@ -120,6 +120,8 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Props.PlayerProps
                 navController = Navigation.FindNavController(Activity, Resource.Id.nav_host_fragment);
             }
 
+            viewModel?.playerPropsDictionary.Observe(this, this);
+
             if (viewModel.playerPropsDictionary.Value != null)
             {
                 var propsModel = viewModel.playerPropsDictionary.Value as PropCastModel;
@@ -223,7 +225,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Props.PlayerProps
 
             if (propType != null)
             {
-                var categorizedProps = propsDictionary[propType];
+                propsDictionary.TryGetValue(propType, out var categorizedProps);
 
                 if (categorizedProps != null && categorizedProps.Count > 0)
                 {
@@ -277,7 +279,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Props.PlayerProps
             if (!hasFocus)
             {
 
-               var propsDictionary = viewModel.playerPropsDictionary.Value as global::Android.Runtime.JavaDictionary<string, List<SAOOdds>>;
+               var propsDictionary = (viewModel.playerPropsDictionary.Value as PropCastModel)?.props;
                 
                 if (propsDictionary == null)
                 {
