@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Views;
@@ -22,6 +23,7 @@ public class MLBRecentPlaysFragment : AndroidX.Fragment.App.Fragment, AndroidX.L
     TextView pitcherName, pitcherStats;
     ImageView ballOne, ballTwo, ballThree, strikeOne, strikeTwo, outOne, outTwo, firstBase, secondBase, thirdBase;
     AndroidX.RecyclerView.Widget.RecyclerView possessionRecycler;
+    static readonly ConditionalWeakTable<object, object> reversedPlays = new();
     
     public override void OnCreate(global::Android.OS.Bundle? savedInstanceState)
     {
@@ -147,11 +149,15 @@ public class MLBRecentPlaysFragment : AndroidX.Fragment.App.Fragment, AndroidX.L
         if (viewModel.IsLive())
         {
             possession = oddsGame.possessions?.TakeLast(1).ToList();
-            if (possession is { Count: > 0 }) possession?[0]?.plays?.Reverse();
+            if (possession is { Count: > 0 } && possession[0]?.plays is { } plays && !reversedPlays.TryGetValue(plays, out _))
+            {
+                plays.Reverse();
+                reversedPlays.Add(plays, new object());
+            }
         }  else if (oddsGame.possessions != null) possession = DataManager.Manager.getScoringPlays(oddsGame.possessions);
         else return;
 
-        if (possession == null) return;
+        if (possession == null || possession.Count == 0) return;
         
         foreach (var pos in possession[0].plays.ToList().Where(play => PlayByPlay.PlayItemView.IsPitcher(play)))
         {
