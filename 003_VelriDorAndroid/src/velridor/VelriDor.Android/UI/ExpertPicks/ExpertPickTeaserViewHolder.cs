@@ -38,7 +38,7 @@ namespace VelriDor.Android.Classes.UI.ExpertPicks
                     Glide.With(activity).Load(imageUrl).CircleCrop().Into(expertProfileImage);
                 }
 
-                pickDescription.Text = pick.bettype + " Pick from " + pick.user.name;
+                pickDescription.Text = pick.bettype + " Pick from " + pick.user?.name;
                 marketingDescription.Text = pick.marketing;
             }
         }
