@@ -159,6 +159,12 @@ namespace VelriDor.Android.Classes.UI.ExpertPicks
 
                             saoMarketOddsData = await Task.Run(() => getThisMarket(path));
 
+                            var currentPosition = holder.AdapterPosition;
+                            if (currentPosition == RecyclerView.NoPosition || currentPosition >= picks.Count || !picks[currentPosition].id.Equals(pick.id))
+                            {
+                                return;
+                            }
+
                             if (saoMarketOddsData?.markets == null || saoMarketOddsData.markets.Count <= 0)
                             {
                                 return;
