@@ -109,6 +109,8 @@ namespace VelriDor.Android.Classes.UI.ExpertPicks
                 if (navController == null)
                     navController = Navigation.FindNavController(Activity, Resource.Id.nav_host_fragment);
             }
+
+            mainViewModel.userLiveData.Observe(this, this);
         }
 
         public override void OnPause()
