@@ -507,8 +507,8 @@ namespace VelriDor.Android.Classes.UI.GameDetail
 
             var size = Math.Min(homeHashTag.TextSize, awayHashTag.TextSize);
 
-            homeHashTag.TextSize = size;
-            awayHashTag.TextSize = size;
+            homeHashTag.SetTextSize(global::Android.Util.ComplexUnitType.Px, size);
+            awayHashTag.SetTextSize(global::Android.Util.ComplexUnitType.Px, size);
         }
 
         public override void OnDestroy()
