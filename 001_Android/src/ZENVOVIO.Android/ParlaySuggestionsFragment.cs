@@ -211,14 +211,14 @@ namespace VelriDor.Android
                         over.odds = odds;
                         over.type = "game_line";
                         over.side = "over";
-                        over.percent = (long)(odds?.parity?.over * 100);
+                        over.percent = (long)(odds?.parity?.over * 100 ?? 0);
                         over.game = game;
                         localParlayMarkets.Add(over);
 
                         under.odds = odds;
                         under.type = "game_line";
                         under.side = "under";
-                        under.percent = (long)(odds?.parity?.under * 100);
+                        under.percent = (long)(odds?.parity?.under * 100 ?? 0);
                         under.game = game;
                         localParlayMarkets.Add(under);
 
@@ -230,14 +230,14 @@ namespace VelriDor.Android
                         home.odds = odds;
                         home.type = "game_line";
                         home.side = "home";
-                        home.percent = (long)(odds?.parity?.home * 100);
+                        home.percent = (long)(odds?.parity?.home * 100 ?? 0);
                         home.game = game;
                         localParlayMarkets.Add(home);
 
                         away.odds = odds;
                         away.type = "game_line";
                         away.side = "away";
-                        away.percent = (long)(odds?.parity?.away * 100);
+                        away.percent = (long)(odds?.parity?.away * 100 ?? 0);
                         away.game = game;
                         localParlayMarkets.Add(away);
                     }
@@ -249,14 +249,14 @@ namespace VelriDor.Android
                         home.odds = odds;
                         home.type = "game_line";
                         home.side = "home";
-                        home.percent = (long)(odds?.parity?.home * 100);
+                        home.percent = (long)(odds?.parity?.home * 100 ?? 0);
                         home.game = game;
                         localParlayMarkets.Add(home);
 
                         away.odds = odds;
                         away.type = "game_line";
                         away.side = "away";
-                        away.percent = (long)(odds?.parity?.away * 100);
+                        away.percent = (long)(odds?.parity?.away * 100 ?? 0);
                         away.game = game;
                         localParlayMarkets.Add(away);
                     }
@@ -275,7 +275,7 @@ namespace VelriDor.Android
                     over.odds = odds;
                     over.type = "team_prop";
                     over.side = "over";
-                    over.percent = (long)(odds?.parity?.over * 100);
+                    over.percent = (long)(odds?.parity?.over * 100 ?? 0);
                     over.game = game;
                     localParlayMarkets.Add(over);
                     if (odds.under != null)
@@ -283,7 +283,7 @@ namespace VelriDor.Android
                         under.odds = odds;
                         under.type = "team_prop";
                         under.side = "under";
-                        under.percent = (long)(odds?.parity?.under * 100);
+                        under.percent = (long)(odds?.parity?.under * 100 ?? 0);
                         under.game = game;
                         localParlayMarkets.Add(under);
                     }
@@ -299,7 +299,7 @@ namespace VelriDor.Android
                     over.odds = odds;
                     over.type = "player_prop";
                     over.side = "over";
-                    over.percent = (long)(odds?.parity?.over * 100);
+                    over.percent = (long)(odds?.parity?.over * 100 ?? 0);
                     over.game = game;
                     localParlayMarkets.Add(over);
                     if (odds.under != null)
@@ -307,7 +307,7 @@ namespace VelriDor.Android
                         under.odds = odds;
                         under.type = "player_prop";
                         under.side = "under";
-                        under.percent = (long)(odds?.parity?.under * 100);
+                        under.percent = (long)(odds?.parity?.under * 100 ?? 0);
                         under.game = game;
                         localParlayMarkets.Add(under);
                     }

@@ -88,13 +88,13 @@ namespace VelriDor.Android
                         odds.odds = market;
                         odds.type = "game_line";
                         odds.side = "over";
-                        odds.percent = (long)(market?.parity?.over * 100);
+                        odds.percent = (long)(market?.parity?.over * 100 ?? 0);
                         odds.game = game;
                         rootMarkets.Add(odds);
                         under.odds = market;
                         under.type = "game_line";
                         under.side = "under";
-                        under.percent = (long)(market?.parity?.under * 100);
+                        under.percent = (long)(market?.parity?.under * 100 ?? 0);
                         under.game = game;
                         rootMarkets.Add(under);
                     }
@@ -105,13 +105,13 @@ namespace VelriDor.Android
                         odds.odds = market;
                         odds.type = "game_line";
                         odds.side = "home";
-                        odds.percent = (long)(market?.parity?.home * 100);
+                        odds.percent = (long)(market?.parity?.home * 100 ?? 0);
                         odds.game = game;
                         rootMarkets.Add(odds);
                         away.odds = market;
                         away.type = "game_line";
                         away.side = "away";
-                        away.percent = (long)(market?.parity?.away * 100);
+                        away.percent = (long)(market?.parity?.away * 100 ?? 0);
                         away.game = game;
                         rootMarkets.Add(away);
 
@@ -123,13 +123,13 @@ namespace VelriDor.Android
                         odds.odds = market;
                         odds.type = "game_line";
                         odds.side = "home";
-                        odds.percent = (long)(market?.parity?.home * 100);
+                        odds.percent = (long)(market?.parity?.home * 100 ?? 0);
                         odds.game = game;
                         rootMarkets.Add(odds);
                         away.odds = market;
                         away.type = "game_line";
                         away.side = "away";
-                        away.percent = (long)(market?.parity?.away * 100);
+                        away.percent = (long)(market?.parity?.away * 100 ?? 0);
                         away.game = game;
                         rootMarkets.Add(away);
                     }
@@ -144,7 +144,7 @@ namespace VelriDor.Android
                     over.odds = teamProp;
                     over.type = "team_prop";
                     over.side = "over";
-                    over.percent = (long)(teamProp?.parity?.over * 100);
+                    over.percent = (long)(teamProp?.parity?.over * 100 ?? 0);
                     over.game = game;
                     rootMarkets.Add(over);
                     if (teamProp.under != null)
@@ -152,7 +152,7 @@ namespace VelriDor.Android
                         under.odds = teamProp;
                         under.type = "team_prop";
                         under.side = "under";
-                        under.percent = (long)(teamProp?.parity?.under * 100);
+                        under.percent = (long)(teamProp?.parity?.under * 100 ?? 0);
                         under.game = game;
                         rootMarkets.Add(under);
                     }
@@ -167,7 +167,7 @@ namespace VelriDor.Android
                     over.odds = player_prop;
                     over.type = "player_prop";
                     over.side = "over";
-                    over.percent = (long)(player_prop?.parity?.over * 100);
+                    over.percent = (long)(player_prop?.parity?.over * 100 ?? 0);
                     over.game = game;
                     rootMarkets.Add(over);
                     if (player_prop.under != null)
@@ -175,7 +175,7 @@ namespace VelriDor.Android
                         under.odds = player_prop;
                         under.type = "player_prop";
                         under.side = "under";
-                        under.percent = (long)(player_prop?.parity?.under * 100);
+                        under.percent = (long)(player_prop?.parity?.under * 100 ?? 0);
                         under.game = game;
                         rootMarkets.Add(under);
                     }
