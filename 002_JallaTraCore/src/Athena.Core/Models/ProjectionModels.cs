@@ -396,7 +396,7 @@ namespace JallaTra.Core.Models
                 own = "0.0";
             }
             float outP = 0f;
-            float.TryParse(own, out outP);
+            float.TryParse(own, System.Globalization.CultureInfo.InvariantCulture, out outP);
             return outP;
         }
 

@@ -328,7 +328,7 @@ public class LegacyProjection : ModelObject, ILegacyProjection
             percentageValue = "0.0";
         if (percentageValue.Equals(""))
             percentageValue = "0.0";
-        return float.Parse(percentageValue);
+        return float.Parse(percentageValue, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public float getEcr(long tier, long site_id)
@@ -352,7 +352,7 @@ public class LegacyProjection : ModelObject, ILegacyProjection
 
     public float? getDeviationFloat(long site_id)
     {
-        if (deviation != null && !deviation.Contains("0.0"))
+        if (deviation != null && !deviation.Equals("0.0"))
         {
             double fptsub = 0.0;
             fpts.TryGetValue(site_id.ToString(), out fptsub);
