@@ -270,12 +270,16 @@ namespace JallaTra.Core.Models
 
         public string GetPositionString(long site_id)
         {
-            return GetSalary(site_id).position;
+            return GetSalary(site_id)?.position ?? "";
         }
 
         public List<string> GetPositionArray(long site_id)
         {
-            string allPositions = GetSalary(site_id).position;
+            string allPositions = GetSalary(site_id)?.position;
+            if (allPositions == null)
+            {
+                return new List<string>();
+            }
 
             if (allPositions.Contains(","))
             {
