@@ -123,6 +123,8 @@ namespace VelriDor.Android
             HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(ServerAddress.Map("https://api-p.jallatra.com/auth-external?key=YOUR_API_KEY"));
             httpWebRequest.ContentType = "application/json";
             httpWebRequest.Method = "POST";
+            try
+            {
             using (System.IO.StreamWriter streamWriter = new System.IO.StreamWriter(httpWebRequest.GetRequestStream()))
             {
                 var data = JsonConvert.SerializeObject(new { username, password }, Utils.DefaultSerializerSettings);
@@ -131,8 +133,6 @@ namespace VelriDor.Android
                 streamWriter.Close();
             }
 
-            try
-            {
                 using (System.IO.StreamReader streamReader = new System.IO.StreamReader(httpWebRequest.GetResponse().GetResponseStream()))
                 {
                     string result = streamReader.ReadToEnd();
