@@ -157,11 +157,11 @@ public class TopPickHomeBottomSheet : BottomSheetDialogFragment
             }
         }
 
-        expertName.Text = pick.user.name;
+        expertName.Text = pick.user?.name;
         pickTitle.Text = HtmlCompat.FromHtml(pick.title, HtmlCompat.FromHtmlModeLegacy).ToString();
         date.Text = pick.date.ToUpper();
 
-        if (string.IsNullOrEmpty(pick.user.slug))
+        if (string.IsNullOrEmpty(pick.user?.slug))
         {
             expertUsername.Visibility = Android.Views.ViewStates.Gone;
         }

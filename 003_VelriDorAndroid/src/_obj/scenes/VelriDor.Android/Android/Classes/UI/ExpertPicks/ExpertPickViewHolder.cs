@@ -137,7 +137,7 @@ namespace VelriDor.Android.Classes.UI.ExpertPicks
                 var ltclog = pick?.user?.avatar;
                 Glide.With(activity).Load(ltclog).CircleCrop().Into(expertProfile);
             }
-            expertName.Text = pick.user.name;
+            expertName.Text = pick.user?.name;
             if (!String.IsNullOrEmpty(pick.title)) 
             {
                 pickTitle.Text = HtmlCompat.FromHtml(pick.title, HtmlCompat.FromHtmlModeLegacy)?.ToString();
@@ -151,7 +151,7 @@ namespace VelriDor.Android.Classes.UI.ExpertPicks
             {
                 gameInfo.Visibility = ViewStates.Visible;
             }
-            if (String.IsNullOrEmpty(pick.user.slug))
+            if (String.IsNullOrEmpty(pick.user?.slug))
             {
                 expertUsername.Visibility = ViewStates.Gone;
             }
@@ -494,7 +494,7 @@ namespace VelriDor.Android.Classes.UI.ExpertPicks
                 "total" => game?.odds?.current?.total,
                 _ => new SAOOdds(),
             };
-            SetupOddsRecyclerData(odds, oddsCompareData.type);
+            SetupOddsRecyclerData(odds, oddsCompareData.type.ToLower());
         }
 
         private void BindPlayerPropData(SAOOddsCompareExpertPick oddsCompareData)
