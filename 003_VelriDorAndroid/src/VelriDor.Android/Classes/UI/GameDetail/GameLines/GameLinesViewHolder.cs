@@ -426,8 +426,8 @@ namespace VelriDor.Android.Classes.UI.GameDetail.GameLines
 
             if ((int)Build.VERSION.SdkInt >= 21)
             {
-                awayFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(awayColors?.primary));
-                awayFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(awayColors?.secondary));
+                awayFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(awayColors?.primary ?? "#1a155c"));
+                awayFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(awayColors?.secondary ?? "#d66835"));
             }
         }
 
@@ -452,8 +452,8 @@ namespace VelriDor.Android.Classes.UI.GameDetail.GameLines
 
             if ((int)Build.VERSION.SdkInt >= 21)
             {
-                homeFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(homeColors?.primary));
-                homeFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(homeColors?.secondary));
+                homeFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(homeColors?.primary ?? "#cf4845"));
+                homeFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(homeColors?.secondary ?? "#c5d151"));
             }
         }
 

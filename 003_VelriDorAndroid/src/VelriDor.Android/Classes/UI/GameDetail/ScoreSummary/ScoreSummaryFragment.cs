@@ -157,8 +157,8 @@ public class ScoreSummaryFragment : Fragment, IObserver, Bumptech.Glide.Request.
             return;
         }
 
-        awayFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(awayColors?.primary));
-        awayFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(awayColors?.secondary));
+        awayFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(awayColors?.primary ?? "#1a155c"));
+        awayFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(awayColors?.secondary ?? "#d66835"));
     }
 
     private void SetHomeFlagColors(JallaTra.Core.Models.SAOColors homeColors)
@@ -187,8 +187,8 @@ public class ScoreSummaryFragment : Fragment, IObserver, Bumptech.Glide.Request.
             return;
         }
 
-        homeFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(homeColors.primary));
-        homeFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(homeColors.secondary));
+        homeFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(homeColors.primary ?? "#cf4845"));
+        homeFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(homeColors.secondary ?? "#c5d151"));
     }
 
     public bool OnLoadFailed(Bumptech.Glide.Load.Engine.GlideException p0, Java.Lang.Object p1, Bumptech.Glide.Request.Target.ITarget p2, bool p3)

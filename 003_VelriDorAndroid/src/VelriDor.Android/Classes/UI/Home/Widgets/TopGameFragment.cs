@@ -435,8 +435,8 @@ namespace VelriDor.Android.Classes.UI.Home.Widgets
 
             if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
-                awayPrimaryCircle.ImageTintList = ColorStateList.ValueOf(global::Android.Graphics.Color.ParseColor(awayColors?.primary));
-                awaySecondaryCircle.ImageTintList = ColorStateList.ValueOf(global::Android.Graphics.Color.ParseColor(awayColors?.secondary));
+                awayPrimaryCircle.ImageTintList = ColorStateList.ValueOf(global::Android.Graphics.Color.ParseColor(awayColors?.primary ?? "#1a155c"));
+                awaySecondaryCircle.ImageTintList = ColorStateList.ValueOf(global::Android.Graphics.Color.ParseColor(awayColors?.secondary ?? "#d66835"));
             }
 
         }
@@ -456,8 +456,8 @@ namespace VelriDor.Android.Classes.UI.Home.Widgets
 
             if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
-                homePrimaryCircle.ImageTintList = ColorStateList.ValueOf(global::Android.Graphics.Color.ParseColor(homeColors.primary));
-                homeSecondaryCircle.ImageTintList =  ColorStateList.ValueOf(global::Android.Graphics.Color.ParseColor(homeColors.secondary));
+                homePrimaryCircle.ImageTintList = ColorStateList.ValueOf(global::Android.Graphics.Color.ParseColor(homeColors.primary ?? "#cf4845"));
+                homeSecondaryCircle.ImageTintList =  ColorStateList.ValueOf(global::Android.Graphics.Color.ParseColor(homeColors.secondary ?? "#c5d151"));
             }
         }
         #endregion
