@@ -125,13 +125,13 @@ namespace VelriDor.Android.Classes.UI.Home.Widgets
 
         private void SetBestMoneyline(VIOddsPair bestOddsPair)
         {
-            if (bestOddsPair.top.over > 0)
+            if (bestOddsPair?.top?.over > 0)
             {
                 odds.Text = "+" + bestOddsPair?.top.over;
             }
             else
             {
-                odds.Text = bestOddsPair?.top.over.ToString();
+                odds.Text = bestOddsPair?.top?.over.ToString();
             }
         }
 
@@ -157,9 +157,9 @@ namespace VelriDor.Android.Classes.UI.Home.Widgets
                 }
 
                 teamColorPrimary.ImageTintList =
-                    global::Android.Content.Res.ColorStateList.ValueOf(Color.ParseColor(homeColors.primary));
+                    global::Android.Content.Res.ColorStateList.ValueOf(Color.ParseColor(homeColors.primary ?? "#cf4845"));
                 teamColorSecondary.ImageTintList =
-                    global::Android.Content.Res.ColorStateList.ValueOf(Color.ParseColor(homeColors.secondary));
+                    global::Android.Content.Res.ColorStateList.ValueOf(Color.ParseColor(homeColors.secondary ?? "#c5d151"));
             }
         }
 
