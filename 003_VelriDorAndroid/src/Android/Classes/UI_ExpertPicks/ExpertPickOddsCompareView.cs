@@ -280,7 +280,7 @@ namespace VelriDor.Android.Classes.UI.ExpertPicks
 
             if (type.Equals("spread")){
                 SAOOdds topOdds = bestOddsPair.top;
-                if (DataManager.Manager.getFavorite(topOdds).Equals("away"))
+                if ("away".Equals(DataManager.Manager.getFavorite(topOdds)))
                 {
                     topContainerTopValue.Text = "-" + topOdds.value;
                     topContainerBottomValue.Text = topOdds.away > 0 ? "+" + topOdds.away : topOdds.away.ToString();
@@ -292,7 +292,7 @@ namespace VelriDor.Android.Classes.UI.ExpertPicks
                 }
 
                 SAOOdds bottomOdds = bestOddsPair.bottom;
-                if (DataManager.Manager.getFavorite(bottomOdds).Equals("away"))
+                if ("away".Equals(DataManager.Manager.getFavorite(bottomOdds)))
                 {
                     bottomContainerTopValue.Text = "+" + bottomOdds.value;
                     bottomContainerBottomValue.Text = bottomOdds.away > 0 ? "+" + bottomOdds.away : bottomOdds.away.ToString();

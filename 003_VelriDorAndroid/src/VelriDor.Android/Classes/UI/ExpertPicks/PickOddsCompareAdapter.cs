@@ -102,7 +102,7 @@ namespace VelriDor.Android.Classes.UI.ExpertPicks
                 awayBottom.Visibility = ViewStates.Visible;
                 homeBottom.Visibility = ViewStates.Visible;
 
-                if (DataManager.Manager.getFavorite(bookOdds).Equals("away"))
+                if ("away".Equals(DataManager.Manager.getFavorite(bookOdds)))
                 {
                     awayTop.Text = "-" + bookOdds.value;
                     if (bookOdds.away != null) awayBottom.Text = bookOdds.away.ToString();

@@ -278,7 +278,7 @@ namespace VelriDor.Android.Classes.UI.Odds.Futures
             if (type.Equals("spread"))
             {
                 SAOOdds? topOdds = oddsPair.top;
-                if (DataManager.Manager.getFavorite(topOdds!).Equals("away"))
+                if ("away".Equals(DataManager.Manager.getFavorite(topOdds!)))
                 {
                     topContainerTopValue.Text = "-" + topOdds!.value.ToString();
                     topContainerBottomValue.Text = topOdds!.away != null && topOdds!.away > 0 ? "+" + topOdds!.away.ToString() : topOdds!.away.ToString();
@@ -290,7 +290,7 @@ namespace VelriDor.Android.Classes.UI.Odds.Futures
                 }
 
                 SAOOdds? bottomOdds = oddsPair.bottom;
-                if (DataManager.Manager.getFavorite(bottomOdds!).Equals("away"))
+                if ("away".Equals(DataManager.Manager.getFavorite(bottomOdds!)))
                 {
                     bottomContainerTopValue.Text = "+" + bottomOdds!.value.ToString();
                     bottomContainerBottomValue.Text = bottomOdds!.away != null && bottomOdds!.away > 0 ? "+" + bottomOdds!.away.ToString() : bottomOdds!.away.ToString();

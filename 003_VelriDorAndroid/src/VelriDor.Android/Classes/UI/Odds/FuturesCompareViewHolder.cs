@@ -57,7 +57,7 @@ namespace VelriDor.Android.Classes.UI.Odds.Futures
                 this.awayBottom.Visibility = ViewStates.Visible;
                 this.homeBottom.Visibility = ViewStates.Visible;
 
-                if (DataManager.Manager.getFavorite(bookOdds).Equals("away"))
+                if ("away".Equals(DataManager.Manager.getFavorite(bookOdds)))
                 {
                     awayTop.Text = "-" + bookOdds!.value;
                     if (bookOdds!.away != null) awayBottom.Text = bookOdds!.away.ToString();

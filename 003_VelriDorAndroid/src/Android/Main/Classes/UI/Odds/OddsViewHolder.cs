@@ -352,7 +352,7 @@ namespace VelriDor.Android.Classes.UI.Odds
                         }
                     }
 
-                    if (DataManager.Manager.getFavorite(theseOdds).Equals("away"))
+                    if ("away".Equals(DataManager.Manager.getFavorite(theseOdds)))
                     {
                         upperOdds?.SetText("-" + theseOdds.value.ToString(), TextView.BufferType.Normal);
                         upperOddsDescription?.SetText(theseOdds.away.ToString(), TextView.BufferType.Normal);

@@ -279,7 +279,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Trends.TrendBar
             {
                 var topBookOdd = pair.top;
 
-                if (DataManager.Manager.getFavorite(topBookOdd).Equals("away"))
+                if ("away".Equals(DataManager.Manager.getFavorite(topBookOdd)))
                 {
                     bestAwayValue.Text = "-" + topBookOdd.value.ToString();
                     bestAwayBet.Text = (topBookOdd.away > 0 ? "+" : "") + topBookOdd.away.ToString();
@@ -295,7 +295,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Trends.TrendBar
             {
                 var bottomBookOdd = pair.bottom;
 
-                if (DataManager.Manager.getFavorite(bottomBookOdd).Equals("home"))
+                if ("home".Equals(DataManager.Manager.getFavorite(bottomBookOdd)))
                 {
                     bestHomeValue.Text = "-" + bottomBookOdd.value.ToString();
                     bestHomeBet.Text = (bottomBookOdd.home > 0 ? "+" : "") + bottomBookOdd.home.ToString();

@@ -280,7 +280,7 @@ public class GameBookComparisonViewHolder : RecyclerView.ViewHolder, IRequestLis
             return;
         }
 
-        if (DataManager.Manager.getFavorite(spread).Equals("away"))
+        if ("away".Equals(DataManager.Manager.getFavorite(spread)))
         {
             awayOdds = "-" + spread.value;
             homeOdds = "+" + spread.value;
