@@ -139,7 +139,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Preview
                 }
                 
                 EventLogger.Logger.logEvent("picks_shortcut_clicked");
-                shortcutListener?.ShiftToTab(position);
+                (shortcutListener ?? ParentFragment?.ParentFragment as IShortcutClickListener)?.ShiftToTab(position);
             }
         }
     }

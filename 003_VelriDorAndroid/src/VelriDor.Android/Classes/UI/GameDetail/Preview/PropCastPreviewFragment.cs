@@ -119,7 +119,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Preview
         public void OnClick(View v)
         {
             EventLogger.Logger.logEvent("prop_cast_shortcut_clicked");
-            shortcutListener?.ShiftToTab(5);
+            (shortcutListener ?? ParentFragment?.ParentFragment as IShortcutClickListener)?.ShiftToTab(5);
         }
     }
 }
