@@ -57,7 +57,8 @@ namespace VelriDor.Android {
         recyclerView.SetLayoutManager(new LinearLayoutManager(activity));
         ParlayMarketsAdapter markets = new ParlayMarketsAdapter(activity, propSelectedListener);
         markets.showCategories = false;
-        recyclerView.AddItemDecoration(new DividerItemDecoration(activity, 1));
+        if (recyclerView.ItemDecorationCount == 0)
+          recyclerView.AddItemDecoration(new DividerItemDecoration(activity, 1));
         recyclerView.SetAdapter(markets);
         markets.SetData(saoOddsList, selectedMarkets, game);
         arrow.SetOnClickListener(this);

@@ -48,7 +48,8 @@ public class GameResultsFragment : Fragment, IObserver, IOnGameClickedListener, 
         gamesAdapter = new ScoresAdapter(Activity, isSubscribed, this, this);
         
         recycler?.SetAdapter(gamesAdapter);
-        recycler?.AddItemDecoration(new DividerItemDecoration(recycler.Context, DividerItemDecoration.Vertical));
+        if (recycler?.ItemDecorationCount == 0)
+            recycler.AddItemDecoration(new DividerItemDecoration(recycler.Context, DividerItemDecoration.Vertical));
         recycler?.SetLayoutManager(new LinearLayoutManager(Activity));
         viewModel.resultsLiveData.Observe(this, this);
     }

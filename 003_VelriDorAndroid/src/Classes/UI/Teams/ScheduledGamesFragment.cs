@@ -48,7 +48,8 @@ public class ScheduledGamesFragment : Fragment, IObserver, IOnGameClickedListene
             sport = DataManager.Manager.PreferredSport
         };
         
-        recycler?.AddItemDecoration(new DividerItemDecoration(recycler.Context, DividerItemDecoration.Vertical));
+        if (recycler?.ItemDecorationCount == 0)
+            recycler.AddItemDecoration(new DividerItemDecoration(recycler.Context, DividerItemDecoration.Vertical));
         recycler?.SetAdapter(gamesAdapter);
         recycler?.SetLayoutManager(new LinearLayoutManager(Activity));
         viewModel.scheduledGamesLiveData.Observe(this, this);

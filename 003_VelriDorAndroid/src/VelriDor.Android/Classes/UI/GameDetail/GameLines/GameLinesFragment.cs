@@ -46,7 +46,8 @@ namespace VelriDor.Android.Classes.UI.GameDetail.GameLines
             EventLogger.Logger?.setCurrentScreen(Activity, $"matchup/{viewModel?.sport?.Hashtag?.ToLower()}/lines/{viewModel?.game?.saoGame?.state?.ToLower()}");
             gameLinesAdapter = new GameLinesRecyclerViewAdapter();
 
-            gameLinesRecyclerView.AddItemDecoration(new DividerItemDecoration(Activity, DividerItemDecoration.Vertical));
+            if (gameLinesRecyclerView.ItemDecorationCount == 0)
+                gameLinesRecyclerView.AddItemDecoration(new DividerItemDecoration(Activity, DividerItemDecoration.Vertical));
             gameLinesRecyclerView.SetLayoutManager(new LinearLayoutManager(gameLinesRecyclerView.Context));
             gameLinesRecyclerView.SetAdapter(gameLinesAdapter);
 

@@ -65,7 +65,8 @@ namespace VelriDor.Android.Classes.UI.Player.PlayerPropCompare
             propRecycler.SetAdapter(playerPropComparisonAdapter);
             var layoutManager = new LinearLayoutManager(Activity);
             propRecycler.SetLayoutManager(layoutManager);
-            propRecycler.AddItemDecoration(new DividerItemDecoration(Activity, DividerItemDecoration.Vertical));
+            if (propRecycler.ItemDecorationCount == 0)
+                propRecycler.AddItemDecoration(new DividerItemDecoration(Activity, DividerItemDecoration.Vertical));
         }
 
         private void SetupOddsRecycler(List<SAOOdds> odds, Dictionary<string, SAOBookObject> houses)
@@ -73,7 +74,8 @@ namespace VelriDor.Android.Classes.UI.Player.PlayerPropCompare
             oddsRecyclerViewAdapter = new PlayerPropOddsAdapter(Activity, houses, odds);
             oddsRecycler.SetAdapter(oddsRecyclerViewAdapter);
             oddsRecycler.SetLayoutManager(new LinearLayoutManager(Activity));
-            oddsRecycler.AddItemDecoration(new DividerItemDecoration(Activity, DividerItemDecoration.Vertical));
+            if (oddsRecycler.ItemDecorationCount == 0)
+                oddsRecycler.AddItemDecoration(new DividerItemDecoration(Activity, DividerItemDecoration.Vertical));
         }
 
         public void OnChanged(Java.Lang.Object p0)

@@ -85,7 +85,8 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Props.GameProps
                 {
                     var books = viewModel.GetGameBooks();
                     adapter = new GamePropsAdapter(Activity, viewModel.GetSaoGame(), books, this);
-                    recyclerView.AddItemDecoration(new DividerItemDecoration(Activity, DividerItemDecoration.Vertical));
+                    if (recyclerView.ItemDecorationCount == 0)
+                        recyclerView.AddItemDecoration(new DividerItemDecoration(Activity, DividerItemDecoration.Vertical));
                     recyclerView.SetAdapter(adapter);
                     recyclerView.SetLayoutManager(new LinearLayoutManager(recyclerView.Context));
 
