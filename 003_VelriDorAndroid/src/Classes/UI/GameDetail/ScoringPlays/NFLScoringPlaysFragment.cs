@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using Android.OS;
 using Android.Views;
 using AndroidX.Lifecycle;
@@ -17,6 +18,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.ScoringPlays {
         GameDetailViewModel viewModel;
         RecyclerView recyclerView;
         PossessionAdapter playsAdapter;
+        static readonly ConditionalWeakTable<object, object> reversedPlays = new();
 
         public override void OnCreate(Bundle savedInstanceState) {
             base.OnCreate(savedInstanceState);
@@ -66,12 +68,15 @@ namespace VelriDor.Android.Classes.UI.GameDetail.ScoringPlays {
             List<SAOPossession> lastPossessions = null;
             if(viewModel.IsLive()) {
                 lastPossessions = game.possessions.TakeLast(1).ToList();
-                lastPossessions[0].plays.Reverse();
+                if(lastPossessions[0]?.plays is { } plays && !reversedPlays.TryGetValue(plays, out _)) {
+                    plays.Reverse();
+                    reversedPlays.Add(plays, new object());
+                }
             } else {
                 lastPossessions = DataManager.Manager.getScoringPlays(game.possessions);
             }
 
-            if(lastPossessions == null)
+            if(lastPossessions == null || lastPossessions.Count == 0)
                 return;
             //remove pitcher plays
             foreach (var play in lastPossessions[0].plays.ToList().Where(PlayItemView.IsPitcher)) {

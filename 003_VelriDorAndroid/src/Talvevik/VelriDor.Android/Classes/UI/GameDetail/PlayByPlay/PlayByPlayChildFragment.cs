@@ -78,9 +78,10 @@ namespace VelriDor.Android.Classes.UI.GameDetail.PlayByPlay
             var go = new List<SAOPlay>();
             if (!dictionary.TryGetValue(period, out go) || go == null)
                 go = new List<SAOPlay>();
-            go.Reverse();
+            go = new List<SAOPlay>(go);
             if (this.playsAdapter == null)
             {
+                go.Reverse();
                 this.playsAdapter = new PlaysAdapter(this.Activity, go);
                 SetupPlayRecycler();
             }
