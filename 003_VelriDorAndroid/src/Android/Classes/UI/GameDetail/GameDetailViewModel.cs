@@ -723,7 +723,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail
 
         private bool IsCurrentInning(SAOGame game, int i)
         {
-            return game.state.ToLower().Equals("live") && game.status.inning == i + 1;
+            return game.state?.ToLower() == "live" && game.status.inning == i + 1;
         }
         public void UpdateScoreSummary()
         {
@@ -767,7 +767,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail
                         var homeScore = game?.home?.score;
                         var awayScore = game?.away?.score;
 
-                        if (homeScore > awayScore && game.state.ToLower().Equals("postgame"))
+                        if (homeScore > awayScore && game.state?.ToLower() == "postgame")
                         {
                             if (items.ContainsKey(period.period))
                             {
@@ -863,9 +863,8 @@ namespace VelriDor.Android.Classes.UI.GameDetail
         public List<SAOOdds>? SearchProps(string propType, string searchTerm)
         {
             searchTerm = searchTerm.ToUpper();
-            if (playerPropsDictionary.Value is JavaDictionary<string, List<SAOOdds>> map)
+            if ((playerPropsDictionary.Value as PropCastModel)?.props is { } map && map.TryGetValue(propType, out var list))
             {
-                var list = map[propType];
                 if (searchTerm.IsNullOrEmpty())
                 {
                     return list;
