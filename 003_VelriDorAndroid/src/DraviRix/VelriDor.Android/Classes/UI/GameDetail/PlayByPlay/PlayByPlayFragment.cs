@@ -108,7 +108,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.PlayByPlay
                  arg => arg.Value
              );
             fragmentAdapter.NotifyDataSetChanged();
-            if (viewModel.game.saoGame.state.ToLower().Equals("live") && plays.Count > 1)
+            if (viewModel.game.saoGame.state?.ToLower() == "live" && plays.Count > 1)
             {
                 tabLayout.SelectTab(tabLayout.GetTabAt(plays.Count - 1));
             }

@@ -120,7 +120,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Props.PlayerProps
 
                     if (game != null)
                     {
-                        switch (game.state.ToLower())
+                        switch (game.state?.ToLower())
                         {
                             case "pregame":
                                 categoryViewHolder.BindView(categoryHeader?.propHeader, "PREGAME");
@@ -266,7 +266,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Props.PlayerProps
             var pregame = header.FindViewById<TextView>(Resource.Id.state);
             var categoryHeader = props[headerPosition];
             PlayerPropItem stat = props.Count > headerPosition+1 ? props[headerPosition+1] as PlayerPropItem : null;
-            var gameState = game != null ? game.state.ToLower() : stat?.saoOdds?.state?.ToLower();
+            var gameState = game != null ? game.state?.ToLower() : stat?.saoOdds?.state?.ToLower();
             if (gameState != null && gameState.Equals("pregame"))
             {
                 pregame.Text = "PREGAME";
