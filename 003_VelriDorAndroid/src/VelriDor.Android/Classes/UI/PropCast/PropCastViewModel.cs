@@ -36,7 +36,7 @@ namespace VelriDor.Android.Classes.UI.PropCast
         public override List<SAOOdds> GetAllPlayerProps()
         {
             List<SAOOdds> odds = new List<SAOOdds>(); 
-            var allPlayerProps = this.playerPropsDictionary.Value as JavaDictionary<string, List<SAOOdds>>;
+            var allPlayerProps = (this.playerPropsDictionary.Value as PropCastModel)?.props;
             if(allPlayerProps == null)
             {
                 return null;

@@ -139,7 +139,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Props.PlayerProps
                 // If props are categorized already, just set them to the adapter
                 if (propType != null)
                 {
-                    propsList = propsDictionary?[propType];
+                    propsDictionary.TryGetValue(propType, out propsList);
 
                     if (propsList != null)
                     {
@@ -281,12 +281,10 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Props.PlayerProps
 
                var propsDictionary = (viewModel.playerPropsDictionary.Value as PropCastModel)?.props;
                 
-                if (propsDictionary == null)
+                if (propsDictionary == null || !propsDictionary.TryGetValue(propType, out var cachedProps))
                 {
                     return;
                 }
-
-                var cachedProps = propsDictionary[propType];
 
                 var groupedProps = viewModel.GetCategorizedPlayerProps(cachedProps);
                 adapter?.SetProps(groupedProps);
