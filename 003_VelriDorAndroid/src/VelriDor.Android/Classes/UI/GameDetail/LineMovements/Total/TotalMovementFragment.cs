@@ -32,7 +32,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.LineMovements.Total
             base.OnCreate(savedInstanceState);
             viewModel = new ViewModelProvider(this).Get(Class.FromType(typeof(LineMovementsViewModel))) as LineMovementsViewModel;
             ((LiveData)viewModel?.lineMovementPlotModel)?.Observe(this, this);
-            if (viewModel != null)
+            if (viewModel != null && game != null)
                 viewModel.game = game;
         }
 
