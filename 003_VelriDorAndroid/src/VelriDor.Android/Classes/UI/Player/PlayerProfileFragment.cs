@@ -132,6 +132,8 @@ namespace VelriDor.Android.Classes.UI.Player
             SetViewPager();
             viewPager.Visibility = ViewStates.Visible;
             tabLayout.Visibility = ViewStates.Visible;
+            if (viewModel.prop != null)
+                playerHeadshot.Visibility = ViewStates.Visible;
             bottomNavigationView.Visibility = ViewStates.Gone;
             progressBar.Visibility = ViewStates.Visible;
         }
