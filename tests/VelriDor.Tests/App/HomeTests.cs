@@ -69,6 +69,19 @@ namespace VelriDor.Tests.App
         }
 
         [Fact]
+        public void APickEmSpreadWithNoFavouriteStillShowsTheSplitsWidget()
+        {
+            var data = new Dictionary<string, string>(Data)
+            {
+                ["odds"] = @"[{""game"":1002,""book"":""fanduel"",""moneyline"":{""away"":-110,""home"":-110},""spread"":{""value"":0,""away"":-110,""home"":-110},""total"":{""value"":44.5,""over"":-110,""under"":-110}}]",
+            };
+            using var phone = new Phone(data);
+            var device = Home(phone);
+            Assert.Contains("spread_away_percent TextView \"64%\"", device.Screen());
+            Assert.Empty(device.Crashes);
+        }
+
+        [Fact]
         public void TheSportSwitcherChangesTheWidgetsAndIsKeptForTheNextStart()
         {
             using var phone = new Phone(Data);

@@ -91,6 +91,7 @@ namespace VelriDor.Tests.App
             Assert.Contains("alerts_icon", Pushed("favorites/props"));
             Assert.Contains("maintoolbar", Pushed("propcast"));
             Assert.Contains("splits ImageView", Pushed("oddscompare"));
+            Assert.Contains("splits ImageView", Opened(new Intent(Intent.ActionView, global::Android.Net.Uri.Parse("app://oddscompare"))));
             Assert.Contains("\"Home\" (selected)", Pushed(null));
             var link = new Intent(Intent.ActionView, global::Android.Net.Uri.Parse("app://matchup?sport=nfl&matchup=1002"));
             Assert.Contains("toolbarTitle TextView \"PHI @ DAL\"", Opened(link));
