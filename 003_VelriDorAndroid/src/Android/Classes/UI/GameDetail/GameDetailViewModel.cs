@@ -293,7 +293,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail
                             result.books = new JavaDictionary<string, SAOBookObject>(dataString.books);
                         }
 
-                        if (result.oddsGame != null)
+                        if (dataString.@event != null)
                         {
                             result.spread = new JavaDictionary<string, SAOOdds>();
 
@@ -358,6 +358,11 @@ namespace VelriDor.Android.Classes.UI.GameDetail
 
                     }
 
+                    if (shouldShowLoading)
+                    {
+                        isLoading.PostValue(new Java.Lang.Boolean(false));
+                    }
+
                     return false;
 
         }
@@ -381,10 +386,10 @@ namespace VelriDor.Android.Classes.UI.GameDetail
             FirebaseCrashlytics.Instance.Log(game?.saoGame?.home?.mascot ?? "home mascot is null");
             FirebaseCrashlytics.Instance.Log("game ID: " + game?.saoGame?.id);
 
-            var matchup = Task.Run(() => DataManager.Manager.getSAOMatchup(
+            var matchup = await Task.Run(() => DataManager.Manager.getSAOMatchup(
                 $"events/" +
                 $"{DataManager.Manager.PreferredSport.Hashtag.ToLower()}/" +
-                $"{DataManager.Manager.getAlphabeticalTeams(game.saoGame.away.mascot, game.saoGame.home.mascot)}")).Result;
+                $"{DataManager.Manager.getAlphabeticalTeams(game.saoGame.away.mascot, game.saoGame.home.mascot)}"));
 
             return matchup;
         }
@@ -718,7 +723,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail
 
         private bool IsCurrentInning(SAOGame game, int i)
         {
-            return game.state.ToLower().Equals("live") && game.status.inning == i + 1;
+            return game.state?.ToLower() == "live" && game.status.inning == i + 1;
         }
         public void UpdateScoreSummary()
         {
@@ -762,7 +767,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail
                         var homeScore = game?.home?.score;
                         var awayScore = game?.away?.score;
 
-                        if (homeScore > awayScore && game.state.ToLower().Equals("postgame"))
+                        if (homeScore > awayScore && game.state?.ToLower() == "postgame")
                         {
                             if (items.ContainsKey(period.period))
                             {
@@ -845,7 +850,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail
                     items.Add("T", scoreSummaryItem);
                 }
             }
-            scoreSummaryList = items.OrderBy(arg => arg.Key).ToList();
+            scoreSummaryList = items.OrderBy(arg => int.TryParse(arg.Key, out var periodNumber) ? periodNumber : int.MaxValue).ToList();
             scoreSummaryData.PostValue(new JavaList<KeyValuePair<string, ScoreSummaryItem>>(scoreSummaryList));
         }
 
@@ -858,9 +863,8 @@ namespace VelriDor.Android.Classes.UI.GameDetail
         public List<SAOOdds>? SearchProps(string propType, string searchTerm)
         {
             searchTerm = searchTerm.ToUpper();
-            if (playerPropsDictionary.Value is JavaDictionary<string, List<SAOOdds>> map)
+            if ((playerPropsDictionary.Value as PropCastModel)?.props is { } map && map.TryGetValue(propType, out var list))
             {
-                var list = map[propType];
                 if (searchTerm.IsNullOrEmpty())
                 {
                     return list;

@@ -130,6 +130,10 @@ namespace VelriDor.Android.Classes.UI.Player
 
             viewModel.teamData.Observe(this, this);
             SetViewPager();
+            viewPager.Visibility = ViewStates.Visible;
+            tabLayout.Visibility = ViewStates.Visible;
+            if (viewModel.prop != null)
+                playerHeadshot.Visibility = ViewStates.Visible;
             bottomNavigationView.Visibility = ViewStates.Gone;
             progressBar.Visibility = ViewStates.Visible;
         }

@@ -134,6 +134,12 @@ public class TopPickHomeBottomSheet : BottomSheetDialogFragment
         analysisBottomBorder = itemView.FindViewById<View>(Resource.Id.analysisBottomBorder);
         webView = itemView.FindViewById<global::Android.Webkit.WebView>(Resource.Id.webView);
 
+        if (pick == null)
+        {
+            DismissAllowingStateLoss();
+            return;
+        }
+
         BindView(pick);
     }
 
@@ -151,11 +157,11 @@ public class TopPickHomeBottomSheet : BottomSheetDialogFragment
             }
         }
 
-        expertName.Text = pick.user.name;
+        expertName.Text = pick.user?.name;
         pickTitle.Text = HtmlCompat.FromHtml(pick.title, HtmlCompat.FromHtmlModeLegacy).ToString();
         date.Text = pick.date.ToUpper();
 
-        if (string.IsNullOrEmpty(pick.user.slug))
+        if (string.IsNullOrEmpty(pick.user?.slug))
         {
             expertUsername.Visibility = Android.Views.ViewStates.Gone;
         }

@@ -217,7 +217,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.GameLines
                 var homePoints = openOddsView.FindViewById<TextView>(Resource.Id.openHomeCenter);
                 var homeLine = openOddsView.FindViewById<TextView>(Resource.Id.openHomeBottom);
 
-                if (game.state.ToLower().Equals("live"))
+                if (game.state != null && game.state.ToLower().Equals("live"))
                 {
                     if (awayPoints != null)
                     {
@@ -305,7 +305,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.GameLines
                 TextView homePoints = openOddsView.FindViewById<TextView>(Resource.Id.openHomeCenter);
                 TextView homeLine = openOddsView.FindViewById<TextView>(Resource.Id.openHomeBottom);
 
-                if (game.state.ToLower().Equals("live"))
+                if (game.state != null && game.state.ToLower().Equals("live"))
                 {
                     if (awayPoints != null)
                     {
@@ -379,7 +379,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.GameLines
             {
                 var awayMoneyline = openOddsView.FindViewById<TextView>(Resource.Id.openAwayBottom);
                 var homeMoneyline = openOddsView.FindViewById<TextView>(Resource.Id.openHomeBottom);
-                if (game.state.ToLower().Equals("live"))
+                if (game.state != null && game.state.ToLower().Equals("live"))
                 {
                     if (homeMoneyline != null)
                     {
@@ -426,8 +426,8 @@ namespace VelriDor.Android.Classes.UI.GameDetail.GameLines
 
             if ((int)Build.VERSION.SdkInt >= 21)
             {
-                awayFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(awayColors?.primary));
-                awayFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(awayColors?.secondary));
+                awayFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(awayColors?.primary ?? "#1a155c"));
+                awayFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(awayColors?.secondary ?? "#d66835"));
             }
         }
 
@@ -452,8 +452,8 @@ namespace VelriDor.Android.Classes.UI.GameDetail.GameLines
 
             if ((int)Build.VERSION.SdkInt >= 21)
             {
-                homeFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(homeColors?.primary));
-                homeFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(homeColors?.secondary));
+                homeFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(homeColors?.primary ?? "#cf4845"));
+                homeFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(homeColors?.secondary ?? "#c5d151"));
             }
         }
 

@@ -25,6 +25,8 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Props.GameProps
         {
             GamePropsFragment fragment = new GamePropsFragment();
             fragment.propKey = propType;
+            fragment.Arguments = new Bundle();
+            fragment.Arguments.PutString(PROP_KEY, propType);
             return fragment;
         }
 
@@ -83,7 +85,8 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Props.GameProps
                 {
                     var books = viewModel.GetGameBooks();
                     adapter = new GamePropsAdapter(Activity, viewModel.GetSaoGame(), books, this);
-                    recyclerView.AddItemDecoration(new DividerItemDecoration(Activity, DividerItemDecoration.Vertical));
+                    if (recyclerView.ItemDecorationCount == 0)
+                        recyclerView.AddItemDecoration(new DividerItemDecoration(Activity, DividerItemDecoration.Vertical));
                     recyclerView.SetAdapter(adapter);
                     recyclerView.SetLayoutManager(new LinearLayoutManager(recyclerView.Context));
 

@@ -120,6 +120,8 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Props.PlayerProps
                 navController = Navigation.FindNavController(Activity, Resource.Id.nav_host_fragment);
             }
 
+            viewModel?.playerPropsDictionary.Observe(this, this);
+
             if (viewModel.playerPropsDictionary.Value != null)
             {
                 var propsModel = viewModel.playerPropsDictionary.Value as PropCastModel;
@@ -137,7 +139,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Props.PlayerProps
                 // If props are categorized already, just set them to the adapter
                 if (propType != null)
                 {
-                    propsList = propsDictionary?[propType];
+                    propsDictionary.TryGetValue(propType, out propsList);
 
                     if (propsList != null)
                     {
@@ -223,7 +225,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Props.PlayerProps
 
             if (propType != null)
             {
-                var categorizedProps = propsDictionary[propType];
+                propsDictionary.TryGetValue(propType, out var categorizedProps);
 
                 if (categorizedProps != null && categorizedProps.Count > 0)
                 {
@@ -277,14 +279,12 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Props.PlayerProps
             if (!hasFocus)
             {
 
-               var propsDictionary = viewModel.playerPropsDictionary.Value as global::Android.Runtime.JavaDictionary<string, List<SAOOdds>>;
+               var propsDictionary = (viewModel.playerPropsDictionary.Value as PropCastModel)?.props;
                 
-                if (propsDictionary == null)
+                if (propsDictionary == null || !propsDictionary.TryGetValue(propType, out var cachedProps))
                 {
                     return;
                 }
-
-                var cachedProps = propsDictionary[propType];
 
                 var groupedProps = viewModel.GetCategorizedPlayerProps(cachedProps);
                 adapter?.SetProps(groupedProps);
