@@ -36,8 +36,7 @@ namespace VelriDor.Android.Classes.UI.Odds.Futures {
             mViewPager = view.FindViewById<ViewPager>(Resource.Id.oddsViewPager);
             account = view.FindViewById<ImageView>(Resource.Id.account);
             
-            var myPallettedCardAdapter = new FuturesSportFragmentPager(ChildFragmentManager);
-            mViewPager.Adapter = myPallettedCardAdapter;
+            mViewPager.Adapter = new FuturesSportFragmentPager(ChildFragmentManager);
 
 
             mTabLayout.SetupWithViewPager(mViewPager);
