@@ -134,8 +134,8 @@ namespace VelriDor.Android.Classes.UI.ExpertPicks
 
             if (pick?.user?.avatar != null) 
             {
-                var ltclog = pick?.user?.avatar;
-                Glide.With(activity).Load(ltclog).CircleCrop().Into(expertProfile);
+                var avatarUrl = pick?.user?.avatar;
+                Glide.With(activity).Load(avatarUrl).CircleCrop().Into(expertProfile);
             }
             expertName.Text = pick.user?.name;
             if (!String.IsNullOrEmpty(pick.title)) 
