@@ -11,7 +11,7 @@ using VelriDor.Android.Classes.UI.GameDetail.GameLines;
 using VelriDor.Android.Classes.UI.GameDetail.ScoreSummary;
 using VelriDor.Android.Classes.UI.GameDetail.ScoringPlays;
 using VelriDor.Android.Classes.UI.GameDetail.ScoringPlays.MLB;
-using Debug = Android.Util.Log;
+using Log = Android.Util.Log;
 using Android.Widget;
 
 namespace VelriDor.Android.Classes.UI.GameDetail.Summary {
@@ -175,7 +175,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Summary {
         }
 
         public void OnAttachFragment(FragmentManager p0, Fragment p1) {
-            Debug.Debug(Class.SimpleName, $"fragment attached: {p1.Class.SimpleName}");
+            Log.Debug(Class.SimpleName, $"fragment attached: {p1.Class.SimpleName}");
         }
     }
 }
