@@ -855,7 +855,7 @@ namespace JallaTra.Core.Models
                 float? converted = null;
                 if (finalSalary != null)
                 {
-                    converted = (float)float.Parse(finalSalary);
+                    converted = float.Parse(finalSalary);
                 }
                 if (converted == null)
                 {
@@ -999,7 +999,7 @@ namespace JallaTra.Core.Models
             {
                 IStat stat = new Stat();
                 stat.name = "K%";
-                stat.value = ((float)((float)this.so / (float)this.ab)).ToString("0.000");
+                stat.value = ((float)this.so / (float)this.ab).ToString("0.000");
                 this.last_two_seasons.Add(stat);
             }
             else if (this.ab != null)
@@ -1013,7 +1013,7 @@ namespace JallaTra.Core.Models
             {
                 IStat stat = new Stat();
                 stat.name = "BB%";
-                stat.value = ((float)((float)this.bb / (float)this.ab)).ToString("0.000");
+                stat.value = ((float)this.bb / (float)this.ab).ToString("0.000");
                 this.last_two_seasons.Add(stat);
 
             }
