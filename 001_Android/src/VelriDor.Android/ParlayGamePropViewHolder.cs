@@ -268,7 +268,7 @@ namespace VelriDor.Android
 				parlayMarket.odds = prop;
 				parlayMarket.type = this.thisType;
 				parlayMarket.side = thisSide;
-				parlayMarket.percent = (long) thisPercent;
+				parlayMarket.percent = thisPercent;
 				parlayMarket.game = game;
 				this.propSelectedListener.PropsSelected(parlayMarket);
 			}
@@ -312,7 +312,7 @@ namespace VelriDor.Android
 				parlayMarket2.odds = prop;
 				parlayMarket2.type = this.thisType;
 				parlayMarket2.side = newType;
-				parlayMarket2.percent = (long) newPercent;
+				parlayMarket2.percent = newPercent;
 				parlayMarket2.game = game;
 				this.propSelectedListener.PropsSelected(parlayMarket2);
 			}
