@@ -140,7 +140,7 @@ public class FieldPositionFragment : Fragment, IObserver
             newBias -= (float)status.distance;
         }
 
-        firstDownLayout.HorizontalBias = (float)newBias / 100;
+        firstDownLayout.HorizontalBias = newBias / 100;
         firstDown.LayoutParameters = firstDownLayout;
     }
 
@@ -198,10 +198,10 @@ public class FieldPositionFragment : Fragment, IObserver
             awayFootball.Visibility = ViewStates.Visible;
         }
 
-        lineOfScrimmageLayout.HorizontalBias = (float)newBias / 100;
+        lineOfScrimmageLayout.HorizontalBias = newBias / 100;
         lineOfScrimmage.LayoutParameters = lineOfScrimmageLayout;
         var firstDownLayout = (ConstraintLayout.LayoutParams)firstDown.LayoutParameters;
-        firstDownLayout.HorizontalBias = (float)firstDownBias / 100;
+        firstDownLayout.HorizontalBias = firstDownBias / 100;
         firstDown.LayoutParameters = firstDownLayout;
     }
     public SpannableString SetDescription(string first, string second)
