@@ -102,7 +102,7 @@ namespace VelriDor.Android.Classes.UI.Games
             this.mForwardArrow = view.FindViewById<ImageView>(Resource.Id.iv_dates_right);
 			this.startupContainer = view.FindViewById<FrameLayout>(Resource.Id.splash_container);
 			this.saveLogo = view.FindViewById<ImageView>(Resource.Id.saoLogo);
-			this.progressBar = ((Activity)Activity)?.FindViewById<ProgressBar>(Resource.Id.progressbar);
+			this.progressBar = Activity?.FindViewById<ProgressBar>(Resource.Id.progressbar);
 
             this.lastDay = mTabLayout?.GetTabAt(0);
             this.currentDay = mTabLayout?.GetTabAt(1);
@@ -451,7 +451,7 @@ namespace VelriDor.Android.Classes.UI.Games
 			gamesViewModel?.IncrementDate();
 			Log.Debug(Class.SimpleName, "Date: " + gamesViewModel?.date.ToString("yyyy-MM-dd"));
 
-			((Activity)Activity)?.RunOnUiThread(() => {
+			Activity?.RunOnUiThread(() => {
 				if (progressBar != null)
 				{
 					progressBar.Visibility = ViewStates.Visible;
@@ -468,7 +468,7 @@ namespace VelriDor.Android.Classes.UI.Games
 
 			gamesViewModel?.DecrementDate();
 
-			((Activity)Activity)?.RunOnUiThread(() => {
+			Activity?.RunOnUiThread(() => {
 				if (progressBar != null)
 				{
 					progressBar.Visibility = ViewStates.Visible;
@@ -480,7 +480,7 @@ namespace VelriDor.Android.Classes.UI.Games
 		{
             try
 			{
-				((Activity)Activity)?.RunOnUiThread(() =>
+				Activity?.RunOnUiThread(() =>
 				{
 					mAdapter?.SetGames(games);
 				});
@@ -506,7 +506,7 @@ namespace VelriDor.Android.Classes.UI.Games
 			Log.Debug(Class.SimpleName, $"selected date: {dates?.selectedDate}");
 			Log.Debug(Class.SimpleName, $"next date: {dates?.nextDate}");
 
-			((Activity)Activity).RunOnUiThread(() =>
+			Activity.RunOnUiThread(() =>
 			{
 				lastDay.SetText(dates?.previousDate);
 				currentDay.SetText(dates?.selectedDate);

@@ -62,7 +62,7 @@ namespace VelriDor.Android.Classes.UI.MyFavorites
         {
             base.OnViewCreated(view, savedInstanceState);
 
-            bottomNavigationView = ((Activity)this.Activity).FindViewById<BottomNavigationView>(Resource.Id.nav_view);
+            bottomNavigationView = this.Activity.FindViewById<BottomNavigationView>(Resource.Id.nav_view);
 
             mTabLayout = view.FindViewById<TabLayout>(Resource.Id.tab_layout);
             mViewPager = view.FindViewById<ViewPager2>(Resource.Id.view_pager);
@@ -153,7 +153,7 @@ namespace VelriDor.Android.Classes.UI.MyFavorites
                 }
                 else
                 {
-                    ((Activity)this.Activity).RunOnUiThread(() =>
+                    this.Activity.RunOnUiThread(() =>
                     {
                         OneSignalSDK.DotNet.OneSignal.Default.PromptForPushNotificationsWithUserResponse();
                     });
@@ -254,7 +254,7 @@ namespace VelriDor.Android.Classes.UI.MyFavorites
 
             settingsButton.Click += (sender, args) =>
             {
-                ((Activity)this.Activity).RunOnUiThread(() =>
+                this.Activity.RunOnUiThread(() =>
                 {
                     var intent = new Intent();
                     intent.SetAction(global::Android.Provider.Settings.ActionApplicationDetailsSettings);

@@ -65,7 +65,7 @@ namespace VelriDor.Android.Classes.UI.PropCast
         public override async void OnViewCreated(View view, Bundle savedInstanceState)
         {
             base.OnViewCreated(view, savedInstanceState);
-            progressBar = ((Activity)Activity).FindViewById<ProgressBar>(Resource.Id.progressbar);
+            progressBar = Activity.FindViewById<ProgressBar>(Resource.Id.progressbar);
             tabLayout = view.FindViewById<TabLayout>(Resource.Id.tabLayout);
             viewPager = view.FindViewById<ViewPager2>(Resource.Id.pager);
             swipeRefresh = view.FindViewById<SwipeRefreshLayout>(Resource.Id.swipeRefresh);
