@@ -199,9 +199,7 @@ public class BetViewHolder : RecyclerView.ViewHolder
     
     public string getFavorite(SAOSet odds)
     {
-        var fav = odds?.spread?.favorite;
-
-        return fav;
+        return odds?.spread?.favorite;
     }
 
     public TextView[] GetTextViews()
