@@ -281,7 +281,7 @@ namespace VelriDor.Android.Classes.UI.Games
         private void SetWinningBetTextViews(TextView tv)
         {
             tv.SetTextColor(Color.Black);
-            tv.SetBackgroundResource(2131230933);
+            tv.SetBackgroundResource(Resource.Drawable.green_rounded_corner_rectangle);
             tv.SetTypeface(Typeface.Default, TypefaceStyle.Bold);
             
         }
@@ -289,7 +289,7 @@ namespace VelriDor.Android.Classes.UI.Games
         private void SetLosingBetTextViews(TextView tv)
         {
             tv.SetTextColor(Utils.GetColor(2131099831));
-            tv.SetBackgroundResource(2131230928);
+            tv.SetBackgroundResource(Resource.Drawable.gray_rounded_corner_rectangle);
             tv.SetTypeface(Typeface.Default, TypefaceStyle.Normal);
         }
     }
