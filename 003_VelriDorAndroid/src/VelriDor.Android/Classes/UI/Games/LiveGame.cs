@@ -5,7 +5,7 @@ namespace VelriDor.Android.Classes.UI.Games
         public JallaTra.Core.Models.SAOGame data { get; set; }
         public override int GetItemType()
         {
-            return 1;
+            return (int)ViewTypes.Live;
         }
     }
 }

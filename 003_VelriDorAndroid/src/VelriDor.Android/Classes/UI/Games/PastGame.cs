@@ -8,7 +8,7 @@ namespace VelriDor.Android.Classes.UI.Games
         
         public override int GetItemType()
         {
-            return -1;
+            return (int)ViewTypes.Past;
         }
     }
 }

@@ -86,7 +86,7 @@ namespace VelriDor.Android.Classes.UI.Games
 
             var currentType = GetItemViewType(position);
 
-            if (position + 1 < ItemCount && currentType != -5)
+            if (position + 1 < ItemCount && currentType != (int)GameCategory.ViewTypes.Header)
             {
                 // Get the View type of the item that follows this one
                 var nextType = GetItemViewType(position + 1);
@@ -94,12 +94,12 @@ namespace VelriDor.Android.Classes.UI.Games
                 gameViewHolder.AddPadding(currentType != nextType);
 
             } 
-            else if (currentType == -5)
+            else if (currentType == (int)GameCategory.ViewTypes.Header)
             {
                 gameViewHolder.AddPadding(false);
             }
 
-            if (currentType.Equals(-5))
+            if (currentType.Equals((int)GameCategory.ViewTypes.Header))
             {
                 GameHeaderViewHolder gameHeaderViewHolder = gameViewHolder as GameHeaderViewHolder;
                 GameHeader gameHeader = games[position] as GameHeader; 
@@ -135,15 +135,15 @@ namespace VelriDor.Android.Classes.UI.Games
 
             switch (currentType)
             {
-                case 1:
+                case (int)GameCategory.ViewTypes.Live:
                     (gameViewHolder as LiveGameViewHolder)?.BindLiveGame(game);
                     break;
 
-                case -1:
+                case (int)GameCategory.ViewTypes.Past:
                     (gameViewHolder as PastGameViewHolder)?.BindPastGame(game);
                     break;
 
-                case -3:
+                case (int)GameCategory.ViewTypes.Upcoming:
                     UpcomingGameViewHolder upcomingHolder = gameViewHolder as UpcomingGameViewHolder;
                     upcomingHolder?.BindUpcomingGame(game);
                     if (games[position].hasPicks)
@@ -157,7 +157,7 @@ namespace VelriDor.Android.Classes.UI.Games
 
                     break;
                 
-                case -5:
+                case (int)GameCategory.ViewTypes.Header:
                     GameHeaderViewHolder holder3 = gameViewHolder as GameHeaderViewHolder;
                     GameHeader gameHeader2 = games[position] as GameHeader;
                     holder3.BindView(gameHeader2.state);
@@ -171,19 +171,19 @@ namespace VelriDor.Android.Classes.UI.Games
         {
             switch (viewType)
             {
-                case 1:
+                case (int)GameCategory.ViewTypes.Live:
                     var LiveView = LayoutInflater.From(parentActivity)
                         ?.Inflate(2131624305, parent, false);
                     return new LiveGameViewHolder(LiveView, parentActivity, hasPremiumProduct);
-                case -1:
+                case (int)GameCategory.ViewTypes.Past:
                     var PastView = LayoutInflater.From(parentActivity)
                         ?.Inflate(2131624305, parent, false);
                     return new PastGameViewHolder(PastView, parentActivity, hasPremiumProduct);
-                case -3:
+                case (int)GameCategory.ViewTypes.Upcoming:
                     var UpcomingView = LayoutInflater.From(parentActivity)
                         ?.Inflate(2131624305, parent, false);
                     return new UpcomingGameViewHolder(UpcomingView, parentActivity, hasPremiumProduct);
-                case -5:
+                case (int)GameCategory.ViewTypes.Header:
                     var v = LayoutInflater.From(parentActivity)
                         ?.Inflate(2131624307, parent, false);
                     return new GameHeaderViewHolder(v, parentActivity, hasPremiumProduct);
@@ -350,7 +350,7 @@ namespace VelriDor.Android.Classes.UI.Games
                 return false;
             }
 
-            return games[position].GetItemType() == -5;
+            return games[position].GetItemType() == (int)GameCategory.ViewTypes.Header;
 
         }
 

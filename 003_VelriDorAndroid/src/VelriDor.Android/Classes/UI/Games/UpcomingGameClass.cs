@@ -9,7 +9,7 @@ namespace VelriDor.Android.Classes.UI.Games
 
         public override int GetItemType()
         {
-            return -3;
+            return (int)ViewTypes.Upcoming;
         }
     }
 }
