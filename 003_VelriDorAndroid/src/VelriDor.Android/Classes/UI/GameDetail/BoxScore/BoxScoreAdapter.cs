@@ -45,7 +45,7 @@ public class BoxScoreAdapter : RecyclerView.Adapter
 
         switch (type)
         {
-            case -1:
+            case BoxScoreListItem.DATA:
                 vh.isHeaderRow = false;
                 var statRow = boxScoreItems[position] as BoxScoreStatItem;
                 if (statRow?.stats != null)
@@ -63,7 +63,7 @@ public class BoxScoreAdapter : RecyclerView.Adapter
                     vh.ItemView.SetBackgroundColor(Color.White);
                 }
                 break;
-            case 1:
+            case BoxScoreListItem.HEADER:
                 vh.isHeaderRow = true;
                 if (boxScoreItems[position] is BoxScoreHeaderItem headerRow && headerRow.columns != null)
                 {
