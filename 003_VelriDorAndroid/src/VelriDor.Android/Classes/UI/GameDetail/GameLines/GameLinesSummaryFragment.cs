@@ -193,7 +193,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.GameLines
             {
                 awayFlagMain.SetImageResource(Resource.Drawable.away_rect1);
                 awayFlagStripe.SetImageResource(Resource.Drawable.away_rect2);
-                if ((int) Build.VERSION.SdkInt >= 21)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
                 {
                     awayFlagMain.ImageTintList =
                         global::Android.Content.Res.ColorStateList.ValueOf(Color.ParseColor("#1a155c"));
@@ -205,7 +205,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.GameLines
             {
                 awayFlagMain.SetImageResource(Resource.Drawable.away_rect1);
                 awayFlagStripe.SetImageResource(Resource.Drawable.away_rect2);
-                if ((int) Build.VERSION.SdkInt >= 21)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
                 {
                     awayFlagMain.ImageTintList =
                         global::Android.Content.Res.ColorStateList.ValueOf(Color.ParseColor(awayColors?.primary ?? "#1a155c"));
@@ -222,7 +222,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.GameLines
                 homeFlagMain.SetImageResource(Resource.Drawable.away_rect1);
                 homeFlagStripe.SetImageResource(Resource.Drawable.away_rect2);
 
-                if ((int) Build.VERSION.SdkInt >= 21)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
                 {
                     homeFlagMain.ImageTintList =
                         global::Android.Content.Res.ColorStateList.ValueOf(Color.ParseColor("#cf4845"));
@@ -234,7 +234,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.GameLines
             {
                 homeFlagMain.SetImageResource(Resource.Drawable.away_rect1);
                 homeFlagStripe.SetImageResource(Resource.Drawable.away_rect2);
-                if ((int) Build.VERSION.SdkInt >= 21)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
                 {
                     homeFlagMain.ImageTintList =
                         global::Android.Content.Res.ColorStateList.ValueOf(Color.ParseColor(homeColors.primary ?? "#cf4845"));

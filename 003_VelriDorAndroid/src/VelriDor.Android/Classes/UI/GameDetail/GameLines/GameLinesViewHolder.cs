@@ -413,7 +413,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.GameLines
                 awayFlagMain.SetImageResource(Resource.Drawable.flagbase);
                 awayFlagStripe.SetImageResource(Resource.Drawable.flag_stripe);
 
-                if ((int)Build.VERSION.SdkInt >= 21)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
                 {
                     awayFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor("#1a155c"));
                     awayFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor("#d66835"));
@@ -424,7 +424,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.GameLines
             awayFlagMain.SetImageResource(Resource.Drawable.flagbase);
             awayFlagStripe.SetImageResource(Resource.Drawable.flag_stripe);
 
-            if ((int)Build.VERSION.SdkInt >= 21)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
                 awayFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(awayColors?.primary ?? "#1a155c"));
                 awayFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(awayColors?.secondary ?? "#d66835"));
@@ -439,7 +439,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.GameLines
                 homeFlagMain.SetImageResource(Resource.Drawable.flagbase);
                 homeFlagStripe.SetImageResource(Resource.Drawable.flag_stripe);
 
-                if ((int)Build.VERSION.SdkInt >= 21)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
                 {
                     homeFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor("#cf4845"));
                     homeFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor("#c5d151"));
@@ -450,7 +450,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.GameLines
             homeFlagMain.SetImageResource(Resource.Drawable.flagbase);
             homeFlagStripe.SetImageResource(Resource.Drawable.flag_stripe);
 
-            if ((int)Build.VERSION.SdkInt >= 21)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
                 homeFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(homeColors?.primary ?? "#cf4845"));
                 homeFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(homeColors?.secondary ?? "#c5d151"));

@@ -197,7 +197,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.LineMovements
             {
                 awayFlagMain.SetImageResource(Resource.Drawable.ic_team_flag);
                 awayFlagStripe.SetImageResource(Resource.Drawable.ic_team_flag_stripe);
-                if ((int)Build.VERSION.SdkInt < 21) return;
+                if (Build.VERSION.SdkInt < BuildVersionCodes.Lollipop) return;
                 // Default colors
                 awayFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor("#1a155c"));
                 awayFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor("#d66835"));
@@ -205,7 +205,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.LineMovements
             }
             awayFlagMain.SetImageResource(Resource.Drawable.ic_team_flag);
             awayFlagStripe.SetImageResource(Resource.Drawable.ic_team_flag_stripe);
-            if ((int)Build.VERSION.SdkInt < 21) return; //Lollipop added runtime support for vector drawables so this supresses warnings since we explicitly check for Api 21+
+            if (Build.VERSION.SdkInt < BuildVersionCodes.Lollipop) return; //Lollipop added runtime support for vector drawables so this supresses warnings since we explicitly check for Api 21+
             awayFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(awayColors?.primary));
             awayFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(awayColors?.secondary));
         }
@@ -216,7 +216,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.LineMovements
             {
                 homeFlagMain.SetImageResource(Resource.Drawable.ic_team_flag);
                 homeFlagStripe.SetImageResource(Resource.Drawable.ic_team_flag_stripe);
-                if ((int)Build.VERSION.SdkInt < 21) return;
+                if (Build.VERSION.SdkInt < BuildVersionCodes.Lollipop) return;
                 // Default colors
                 homeFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor("#cf4845"));
                 homeFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor("#c5d151"));
@@ -224,7 +224,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.LineMovements
             }
             homeFlagMain.SetImageResource(Resource.Drawable.ic_team_flag);
             homeFlagStripe.SetImageResource(Resource.Drawable.ic_team_flag_stripe);
-            if ((int)Build.VERSION.SdkInt < 21) return; //Lollipop added runtime support for vector drawables so this supresses warnings since we explicitly check for Api 21+
+            if (Build.VERSION.SdkInt < BuildVersionCodes.Lollipop) return; //Lollipop added runtime support for vector drawables so this supresses warnings since we explicitly check for Api 21+
             homeFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(homeColors.primary));
             homeFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(homeColors.secondary));
         }

@@ -138,7 +138,7 @@ public class ScoreSummaryFragment : Fragment, IObserver, Bumptech.Glide.Request.
             awayFlagMain.SetImageResource(Resource.Drawable.battleflag1);
             awayFlagStripe.SetImageResource(Resource.Drawable.battleflag2);
 
-            if ((int)Build.VERSION.SdkInt < 21)
+            if (Build.VERSION.SdkInt < BuildVersionCodes.Lollipop)
             {
                 return;
             }
@@ -152,7 +152,7 @@ public class ScoreSummaryFragment : Fragment, IObserver, Bumptech.Glide.Request.
         awayFlagMain.SetImageResource(Resource.Drawable.battleflag1);
         awayFlagStripe.SetImageResource(Resource.Drawable.battleflag2);
 
-        if ((int)Build.VERSION.SdkInt < 21)
+        if (Build.VERSION.SdkInt < BuildVersionCodes.Lollipop)
         {
             return;
         }
@@ -168,7 +168,7 @@ public class ScoreSummaryFragment : Fragment, IObserver, Bumptech.Glide.Request.
             homeFlagMain.SetImageResource(Resource.Drawable.battleflag1);
             homeFlagStripe.SetImageResource(Resource.Drawable.battleflag2);
 
-            if ((int)Build.VERSION.SdkInt < 21)
+            if (Build.VERSION.SdkInt < BuildVersionCodes.Lollipop)
             {
                 return;
             }
@@ -182,7 +182,7 @@ public class ScoreSummaryFragment : Fragment, IObserver, Bumptech.Glide.Request.
         homeFlagMain.SetImageResource(Resource.Drawable.battleflag1);
         homeFlagStripe.SetImageResource(Resource.Drawable.battleflag2);
 
-        if ((int)Build.VERSION.SdkInt < 21)
+        if (Build.VERSION.SdkInt < BuildVersionCodes.Lollipop)
         {
             return;
         }
