@@ -22,26 +22,26 @@ namespace VelriDor.Android.Classes.UI.Games
         public void BindView(String headerState) {
             switch(headerState)
             {
-                case "LIVE":
+                case GameHeader.LIVE:
                 {
                     category.Text = headerState;
                     closing.Visibility = ViewStates.Visible;
                     score.Visibility = ViewStates.Visible;
                     break;
                 }
-                case "FUTURE":{
+                case GameHeader.FUTURE:{
                     category.Text = "SCHEDULED";
                     closing.Visibility = ViewStates.Gone;
                     score.Visibility = ViewStates.Gone;
                     break;
                 }
-                case "PAST":{
+                case GameHeader.PAST:{
                     category.Text = "FINAL";
                     closing.Visibility = ViewStates.Gone;
                     score.Visibility = ViewStates.Gone;
                     break;
                 }
-                case "POSTPONED":{
+                case GameHeader.POSTPONED:{
                     category.Text = "POSTPONED";
                     closing.Visibility = ViewStates.Gone;
                     score.Visibility = ViewStates.Gone;

@@ -314,22 +314,22 @@ namespace VelriDor.Android.Classes.UI.Games
             GameHeader gameHeader = games[headerPosition] as GameHeader;
             switch (gameHeader.state)
             {
-                case "LIVE":
+                case GameHeader.LIVE:
                     state.Text = gameHeader.state;
                     liveStateView.Visibility = ViewStates.Visible;
                     stateLiveText.Visibility = ViewStates.Visible;
                     break;
-                case "POSTPONED":
+                case GameHeader.POSTPONED:
                     state.Text = "POSTPONED";
                     liveStateView.Visibility = ViewStates.Gone;
                     stateLiveText.Visibility = ViewStates.Gone;
                     break;
-                case "FUTURE":
+                case GameHeader.FUTURE:
                     state.Text = "SCHEDULED";
                     liveStateView.Visibility = ViewStates.Gone;
                     stateLiveText.Visibility = ViewStates.Gone;
                     break;
-                case "PAST":
+                case GameHeader.PAST:
                     state.Text = "FINAL";
                     liveStateView.Visibility = ViewStates.Gone;
                     stateLiveText.Visibility = ViewStates.Gone;
