@@ -250,16 +250,14 @@ namespace VelriDor.Android.Classes.UI.Splits
             this.homeTeam.Text = game.home?.hashtag ?? "";
             this.awayTeam.Text = game.away?.hashtag ?? "";
 
+            SetSpreadBetBar(game);
+            SetSpreadMoneyBar(game);
+
             if (game.odds?.current == null)
             {
-                SetSpreadBetBar(game);
-                SetSpreadMoneyBar(game);
                 ClearBestOdds();
                 return;
             };
-
-            SetSpreadBetBar(game);
-            SetSpreadMoneyBar(game);
 
             if (homeBetBar.Drawable is LayerDrawable layerDrawable)
             {
