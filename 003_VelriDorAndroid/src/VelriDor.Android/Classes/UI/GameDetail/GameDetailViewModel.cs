@@ -377,6 +377,18 @@ namespace VelriDor.Android.Classes.UI.GameDetail
             this.isLive.PostValue(new Java.Lang.Boolean(isLive));
         }
 
+        static readonly System.Runtime.CompilerServices.ConditionalWeakTable<List<SAOPlay>, object> reversedPlays = new();
+
+        /// <summary>Reverses a live possession's plays, newest first, once: the scoring plays' observers run again on every update of the same game.</summary>
+        public static void ReversePlaysOnce(List<SAOPlay> plays)
+        {
+            if (plays != null && !reversedPlays.TryGetValue(plays, out _))
+            {
+                plays.Reverse();
+                reversedPlays.Add(plays, new object());
+            }
+        }
+
       
 
         public async Task<SAOMatchupsRootObject> GetMatchupsRootObject()

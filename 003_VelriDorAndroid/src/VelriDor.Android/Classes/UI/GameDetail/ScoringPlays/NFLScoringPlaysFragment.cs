@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Android.OS;
 using Android.Views;
 using AndroidX.Lifecycle;
@@ -18,7 +17,6 @@ namespace VelriDor.Android.Classes.UI.GameDetail.ScoringPlays {
         GameDetailViewModel viewModel;
         RecyclerView recyclerView;
         PossessionAdapter playsAdapter;
-        static readonly ConditionalWeakTable<object, object> reversedPlays = new();
 
         public override void OnCreate(Bundle savedInstanceState) {
             base.OnCreate(savedInstanceState);
@@ -68,10 +66,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.ScoringPlays {
             List<SAOPossession> lastPossessions = null;
             if(viewModel.IsLive()) {
                 lastPossessions = game.possessions.TakeLast(1).ToList();
-                if(lastPossessions[0]?.plays is { } plays && !reversedPlays.TryGetValue(plays, out _)) {
-                    plays.Reverse();
-                    reversedPlays.Add(plays, new object());
-                }
+                GameDetailViewModel.ReversePlaysOnce(lastPossessions[0].plays);
             } else {
                 lastPossessions = DataManager.Manager.getScoringPlays(game.possessions);
             }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Views;
@@ -23,7 +22,6 @@ public class MLBRecentPlaysFragment : AndroidX.Fragment.App.Fragment, AndroidX.L
     TextView pitcherName, pitcherStats;
     ImageView ballOne, ballTwo, ballThree, strikeOne, strikeTwo, outOne, outTwo, firstBase, secondBase, thirdBase;
     AndroidX.RecyclerView.Widget.RecyclerView possessionRecycler;
-    static readonly ConditionalWeakTable<object, object> reversedPlays = new();
     
     public override void OnCreate(global::Android.OS.Bundle? savedInstanceState)
     {
@@ -149,11 +147,7 @@ public class MLBRecentPlaysFragment : AndroidX.Fragment.App.Fragment, AndroidX.L
         if (viewModel.IsLive())
         {
             possession = oddsGame.possessions?.TakeLast(1).ToList();
-            if (possession is { Count: > 0 } && possession[0]?.plays is { } plays && !reversedPlays.TryGetValue(plays, out _))
-            {
-                plays.Reverse();
-                reversedPlays.Add(plays, new object());
-            }
+            if (possession is { Count: > 0 }) GameDetailViewModel.ReversePlaysOnce(possession[0]?.plays);
         }  else if (oddsGame.possessions != null) possession = DataManager.Manager.getScoringPlays(oddsGame.possessions);
         else return;
 
