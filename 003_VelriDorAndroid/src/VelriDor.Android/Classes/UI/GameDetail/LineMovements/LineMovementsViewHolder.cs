@@ -206,8 +206,8 @@ namespace VelriDor.Android.Classes.UI.GameDetail.LineMovements
             awayFlagMain.SetImageResource(Resource.Drawable.ic_team_flag);
             awayFlagStripe.SetImageResource(Resource.Drawable.ic_team_flag_stripe);
             if (Build.VERSION.SdkInt < BuildVersionCodes.Lollipop) return; //Lollipop added runtime support for vector drawables so this supresses warnings since we explicitly check for Api 21+
-            awayFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(awayColors?.primary));
-            awayFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(awayColors?.secondary));
+            awayFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(awayColors?.primary ?? "#1a155c"));
+            awayFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(awayColors?.secondary ?? "#d66835"));
         }
 
         private void SetHomeFlagColors(SAOColors homeColors)
@@ -225,8 +225,8 @@ namespace VelriDor.Android.Classes.UI.GameDetail.LineMovements
             homeFlagMain.SetImageResource(Resource.Drawable.ic_team_flag);
             homeFlagStripe.SetImageResource(Resource.Drawable.ic_team_flag_stripe);
             if (Build.VERSION.SdkInt < BuildVersionCodes.Lollipop) return; //Lollipop added runtime support for vector drawables so this supresses warnings since we explicitly check for Api 21+
-            homeFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(homeColors.primary));
-            homeFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(homeColors.secondary));
+            homeFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(homeColors.primary ?? "#cf4845"));
+            homeFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(homeColors.secondary ?? "#c5d151"));
         }
 
         public bool OnLoadFailed(GlideException p0, Java.Lang.Object p1, ITarget p2, bool p3)
