@@ -140,8 +140,8 @@ namespace VelriDor.Android.Classes.UI.Odds
 
             if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
-                awayFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(awayColors?.primary));
-                awayFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(awayColors?.secondary));
+                awayFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(awayColors?.primary ?? "#1a155c"));
+                awayFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(awayColors?.secondary ?? "#d66835"));
             }
         }
 
@@ -165,8 +165,8 @@ namespace VelriDor.Android.Classes.UI.Odds
 
             if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
-                homeFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(homeColors.primary));
-                homeFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(homeColors.secondary));
+                homeFlagMain.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(homeColors.primary ?? "#cf4845"));
+                homeFlagStripe.ImageTintList = ColorStateList.ValueOf(Color.ParseColor(homeColors.secondary ?? "#c5d151"));
             }
            
 
