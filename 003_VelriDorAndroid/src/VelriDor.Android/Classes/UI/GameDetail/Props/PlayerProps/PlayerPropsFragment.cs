@@ -149,11 +149,6 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Props.PlayerProps
                     }
                 }
             }
-            else
-            {
-                global::Android.Util.Log.Debug(Class.SimpleName, "setting up player props observer");
-                viewModel?.playerPropsDictionary.Observe(this, this);
-            }
         }
 
         public override void OnDestroyView()
