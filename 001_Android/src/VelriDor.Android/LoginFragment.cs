@@ -148,7 +148,7 @@ namespace VelriDor.Android
                     UserObject thisUser = JsonConvert.DeserializeObject<UserObject>(result, Utils.DefaultSerializerSettings);
                     DataManager.Manager.thisUser = thisUser;
                     Preferences.Set("USERNAME", username);
-                    Preferences.Set("PASSWORD", password);
+                    SecureStorage.SetAsync("PASSWORD", password);
                     return true;
                 }
             }

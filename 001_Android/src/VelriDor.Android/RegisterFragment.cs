@@ -196,7 +196,7 @@ namespace VelriDor.Android
                     JsonConvert.DeserializeObject<UserObject>(result, Utils.DefaultSerializerSettings);
                 DataManager.Manager.thisUser = userObj;
                 Preferences.Set("USERNAME", username);
-                Preferences.Set("PASSWORD", password);
+                await SecureStorage.SetAsync("PASSWORD", password);
 
                 bool success = await Utils.Login(this.email.Text, password);
                 if (success && userObj != null)

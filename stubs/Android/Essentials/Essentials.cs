@@ -1,4 +1,4 @@
-// Stand-in for Microsoft.Maui.Storage/ApplicationModel and Xamarin.Essentials: Preferences kept in the device's preference file.
+// Stand-in for Microsoft.Maui.Storage/ApplicationModel and Xamarin.Essentials: Preferences kept in the device's preference file; SecureStorage, whose Keystore can't be had, kept in memory only, never in the device's files.
 using Android.Content.PM;
 using Android.Host;
 namespace Microsoft.Maui.Storage {
@@ -29,6 +29,12 @@ namespace Microsoft.Maui.Storage {
 		}
 	}
 }
+namespace Microsoft.Maui.Storage {
+	public static class SecureStorage {
+		internal static readonly System.Collections.Concurrent.ConcurrentDictionary<string, string> Values = new();
+		public static System.Threading.Tasks.Task SetAsync(string key, string value) { Values[key] = value; return System.Threading.Tasks.Task.CompletedTask; }
+	}
+}
 namespace Microsoft.Maui.ApplicationModel {
 	public static class Platform { public static void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults) { } }
 }
@@ -41,4 +47,5 @@ namespace Xamarin.Essentials {
 		public static T Get<T>(string key, T defaultValue) => Microsoft.Maui.Storage.Preferences.Get(key, defaultValue);
 		public static void Set<T>(string key, T value) => Microsoft.Maui.Storage.Preferences.Set(key, value);
 	}
+	public static class SecureStorage { public static System.Threading.Tasks.Task SetAsync(string key, string value) => Microsoft.Maui.Storage.SecureStorage.SetAsync(key, value); }
 }

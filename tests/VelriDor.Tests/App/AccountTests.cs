@@ -82,6 +82,7 @@ namespace VelriDor.Tests.App
             Assert.Contains("toast: \"Login Failed\"", device.Screen());
             LogIn(device, "carol@example.com", "secret1");
             Assert.Contains("account TextView \"Logout\"", device.Screen());
+            Assert.DoesNotContain("secret1", System.IO.File.ReadAllText(System.IO.Path.Combine(device.DataDir, "shared_prefs.json")));
             Assert.Empty(device.Crashes);
         }
 

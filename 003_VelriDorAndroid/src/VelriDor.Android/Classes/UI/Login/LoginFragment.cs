@@ -199,7 +199,7 @@ namespace VelriDor.Android.Classes.UI.Login
 
                         DataManager.Manager.thisUser = userObject;
                         Preferences.Set("USERNAME", username);
-                        Preferences.Set("PASSWORD", password);
+                        SecureStorage.SetAsync("PASSWORD", password);
 
                         if (DataManager.Manager?.thisUser != null)
                         {

@@ -238,7 +238,7 @@ public class AccountRegistrationFragment : Fragment, IDialogInterfaceOnDismissLi
                     DataManager.Manager.thisUser = user;
 
                     Microsoft.Maui.Storage.Preferences.Set("USERNAME", username);
-                    Microsoft.Maui.Storage.Preferences.Set("PASSWORD", password);
+                    await Microsoft.Maui.Storage.SecureStorage.SetAsync("PASSWORD", password);
 
 
                     var isLogged = await Utils.Login(this.email.Text, password);
