@@ -77,12 +77,15 @@ namespace VelriDor.Android
             catch (System.Exception e)
             {
                 Console.WriteLine(e.Message);
-                AlertDialog.Builder builder = new AlertDialog.Builder(Activity);
-                builder.SetTitle("Error");
-                builder.SetMessage(e.ToString());
-                builder.SetCancelable(true);
-                builder.SetPositiveButton("Ok", delegate {});
-                builder.Show();
+                Activity?.RunOnUiThread(() =>
+                {
+                    AlertDialog.Builder builder = new AlertDialog.Builder(Activity);
+                    builder.SetTitle("Error");
+                    builder.SetMessage(e.ToString());
+                    builder.SetCancelable(true);
+                    builder.SetPositiveButton("Ok", delegate {});
+                    builder.Show();
+                });
             }
         }
         

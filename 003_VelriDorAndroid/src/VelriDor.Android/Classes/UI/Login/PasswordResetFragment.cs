@@ -79,29 +79,35 @@ namespace VelriDor.Android.Classes.UI.Login
             {
                 Console.WriteLine(e.Message);
 
-                var alertDialog = new AndroidX.AppCompat.App.AlertDialog.Builder(Activity);
-                alertDialog.SetTitle("Error");
-                alertDialog.SetMessage(e.ToString());
-                alertDialog.SetCancelable(true);
-
-                alertDialog.SetPositiveButton("Ok", delegate (object? sender, DialogClickEventArgs? args)
+                Activity?.RunOnUiThread(() =>
                 {
+                    var alertDialog = new AndroidX.AppCompat.App.AlertDialog.Builder(Activity);
+                    alertDialog.SetTitle("Error");
+                    alertDialog.SetMessage(e.ToString());
+                    alertDialog.SetCancelable(true);
+
+                    alertDialog.SetPositiveButton("Ok", delegate (object? sender, DialogClickEventArgs? args)
+                    {
+                    });
+                    alertDialog.Show();
                 });
-                alertDialog.Show();
             }
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
 
-                var alertDialog = new AndroidX.AppCompat.App.AlertDialog.Builder(Activity);
-                alertDialog.SetTitle("Error");
-                alertDialog.SetMessage(e.ToString());
-                alertDialog.SetCancelable(true);
-
-                alertDialog.SetPositiveButton("Ok", delegate (object? sender, DialogClickEventArgs? args)
+                Activity?.RunOnUiThread(() =>
                 {
+                    var alertDialog = new AndroidX.AppCompat.App.AlertDialog.Builder(Activity);
+                    alertDialog.SetTitle("Error");
+                    alertDialog.SetMessage(e.ToString());
+                    alertDialog.SetCancelable(true);
+
+                    alertDialog.SetPositiveButton("Ok", delegate (object? sender, DialogClickEventArgs? args)
+                    {
+                    });
+                    alertDialog.Show();
                 });
-                alertDialog.Show();
             }
         }
 
