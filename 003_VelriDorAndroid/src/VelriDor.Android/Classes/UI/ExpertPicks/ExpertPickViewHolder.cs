@@ -122,6 +122,8 @@ namespace VelriDor.Android.Classes.UI.ExpertPicks
             ratingStars = itemView.FindViewById<TextView>(Resource.Id.ratingStars);
 
             favoriteStar = itemView.FindViewById<ImageView>(Resource.Id.favorite_star);
+
+            upsellImage.Click += delegate { ItemView.FindNavController().Navigate(Resource.Id.premiumFragment); };
         }
 
         public void BindView(SAOPremiumPick pick, SAOGame saoGame = null, bool isMatchUp = false)
@@ -230,9 +232,9 @@ namespace VelriDor.Android.Classes.UI.ExpertPicks
                 Log.Debug(Class.SimpleName, game?.sport + " marketing visible");
             }
 
+            game = saoGame;
             if (saoGame != null)
             {
-                game = saoGame;
                 SetGameInfo(saoGame);
             }
 
@@ -249,8 +251,6 @@ namespace VelriDor.Android.Classes.UI.ExpertPicks
                 Log.Debug(Class.SimpleName, game?.sport + " upsell visible");
 
             }
-
-            upsellImage.Click += delegate { ItemView.FindNavController().Navigate(Resource.Id.premiumFragment); };
 
             SetPickIcon(pick);
             ShowMatchupButton();
