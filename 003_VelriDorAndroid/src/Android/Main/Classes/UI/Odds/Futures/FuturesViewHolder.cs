@@ -124,9 +124,9 @@ namespace VelriDor.Android.Classes.UI.Odds.Futures
                 {
                     bookButton.Visibility = ViewStates.Gone;
                 }
-                int? bestMoneyline = DataManager.Manager.getMoneyline(true, odds.comparison.Values.ToList());
+                int? bestMoneyline = DataManager.Manager.getMoneyline(true, odds.comparison?.Values.ToList());
                 string bookName = books?.Find(x => x.sysname == odds.status)?.name.ToLower();
-                SAOOdds book = bookName != null && odds.comparison.ContainsKey(bookName) ? odds.comparison[bookName] : null;
+                SAOOdds book = bookName != null && odds.comparison?.ContainsKey(bookName) == true ? odds.comparison[bookName] : null;
                 bestOddText.Text = bestMoneyline + " • " + books.Find(x => x.name == bookName)?.displayname ?? bookName;
                 bestOddText.Visibility = global::Android.Views.ViewStates.Visible;
             }
