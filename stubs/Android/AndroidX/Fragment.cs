@@ -295,14 +295,16 @@ namespace AndroidX.Fragment.App {
 	}
 	public abstract class FragmentPagerAdapter : AndroidX.ViewPager.Widget.PagerAdapter {
 		internal readonly FragmentManager Fm;
-		readonly Dictionary<int, Fragment> made = new();
+		readonly Dictionary<long, Fragment> made = new();
 		protected FragmentPagerAdapter(FragmentManager fm) { Fm = fm; }
 		protected FragmentPagerAdapter(FragmentManager fm, int behavior) { Fm = fm; }
 		public abstract Fragment GetItem(int position);
+		// as on Android, a page's fragment is found again by its item id, which is its position unless the adapter says otherwise
+		public virtual long GetItemId(int position) => position;
 		public override JObject InstantiateItem(ViewGroup container, int position) {
-			var tag = "android:switcher:" + container.Parent?.Id + ":" + position;
+			var tag = "android:switcher:" + container.Parent?.Id + ":" + GetItemId(position);
 			foreach (var o in Fm.Fragments.Where(o => o.Tag != tag && o.Tag?.StartsWith("android:switcher:" + container.Parent?.Id + ":") == true)) { o.MaxState = 5; o.MoveTo(Math.Min(o.State, 5)); }
-			if (!made.TryGetValue(position, out var f)) made[position] = f = Fm.FindFragmentByTag(tag) ?? GetItem(position);
+			if (!made.TryGetValue(GetItemId(position), out var f)) made[GetItemId(position)] = f = Fm.FindFragmentByTag(tag) ?? GetItem(position);
 			if (!Fm.Has(f)) Fm.Add(f, 0, container, tag); else { f.Container = container; f.MoveTo(Fm.Target(f)); }
 			return f;
 		}

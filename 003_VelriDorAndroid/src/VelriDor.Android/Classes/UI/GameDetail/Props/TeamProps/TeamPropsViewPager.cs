@@ -26,6 +26,11 @@ public class TeamPropsViewPager : FragmentPagerAdapter
         return TeamPropsFragment.NewInstance(this.propsKeys[position]);
     }
 
+    public override long GetItemId(int position)
+    {
+        return new Java.Lang.String(this.propsKeys[position]).GetHashCode();
+    }
+
     public override ICharSequence GetPageTitleFormatted(int position)
     {
         return new Java.Lang.String(this.propsKeys[position]);
