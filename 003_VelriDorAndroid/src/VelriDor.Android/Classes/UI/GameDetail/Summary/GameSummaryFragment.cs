@@ -35,7 +35,7 @@ namespace VelriDor.Android.Classes.UI.GameDetail.Summary {
             base.OnCreate(savedInstanceState);
 
             viewModel = new ViewModelProvider(RequireActivity()).Get(Java.Lang.Class.FromType(typeof(GameDetailViewModel))) as GameDetailViewModel;
-            if(viewModel != null) {
+            if(viewModel != null && game != null) {
                 viewModel.game = new Game() {
                     saoGame = game
                 };
