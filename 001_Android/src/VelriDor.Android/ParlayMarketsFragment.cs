@@ -5,6 +5,7 @@ using AndroidX.RecyclerView.Widget;
 using Android.OS;
 using Android.Views;
 using JallaTra.Core.Models;
+using Newtonsoft.Json;
 using SharedParlayIQ;
 using static VelriDor.Android.ParlayMarketsFragment;
 
@@ -25,10 +26,14 @@ namespace VelriDor.Android
         private ParlayMarketsAdapter adapter;
         public static ParlayMarketsFragment NewInstance(List<SAOOdds> odds, SAOGame game)
         {
+            var args = new Bundle();
+            args.PutString("ODDS_DETAIL", JsonConvert.SerializeObject(odds, Utils.DefaultSerializerSettings));
+            args.PutString("GAME_DETAIL", JsonConvert.SerializeObject(game, Utils.DefaultSerializerSettings));
             var frag = new ParlayMarketsFragment
             {
                 odds = odds,
                 game = game,
+                Arguments = args
             };
 
             return frag;
@@ -37,6 +42,11 @@ namespace VelriDor.Android
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            if (game == null)
+            {
+                odds = JsonConvert.DeserializeObject<List<SAOOdds>>(Arguments?.GetString("ODDS_DETAIL") ?? "null", Utils.DefaultSerializerSettings);
+                game = JsonConvert.DeserializeObject<SAOGame>(Arguments?.GetString("GAME_DETAIL") ?? "null", Utils.DefaultSerializerSettings);
+            }
             viewModel = new ViewModelProvider(RequireActivity()).Get(Java.Lang.Class.FromType(typeof(ParlayViewModel))) as ParlayViewModel;
         }
 

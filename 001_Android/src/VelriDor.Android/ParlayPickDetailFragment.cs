@@ -5,6 +5,7 @@ using AndroidX.Fragment.App;
 using AndroidX.RecyclerView.Widget;
 using JallaTra.Core.Models;
 using System.Collections.Generic;
+using Newtonsoft.Json;
  
 using SharedParlayIQ;
 
@@ -19,16 +20,25 @@ namespace VelriDor.Android
 
 	    public static ParlayPickDetailFragment NewInstance(List<SAOPremiumPick> premiumPicks, SAOGame game)
 	    {
+		    var args = new Bundle();
+		    args.PutString("PREMIUM_PICKS", JsonConvert.SerializeObject(premiumPicks, Utils.DefaultSerializerSettings));
+		    args.PutString("GAME_DETAIL", JsonConvert.SerializeObject(game, Utils.DefaultSerializerSettings));
 		    return new ParlayPickDetailFragment()
 		    {
 			    premiumPicks = premiumPicks,
-			    game = game
+			    game = game,
+			    Arguments = args
 		    };
 	    }
 
 	    public override void OnCreate(Bundle savedInstanceState)
 	    {
 		    base.OnCreate(savedInstanceState);
+		    if (game == null)
+		    {
+			    premiumPicks = JsonConvert.DeserializeObject<List<SAOPremiumPick>>(Arguments?.GetString("PREMIUM_PICKS") ?? "[]", Utils.DefaultSerializerSettings);
+			    game = JsonConvert.DeserializeObject<SAOGame>(Arguments?.GetString("GAME_DETAIL") ?? "null", Utils.DefaultSerializerSettings);
+		    }
 	    }
 
 	    public override void OnAttach(Context context)

@@ -3,6 +3,7 @@ using Android.Views;
 using AndroidX.Fragment.App;
 using AndroidX.Lifecycle;
 using JallaTra.Core.Models;
+using Newtonsoft.Json;
 using Xamarin.Jetbrains.Annotations;
 using Java.Lang;
 using SharedParlayIQ;
@@ -18,16 +19,24 @@ namespace VelriDor.Android
 		SAOGame game;
 
 		public static ParlayPicksAccessFragment NewInstance(SAOParlayIQRoot saoParlayIqRoot, SAOGame gameId) {
+			var args = new Bundle();
+			args.PutString("PARLAY_ROOT", JsonConvert.SerializeObject(saoParlayIqRoot, Utils.DefaultSerializerSettings));
+			args.PutString("GAME_DETAIL", JsonConvert.SerializeObject(gameId, Utils.DefaultSerializerSettings));
 			return new ParlayPicksAccessFragment() {
 				game = gameId,
 				originalRoot = saoParlayIqRoot,
-				root = saoParlayIqRoot
+				root = saoParlayIqRoot,
+				Arguments = args
 			};
 		}
 
 		public override void OnCreate(Bundle savedInstanceState)
 		{
 			base.OnCreate(savedInstanceState);
+			if (game == null) {
+				originalRoot = root = JsonConvert.DeserializeObject<SAOParlayIQRoot>(Arguments?.GetString("PARLAY_ROOT") ?? "null", Utils.DefaultSerializerSettings);
+				game = JsonConvert.DeserializeObject<SAOGame>(Arguments?.GetString("GAME_DETAIL") ?? "null", Utils.DefaultSerializerSettings);
+			}
 			viewModel = (new ViewModelProvider(RequireActivity()).Get(Class.FromType(typeof(ParlayViewModel))) as ParlayViewModel)!;
 		}
 		

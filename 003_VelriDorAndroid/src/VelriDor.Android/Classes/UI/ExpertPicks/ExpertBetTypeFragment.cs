@@ -17,7 +17,9 @@ public class ExpertBetTypeFragment : Fragment
 
     public static ExpertBetTypeFragment NewInstance(ISport sport)
     {
-        return new ExpertBetTypeFragment{sport = sport};
+        var args = new Bundle();
+        args.PutString("SPORT_DETAIL", sport?.Hashtag);
+        return new ExpertBetTypeFragment{sport = sport, Arguments = args};
     }
 
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -35,6 +37,7 @@ public class ExpertBetTypeFragment : Fragment
     public override void OnResume()
     {
         base.OnResume();
+        sport ??= DataManager.Manager.GetSport(Arguments?.GetString("SPORT_DETAIL"));
         var adapter = new ExpertBetTypePager(ChildFragmentManager, sport);
         viewPager.Adapter = adapter;
         tabLayout.SetupWithViewPager(viewPager);
