@@ -14,6 +14,10 @@ namespace VelriDor.Tests.App
         public readonly string DeviceData;
         public string DataDir { get; private set; }
 
+        // The devices of earlier tests live on in this process with their apps' timers, each blocking pool threads on the servers;
+        // on a phone each app has its own process, so the pool starts with enough threads that they don't starve the current one.
+        static Phone() => System.Threading.ThreadPool.SetMinThreads(64, 64);
+
         public Phone(Dictionary<string, string> data)
         {
             DataFolder.Fresh();
