@@ -302,9 +302,10 @@ namespace AndroidX.Fragment.App {
 		// as on Android, a page's fragment is found again by its item id, which is its position unless the adapter says otherwise
 		public virtual long GetItemId(int position) => position;
 		public override JObject InstantiateItem(ViewGroup container, int position) {
-			var tag = "android:switcher:" + container.Parent?.Id + ":" + GetItemId(position);
+			var id = GetItemId(position);
+			var tag = "android:switcher:" + container.Parent?.Id + ":" + id;
 			foreach (var o in Fm.Fragments.Where(o => o.Tag != tag && o.Tag?.StartsWith("android:switcher:" + container.Parent?.Id + ":") == true)) { o.MaxState = 5; o.MoveTo(Math.Min(o.State, 5)); }
-			if (!made.TryGetValue(GetItemId(position), out var f)) made[GetItemId(position)] = f = Fm.FindFragmentByTag(tag) ?? GetItem(position);
+			if (!made.TryGetValue(id, out var f)) made[id] = f = Fm.FindFragmentByTag(tag) ?? GetItem(position);
 			if (!Fm.Has(f)) Fm.Add(f, 0, container, tag); else { f.Container = container; f.MoveTo(Fm.Target(f)); }
 			return f;
 		}

@@ -28,8 +28,6 @@ namespace Microsoft.Maui.Storage {
 			public void Set<T>(string key, T value, string sharedName = null) => Preferences.Set(key, value, sharedName);
 		}
 	}
-}
-namespace Microsoft.Maui.Storage {
 	public static class SecureStorage {
 		internal static readonly System.Collections.Concurrent.ConcurrentDictionary<string, string> Values = new();
 		public static System.Threading.Tasks.Task SetAsync(string key, string value) { Values[key] = value; return System.Threading.Tasks.Task.CompletedTask; }
